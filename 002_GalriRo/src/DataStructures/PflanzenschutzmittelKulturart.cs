@@ -1,0 +1,24 @@
+using System.Xml.Serialization;
+using SQLite.Net.Attributes;
+
+namespace GalriRo.DataStructures
+{
+    /// <summary>
+    /// Mappingelement zwischen Pflanzenschutzmittel und Kulturarten
+    /// </summary>
+    [SQLite.Net.Attributes.Table("PflanzenschutzmittelKulturarten")]
+    public class PflanzenschutzmittelKulturart : BaseEntity
+    {
+        /// <summary>
+        /// PflanzenschutzmittelID
+        /// </summary>
+        [XmlElement("ID")]
+        public long PflanzenschutzmittelId;
+
+        /// <summary>
+        /// KulturartID
+        /// </summary>
+        [XmlElement("KULTURARTID")]
+        public long KulturartId;
+    }
+}

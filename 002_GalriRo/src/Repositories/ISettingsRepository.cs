@@ -1,0 +1,14 @@
+using GalriRo.DataStructures;
+
+namespace GalriRo.Repositories
+{
+    /// <summary>
+    /// Stores the single settings record.
+    /// </summary>
+    interface ISettingsRepository
+    {
+        void Save(Settings settings);
+
+        Settings Get();
+    }
+}

@@ -1,0 +1,101 @@
+using Mono.Data.Sqlite;
+using GalriRo.Database;
+using GalriRo.DataStructures;
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace GalriRo.Repositories
+{
+    /// <summary>
+    /// Repository for machine hours per booking in the BuchungMaschinen table; saves replace a
+    /// booking's rows.
+    /// </summary>
+    class SQLiteBookingsMachinesRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, IBookingsMachinesRepository
+    {
+        /// <summary>
+        /// Accumulates across Save calls; nothing removes items, so every Save rewrites all earlier
+        /// entries too.
+        /// </summary>
+        private IList<BuchungMaschine> _bookingsMachines = new List<BuchungMaschine>();
+
+        public void Save(IList<IBaseEntity> list)
+        {
+            foreach (var item in list)
+            {
+                _bookingsMachines.Add((BuchungMaschine)item);
+            }
+
+            CreateConnection(command =>
+            {
+                // Delete then insert per element: two machines on one booking leave only the later
+                // one stored.
+                foreach(var element in _bookingsMachines)
+                {
+                    command.Parameters.Add("@BuchungId", DbType.Int32);
+                    command.Parameters.Add("@MaschineId", DbType.Int32);
+                    command.Parameters.Add("@Stunden", DbType.Decimal);
+
+                    command.CommandText = @"
+                        DELETE FROM 
+                            BuchungMaschinen 
+                        WHERE 
+                            BuchungId = @BuchungId";
+
+                    command.Parameters["@BuchungId"].Value = element.BuchungId;
+
+                    command.ExecuteNonQuery();
+
+                    command.CommandText = @"
+                        INSERT INTO 
+                            BuchungMaschinen (
+                            BuchungId,
+                            MaschineId, 
+                            Stunden) 
+                        VALUES (
+                            @BuchungId,
+                            @MaschineId,
+                            @Stunden)";
+
+                    command.Parameters["@BuchungId"].Value = element.BuchungId;
+                    command.Parameters["@MaschineId"].Value = element.MaschineId;
+                    command.Parameters["@Stunden"].Value = element.Stunden;
+
+                    command.ExecuteNonQuery();
+                }
+            });
+        }
+
+        public IList<BuchungMaschine> GetAll()
+        {
+            var bookingMachines = new List<BuchungMaschine>();
+
+            CreateConnection(command =>
+            {
+                command.CommandText = @"
+                    SELECT 
+                        BuchungId, 
+                        MaschineId, 
+                        Stunden 
+                    FROM 
+                        BuchungMaschinen";
+
+                using (var rdr = command.ExecuteReader())
+                {
+                    while (rdr.Read())
+                    {
+                        var element = new BuchungMaschine();
+                        element.BuchungId = rdr.GetInt32(0);
+                        element.MaschineId = rdr.GetInt32(1);
+                        // Hours are stored as Decimal but read as single precision.
+                        element.Stunden = rdr.GetFloat(2);
+
+                        bookingMachines.Add(element);
+                    }
+                }
+            });
+
+            return bookingMachines;
+        }
+    }
+}

@@ -1,0 +1,89 @@
+using GalriRo.DataStructures;
+using GalriRo.Helpers;
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace GalriRo.Repositories
+{
+    /// <summary>
+    /// Booking-set repository on a raw command; the field keeps growing because it is never cleared
+    /// between calls.
+    /// </summary>
+    class SQLiteBookingsSetsRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, IBookingsSetsRepository
+    {
+        IList<BuchungSatz> _bookingsSets = new List<BuchungSatz>();
+
+        public void Save(IList<IBaseEntity> list)
+        {
+            foreach (IBaseEntity entity in list)
+            {
+                _bookingsSets.Add((BuchungSatz)entity);
+            }
+
+            this.CreateConnection(command =>
+            {
+                // Every entry accumulated so far, including ones from earlier calls, is written
+                // again on each save.
+                foreach (BuchungSatz bookingSet in _bookingsSets)
+                {
+                    // Both parameters are added again for every entry on the same command.
+                    command.Parameters.Add("@BuchungId", DbType.Int32);
+                    command.Parameters.Add("@SatzId", DbType.Int32);
+
+                    // Old links for the booking are deleted first, so each booking ends with the
+                    // set given last in the list.
+                    command.CommandText = @"
+                        DELETE FROM 
+                            BuchungSaetze 
+                        WHERE 
+                            BuchungId = @BuchungId";
+                    command.Parameters["@BuchungId"].Value = bookingSet.BuchungId;
+                    command.ExecuteNonQuery();
+
+                    command.CommandText = @"
+                        INSERT INTO 
+                            BuchungSaetze (
+                                BuchungId, 
+                                SatzId) 
+                            values (
+                                @BuchungId, 
+                                @SatzId)";
+                    command.Parameters["@BuchungId"].Value = bookingSet.BuchungId;
+                    command.Parameters["@SatzId"].Value = bookingSet.SatzId;
+
+                    command.ExecuteNonQuery();
+                }
+            });
+        }
+
+        public IList<BuchungSatz> GetAll()
+        {
+            List<BuchungSatz> bookingSets = new List<BuchungSatz>();
+
+            this.CreateConnection(command =>
+            {
+                command.CommandText = @"
+                    SELECT 
+                        BuchungId,
+                        SatzId
+                    FROM 
+                        BuchungSaetze";
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var bookingSet = new BuchungSatz();
+                        // Columns are read by position, so the order in the SELECT must stay
+                        // BuchungId then SatzId.
+                        bookingSet.BuchungId = reader.GetInt32(0);
+                        bookingSet.SatzId = reader.GetInt32(1);
+                        bookingSets.Add(bookingSet);
+                    }
+                }
+            });
+
+            return bookingSets;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Xml.Serialization;
+using GalriRo.DataStructures;
+using GalriRo.XMLFormatter.SerialFormat;
+
+
+namespace GalriRo.XML.SerialFormat
+{
+	/// <summary>
+	/// Server message holding crop protection product bookings; each RECORD child element maps to
+	/// one array entry under the shared root name.
+	/// </summary>
+	[XmlRoot(ElementName="Dashttpserver")]
+	public class BookingsProtectors : IEntitiesFetcher
+	{
+		[XmlAttribute("VERSION")]
+		public string Version;
+
+		[XmlAttribute ("ZEITPUNKT")]
+		public string TimeStamp;
+
+		[XmlAttribute ("ARBEITSPLATZ")]
+		public string WorkStation;
+
+		[XmlAttribute ("BENUTZER")]
+		public string User;
+
+		[XmlElement("RECORD")]
+		public BuchungPflanzenschutzmittel[] Records;
+
+		/// <summary>
+		/// Returns the typed array as base entities without copying; yields null when the message
+		/// contained no RECORD elements at all.
+		/// </summary>
+		public BaseEntity[] Entities
+		{
+			get
+			{
+				return Records;
+			}
+		}
+
+	}
+
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Xml.Serialization;
+using GalriRo.DataStructures;
+using GalriRo.XMLFormatter.SerialFormat;
+
+
+namespace GalriRo.XML.SerialFormat
+{
+	/// <summary>
+	/// Server message holding set bookings; each RECORD child element maps to one array entry, with
+	/// metadata kept as root attributes.
+	/// </summary>
+	[XmlRoot(ElementName="Dashttpserver")]
+	public class BookingsSets : IEntitiesFetcher
+	{
+		[XmlAttribute("VERSION")]
+		public string Version;
+
+		[XmlAttribute ("ZEITPUNKT")]
+		public string TimeStamp;
+
+		[XmlAttribute ("ARBEITSPLATZ")]
+		public string WorkStation;
+
+		[XmlAttribute ("BENUTZER")]
+		public string User;
+	
+		[XmlElement("RECORD")]
+		public BuchungSatz[] Records;
+
+		/// <summary>
+		/// Returns the typed array as base entities without copying; yields null when the message
+		/// contained no RECORD elements.
+		/// </summary>
+		public BaseEntity[] Entities
+		{
+			get
+			{
+				return Records;
+			}
+		}
+
+	}
+
+}

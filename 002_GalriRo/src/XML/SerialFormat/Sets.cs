@@ -1,0 +1,43 @@
+using System;
+using System.Xml.Serialization;
+using GalriRo.DataStructures;
+using GalriRo.XMLFormatter.SerialFormat;
+
+namespace GalriRo.XML.SerialFormat
+{
+	/// <summary>
+	/// Server message holding sets; each RECORD child element maps to one array entry, with
+	/// metadata kept as root attributes.
+	/// </summary>
+	[XmlRoot(ElementName="Dashttpserver")]
+	public class Sets : IEntitiesFetcher
+	{
+		[XmlAttribute("VERSION")]
+		public string Version;
+
+		[XmlAttribute ("ZEITPUNKT")]
+		public string TimeStamp;
+
+		[XmlAttribute ("ARBEITSPLATZ")]
+		public string WorkStation;
+
+		[XmlAttribute ("BENUTZER")]
+		public string User;
+	
+		[XmlElement("RECORD")]
+		public Satz[] Records;
+
+		/// <summary>
+		/// Returns the typed array as base entities without copying; yields null when no RECORD
+		/// elements were present.
+		/// </summary>
+		public BaseEntity[] Entities
+		{
+			get
+			{
+				return Records;
+			}
+		}
+
+	}
+}
