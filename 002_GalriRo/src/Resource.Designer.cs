@@ -202,6 +202,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00e8
 			public const int Delete = 2131362024;
 			
+			// aapt resource value: 0x7f0a00f1
+			public const int Info = 2131362033;
+			
 			// aapt resource value: 0x7f0a00ec
 			public const int Maschine = 2131362028;
 			

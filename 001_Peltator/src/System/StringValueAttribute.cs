@@ -5,6 +5,7 @@ namespace System
     /// <summary>
     /// Read by GetStringValue. The value is returned unchanged, and empty when absent.
     /// </summary>
+    [AttributeUsage(AttributeTargets.Field)]
     public class StringValueAttribute : Attribute
     {
         public string StringValue { get; protected set; }

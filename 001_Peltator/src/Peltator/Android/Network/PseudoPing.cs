@@ -128,13 +128,12 @@ namespace Peltator.Android.Network
 			}
 			catch (WebException ex)
 			{
-				// Classification relies on the exception message text containing "401" or
-				// "Timeout".
+				// A 401 is recognised by the message text, a timeout by the exception's status.
 				if (ex.Message.Contains("401"))
 				{
 					result = global::Peltator.Android.Network.PseudoPingResult.WrongCredentials;
 				}
-				else if (ex.Message.Contains("Timeout"))
+				else if (ex.Status == WebExceptionStatus.Timeout)
 				{
 					result = global::Peltator.Android.Network.PseudoPingResult.Timeout;
 				}

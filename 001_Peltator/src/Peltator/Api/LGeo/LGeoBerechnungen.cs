@@ -475,8 +475,8 @@ namespace Peltator.Api.LGeo {
         public static bool InsetPolygon(ref LGeoMultiPolygon destPolygon, LGeoPolygon srcPolygon,
                                           LGeoExtensions.LGeoPolygonOffsetDirection offsetDirection,
                                           double offset, LGeoExtensions.PolygonOrientation srcOrientation) {
-            // Returns true without touching destPolygon, whatever the arguments.
-            return true;
+            // The orientation is given, so the offset is made directly.
+            return OffsetPolygon(ref destPolygon, srcPolygon, offsetDirection, offset, srcOrientation);
         }
 
         /// <summary>
@@ -548,9 +548,10 @@ namespace Peltator.Api.LGeo {
 
             // Add new points to the Polygons
             LGeoPolygon newPolygon;
-            // The first strip begins at the end of the first segment, so the first segment itself
-            // contributes only its end point to the strip.
+            // The first strip begins with the whole first segment and its offset copy.
+            polygonLine.Add(new GpcWrapper.Vertex(coordinates[nIndex1].X, coordinates[nIndex1].Y));
             polygonLine.Add(new GpcWrapper.Vertex(coordinates[nIndex2].X, coordinates[nIndex2].Y));
+            offsetLine.Add(new GpcWrapper.Vertex(offsetPoint1.X, offsetPoint1.Y));
             offsetLine.Add(new GpcWrapper.Vertex(offsetPoint2.X, offsetPoint2.Y));
             oldDirAngle = dirAngle;   // Richtungswinkel der Strecke speichern
 

@@ -205,12 +205,12 @@ namespace Peltator.Api.LGeo
             if( grad < -90.0 || grad > 90.0 )
                 throw new Exception( "Parameter Y out of range" );
             // Truncation maps each tenth of a degree to one entry, so 45.37 degrees reads entry
-            // 453; only 0..90 degrees are valid indices, and the range check above stops a
-            // negative latitude below -90 or a value over 90 from reaching the table.
+            // 453; the table ends at 89.9 degrees, so +-90 reads that last entry, and the range
+            // check above stops a latitude below -90 or over 90 from reaching the table.
             int idx = (int)( grad * 10.0 );
             // The table holds metres per tenth of a degree of latitude, so multiplying by 10 gives
             // metres per degree, about 111319.49 at the equator.
-            return (double)AbstandMassstabTabelle[Math.Abs( idx )] * 10.0;
+            return (double)AbstandMassstabTabelle[Math.Min( Math.Abs( idx ), AbstandMassstabTabelle.Length - 1 )] * 10.0;
         }
 
         /// <summary>
@@ -477,7 +477,7 @@ namespace Peltator.Api.LGeo
 
 
         /// <summary>
-        /// Metres per tenth of a degree of latitude at each tenth of a degree from 0 to 90, used by
+        /// Metres per tenth of a degree of latitude at each tenth of a degree from 0 to 89.9, used by
         /// AbstandMassstabY.
         /// </summary>
         private static double[] AbstandMassstabTabelle =

@@ -141,18 +141,19 @@ namespace Peltator.Api.LGeo
         public void Add(LGeoCoordinate[] coordinates, bool isHole)
         {
             LGeoPolygon polygon = new LGeoPolygon(coordinates, isHole);
-            m_Polygons.Add(polygon);
+            Add(polygon);
         }
 
         public void Add(LGeoCoordinate[] coordinates)
         {
             LGeoPolygon polygon = new LGeoPolygon(coordinates, false);
-            m_Polygons.Add(polygon);
+            Add(polygon);
         }
 
         public void Clear()
         {
             m_Polygons.Clear();
+            if (m_UpdateBoundbox) RecalcBoundbox();
         }
 
         public Int32 Count
@@ -163,6 +164,7 @@ namespace Peltator.Api.LGeo
         public void RemoveAt(UInt32 index)
         {
             m_Polygons.RemoveAt((Int32)index);
+            if (m_UpdateBoundbox) RecalcBoundbox();
         }
 
         public void RecalcBoundbox()

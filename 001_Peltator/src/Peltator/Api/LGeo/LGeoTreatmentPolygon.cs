@@ -99,6 +99,7 @@ namespace Peltator.Api.LGeo
         public void Clear()
         {
             m_Polygons.Clear();
+            if (m_UpdateBoundbox) RecalcBoundbox();
         }
 
         public Int32 Count

@@ -18,7 +18,11 @@ namespace Peltator.Api.LGeo.LGeoWKBParser
         private delegate LGeoCoordinate[] ReadCoordinatesFunc(BinaryReader reader, WkbByteOrder byteOrder);
         private static LGeoCoordinate ParsePoint(BinaryReader reader, WkbByteOrder byteOrder, ReadCoordinatesFunc readFunc)
         {
-            return new LGeoCoordinate(ReadDouble(reader, byteOrder), ReadDouble(reader, byteOrder));
+            var point = new LGeoCoordinate(ReadDouble(reader, byteOrder), ReadDouble(reader, byteOrder));
+            // Z and M values follow X and Y; they are read and dropped as in ReadCoordinatesZ/M/ZM.
+            if (readFunc != (ReadCoordinatesFunc)ReadCoordinates) ReadDouble(reader, byteOrder);
+            if (readFunc == (ReadCoordinatesFunc)ReadCoordinatesZM) ReadDouble(reader, byteOrder);
+            return point;
         }
 
         private static LGeoLine ParseLineString(BinaryReader reader, WkbByteOrder byteOrder, ReadCoordinatesFunc readFunc)

@@ -19,6 +19,16 @@ namespace Peltator.Api.LGeo.LGeoWKBParser
         /// <returns>das erstellte WKB-Byte-Array</returns>
         public static byte[] Write(LGeoMultiPolygon mp, WkbByteOrder wkbByteOrder)
         {
+            // A WKB Polygon has one outer ring, so several outer rings are written as a
+            // MultiPolygon whose members are each outer ring with the holes that follow it.
+            var members = new System.Collections.Generic.List<LGeoMultiPolygon>();
+            foreach (LGeoPolygon polygon in mp.Polygons)
+            {
+                if (!polygon.IsHole || members.Count == 0) members.Add(new LGeoMultiPolygon());
+                members[members.Count - 1].Polygons.Add(polygon);
+            }
+            if (members.Count > 1) return Write(members.ToArray(), wkbByteOrder);
+
             MemoryStream memoryStream = new MemoryStream();
             BinaryWriter bWriter = new BinaryWriter(memoryStream);
 
@@ -35,8 +45,7 @@ namespace Peltator.Api.LGeo.LGeoWKBParser
             WriteUInt32((UInt32)numLineStrings, bWriter, wkbByteOrder);
 
             //Write lineStrings
-            WriteLineString(mp.Polygons[0].Coordinates, bWriter, wkbByteOrder);
-            for (Int32 i = 1; i < mp.Polygons.Count; i++)
+            for (Int32 i = 0; i < mp.Polygons.Count; i++)
                 WriteLineString(mp.Polygons[i].Coordinates, bWriter, wkbByteOrder);
 
             return memoryStream.ToArray();
@@ -122,6 +131,10 @@ namespace Peltator.Api.LGeo.LGeoWKBParser
             //Write lineStrings
             foreach(LGeoMultiPolygon MultiPolygon in mp)
             {
+                //Each member is a Polygon with its own byteorder and geometry type
+                bWriter.Write((byte)wkbByteOrder);
+                WriteType(WkbGeometryType.WkbPolygon, bWriter, wkbByteOrder);
+
                 //Number of lineStrings
                 Int32 numLineStrings = MultiPolygon.Polygons.Count;
 
@@ -129,8 +142,7 @@ namespace Peltator.Api.LGeo.LGeoWKBParser
                 WriteUInt32((UInt32)numLineStrings, bWriter, wkbByteOrder);
 
                 //Write lineStrings
-                WriteLineString(MultiPolygon.Polygons[0].Coordinates, bWriter, wkbByteOrder);
-                for (Int32 i = 1; i < MultiPolygon.Polygons.Count; i++)
+                for (Int32 i = 0; i < MultiPolygon.Polygons.Count; i++)
                     WriteLineString(MultiPolygon.Polygons[i].Coordinates, bWriter, wkbByteOrder);
 
             }
@@ -178,7 +190,7 @@ namespace Peltator.Api.LGeo.LGeoWKBParser
 
         private static void WriteUInt32(UInt32 value, BinaryWriter writer, WkbByteOrder byteOrder)
         {
-            if (byteOrder == WkbByteOrder.WkbXdr)
+            if (byteOrder == WkbByteOrder.Xdr)
             {
                 //4 Byte Wert
                 Byte[] locValue = BitConverter.GetBytes(value);
@@ -194,7 +206,7 @@ namespace Peltator.Api.LGeo.LGeoWKBParser
         private static void WriteDouble(Double value, BinaryWriter writer, WkbByteOrder byteOrder)
         {
             //Je nach Bytereihenfolge Wert entsprechend in den BinaryWriter schreiben
-            if (byteOrder == WkbByteOrder.WkbXdr)
+            if (byteOrder == WkbByteOrder.Xdr)
             {
                 Byte[] Value = BitConverter.GetBytes(value);
                 Array.Reverse(Value);

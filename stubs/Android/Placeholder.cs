@@ -1,0 +1,1 @@
+namespace Android.Runtime { public static class ResourceIdManager { public static void UpdateIdValues() { } } }

@@ -1,0 +1,64 @@
+using System.IO;
+using Device;
+using GalriRo;
+using GalriRo.Repositories;
+using Mono.Data.Sqlite;
+using Xunit;
+
+namespace GalriRo.Tests.App
+{
+    /// <summary>
+    /// Job A1: the launcher, run on the device's host, prepares the database and shows the hub.
+    /// </summary>
+    [Collection("App")]
+    public class StartTests
+    {
+        static string NewDataFolder()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "galriro-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        static string Version()
+        {
+            using (var connection = new SqliteConnection("Data Source=" + GlobalSettings.Instance.DatabasePath))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "SELECT Version FROM DBDescription";
+                return (string)command.ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void NewDeviceGetsDatabaseAndHub()
+        {
+            var host = new Host(NewDataFolder());
+            var screen = host.Execute("wait");
+
+            Assert.Contains("imageButton1", screen);
+            Assert.Contains("Buchung", screen);
+            Assert.Equal("2.4.0", Version());
+        }
+
+        [Fact]
+        public void OlderDatabaseIsUpgradedKeepingLicenceAndSettings()
+        {
+            var folder = NewDataFolder();
+            new Host(folder).Execute("wait");
+            new SQLiteDBDescriptionRepository().UpdateVersion("2.3.0");
+            new SQLiteLicenceRepository().Save("LIZENZ");
+            new SQLiteSettingsRepository().Save(new Settings { ServerName = "127.0.0.1", Port = 32081, DeviceNumber = "7", Password = "geheim" });
+
+            var screen = new Host(folder).Execute("wait");
+
+            Assert.Contains("imageButton1", screen);
+            Assert.Equal("2.4.0", Version());
+            Assert.Equal("LIZENZ", new SQLiteLicenceRepository().Get());
+            var settings = new SQLiteSettingsRepository().Get();
+            Assert.Equal(32081, settings.Port);
+            Assert.Equal("geheim", settings.Password);
+        }
+    }
+}
