@@ -1,11 +1,7 @@
 using System;
-using GalriRo.Services;
-using GalriRo.SharedViewModels;
 using System.Threading;
 using GalriRo.Repositories;
-using GalriRo.DataStructures.Konvertierung;
 using GalriRo.DataStructures;
-using GalriRo.Configurations;
 using GalriRo.MibelioIsReporting;
 
 namespace GalriRo

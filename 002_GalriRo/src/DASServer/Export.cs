@@ -416,7 +416,8 @@ namespace GalriRo.DASServer
                             "PflanzungMitarbeiter",
                             "PflanzungMaschinen",
                             "BuchungPflanzenschutzmittel",
-                            "BuchungBodenmassnahmen"
+                            "BuchungBodenmassnahmen",
+                            "BuchungErnten"
                         };
 
 

@@ -5,7 +5,7 @@ using SQLite.Net.Attributes;
 namespace GalriRo.DataStructures
 {
     /// <summary>
-    /// Fertilizer with Id mapped to the DuengemittelId column and Nummer mapped to the Nr column.
+    /// Fertilizer with Id mapped to the DuengemittelId column and Nummer to the Nummer column.
     /// </summary>
     [SQLite.Net.Attributes.Table("Duengemittel")]
     /// <summary>
@@ -24,7 +24,7 @@ namespace GalriRo.DataStructures
         /// Gets or sets the number
         /// </summary>
         /// <value>The number</value>
-		[Column("Nr")]
+		[Column("Nummer")]
         [XmlElement("NR")]
         public int Nummer { set; get; }
         /// <summary>

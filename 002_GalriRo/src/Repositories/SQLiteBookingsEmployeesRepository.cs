@@ -1,5 +1,4 @@
 using Mono.Data.Sqlite;
-using GalriRo.Database;
 using GalriRo.DataStructures;
 using System;
 using System.Collections.Generic;
@@ -32,8 +31,9 @@ namespace GalriRo.Repositories
 
             CreateConnection(command =>
             {
-                // The DELETE runs once per element, so with two entries for one booking the second
-                // pass removes the row the first pass inserted and only the last entry stays.
+                // The DELETE runs only for the first element of each booking, so every entry of a
+                // booking is kept.
+                var deletedBookingIds = new HashSet<int>();
                 foreach(var element in _bookingsEmployees)
                 {
                     // Parameters are added again on every pass of the loop on the same command, so
@@ -52,7 +52,8 @@ namespace GalriRo.Repositories
                     // before it runs.
                     command.Parameters["@BuchungId"].Value = element.BuchungId;
 
-                    command.ExecuteNonQuery();
+                    if (deletedBookingIds.Add(element.BuchungId))
+                        command.ExecuteNonQuery();
 
                     command.CommandText = @"
                         INSERT INTO 

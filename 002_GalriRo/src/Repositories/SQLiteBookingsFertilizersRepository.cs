@@ -1,5 +1,4 @@
 using Mono.Data.Sqlite;
-using GalriRo.Database;
 using GalriRo.DataStructures;
 using System;
 using System.Collections.Generic;
@@ -30,8 +29,9 @@ namespace GalriRo.Repositories
 
             CreateConnection(command =>
             {
-                // Deleting inside the loop means several fertilisers for the same booking
-                // overwrite each other; only the last one saved per booking remains.
+                // A booking's rows are deleted only before its first fertiliser is inserted, so
+                // several fertilisers for the same booking are all kept.
+                var deletedBookingIds = new HashSet<int>();
                 foreach (var element in _bookingsFertilizers)
                 {
                     // The four parameters are added anew on each pass; the DELETE ignores all but
@@ -49,7 +49,8 @@ namespace GalriRo.Repositories
 
                     command.Parameters["@BuchungId"].Value = element.BuchungId;
 
-                    command.ExecuteNonQuery();
+                    if (deletedBookingIds.Add(element.BuchungId))
+                        command.ExecuteNonQuery();
 
                     command.CommandText = @"
                         INSERT INTO 

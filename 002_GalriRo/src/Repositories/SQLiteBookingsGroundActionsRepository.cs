@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Mono.Data.Sqlite;
-using GalriRo.Database;
 using System.Collections.Generic;
 using GalriRo.DataStructures;
 
@@ -28,10 +27,10 @@ namespace GalriRo.Repositories
                 foreach(var element in _BuchungBodenmassnahme)
                 {
                     command.Parameters.Add("@BuchungId", DbType.Int32);
-                    // Width and depth are sent as Int32 while they are read back with GetFloat, so
-                    // fractional values may not survive a round trip.
-                    command.Parameters.Add("@Arbeitsbreite", DbType.Int32);
-                    command.Parameters.Add("@Arbeitstiefe", DbType.Int32);
+                    // Width and depth are sent as Double, so fractional values survive the round
+                    // trip through GetFloat.
+                    command.Parameters.Add("@Arbeitsbreite", DbType.Double);
+                    command.Parameters.Add("@Arbeitstiefe", DbType.Double);
 
                     command.CommandText = @"
                         DELETE FROM 

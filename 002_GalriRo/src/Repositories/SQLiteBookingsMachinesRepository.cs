@@ -1,5 +1,4 @@
 using Mono.Data.Sqlite;
-using GalriRo.Database;
 using GalriRo.DataStructures;
 using System;
 using System.Collections.Generic;
@@ -28,8 +27,9 @@ namespace GalriRo.Repositories
 
             CreateConnection(command =>
             {
-                // Delete then insert per element: two machines on one booking leave only the later
-                // one stored.
+                // A booking's rows are deleted before its first machine is inserted, so two
+                // machines on one booking are both stored.
+                var deletedBookingIds = new HashSet<int>();
                 foreach(var element in _bookingsMachines)
                 {
                     command.Parameters.Add("@BuchungId", DbType.Int32);
@@ -44,7 +44,8 @@ namespace GalriRo.Repositories
 
                     command.Parameters["@BuchungId"].Value = element.BuchungId;
 
-                    command.ExecuteNonQuery();
+                    if (deletedBookingIds.Add(element.BuchungId))
+                        command.ExecuteNonQuery();
 
                     command.CommandText = @"
                         INSERT INTO 

@@ -1,5 +1,4 @@
 using Mono.Data.Sqlite;
-using GalriRo.Database;
 using GalriRo.DataStructures;
 using System;
 using System.Collections.Generic;
@@ -30,8 +29,9 @@ namespace GalriRo.Repositories
 
             CreateConnection(command =>
             {
-                // Deleting per element means only the last entry for each booking survives a save,
-                // even when its protectors differ.
+                // A booking's rows are deleted only before its first entry, so every protector of
+                // a booking survives a save.
+                var deletedBookingIds = new HashSet<long>();
                 foreach(var element in _BuchungPflanzenschutzmittel)
                 {
                     // Saved amounts use DbType.Decimal here, while InsertBookingProtector sends
@@ -49,7 +49,8 @@ namespace GalriRo.Repositories
 
                     command.Parameters["@BuchungId"].Value = element.BuchungId;
 
-                    command.ExecuteNonQuery();
+                    if (deletedBookingIds.Add(element.BuchungId))
+                        command.ExecuteNonQuery();
 
                     command.CommandText = @"
                         INSERT INTO 

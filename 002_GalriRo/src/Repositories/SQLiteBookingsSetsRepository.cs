@@ -1,5 +1,4 @@
 using GalriRo.DataStructures;
-using GalriRo.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -25,21 +24,23 @@ namespace GalriRo.Repositories
             {
                 // Every entry accumulated so far, including ones from earlier calls, is written
                 // again on each save.
+                var deletedBookingIds = new HashSet<int>();
                 foreach (BuchungSatz bookingSet in _bookingsSets)
                 {
                     // Both parameters are added again for every entry on the same command.
                     command.Parameters.Add("@BuchungId", DbType.Int32);
                     command.Parameters.Add("@SatzId", DbType.Int32);
 
-                    // Old links for the booking are deleted first, so each booking ends with the
-                    // set given last in the list.
+                    // Old links for the booking are deleted before its first set only, so each
+                    // booking keeps every set given in the list.
                     command.CommandText = @"
                         DELETE FROM 
                             BuchungSaetze 
                         WHERE 
                             BuchungId = @BuchungId";
                     command.Parameters["@BuchungId"].Value = bookingSet.BuchungId;
-                    command.ExecuteNonQuery();
+                    if (deletedBookingIds.Add(bookingSet.BuchungId))
+                        command.ExecuteNonQuery();
 
                     command.CommandText = @"
                         INSERT INTO 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Mono.Data.Sqlite;
 using GalriRo.DataStructures;
-using GalriRo.Infrastructure.Persistence.SQLite._Interfaces;
 
 namespace GalriRo.Repositories
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Mono.Data.Sqlite;
 using GalriRo.DataStructures;
-using GalriRo.Infrastructure.Persistence.SQLite._Interfaces;
 
 namespace GalriRo.Repositories
 {
@@ -55,7 +54,7 @@ namespace GalriRo.Repositories
         }
 
         /// <summary>
-        /// Returns all employees. The ordering depends on the column referenced in ORDER BY.
+        /// Returns all employees, ordered by last name and first name.
         /// </summary>
         public List<Mitarbeiter> GetAll()
         {
@@ -70,7 +69,7 @@ namespace GalriRo.Repositories
                         Vorname, 
                         Nachname 
                     FROM Mitarbeiter 
-                    ORDER BY Name";
+                    ORDER BY Nachname, Vorname";
 
                 using (var reader = command.ExecuteReader())
                 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using Mono.Data.Sqlite;
 using GalriRo.DataStructures;
-using GalriRo.Infrastructure.Persistence.SQLite._Interfaces;
 
 namespace GalriRo.Repositories
 {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using GalriRo.DataStructures;
-using GalriRo.Helpers;
 using SQLite.Net;
 using System;
 using System.Collections.Generic;

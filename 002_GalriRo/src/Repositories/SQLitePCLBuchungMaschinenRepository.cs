@@ -1,5 +1,4 @@
 using GalriRo.DataStructures;
-using GalriRo.Helpers;
 using SQLite.Net;
 using System;
 using System.Collections.Generic;

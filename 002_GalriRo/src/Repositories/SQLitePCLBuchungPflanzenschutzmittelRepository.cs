@@ -1,5 +1,4 @@
 using GalriRo.DataStructures;
-using GalriRo.Helpers;
 using SQLite.Net;
 using System;
 using System.Collections.Generic;
@@ -86,7 +85,7 @@ namespace GalriRo.Repositories
         {
             this.VerbindungHerstellen(verbindung =>
             {
-                var query = @"delete from [BookingsProtectors] where [BookingId] = @bookingId;";
+                var query = @"delete from [BuchungPflanzenschutzmittel] where [BuchungId] = @bookingId;";
                 // The delete runs through Query, so its returned list is empty and only the side
                 // effect matters.
                 var result = verbindung.Query<BuchungPflanzenschutzmittel>(query, bookingId);

@@ -1,5 +1,4 @@
 using GalriRo.DataStructures;
-using GalriRo.Helpers;
 using System;
 using SQLite.Net;
 using System.Collections.Generic;

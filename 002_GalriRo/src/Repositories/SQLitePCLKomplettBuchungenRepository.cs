@@ -24,10 +24,9 @@ namespace GalriRo.Repositories
                 {
                     komplettBuchung.Buchung = verbindung.Get<Buchung>(b => b.Id.Equals(buchungId));
                     komplettBuchung.BuchungDuengemittel = verbindung.Table<BuchungDuengemittel>().Where(bd => bd.BuchungId.Equals(buchungId)).ToList();
-                    // Get throws when no harvest or soil-work row exists, and the catch below then
-                    // returns a partly filled KomplettBuchung.
-                    komplettBuchung.BuchungErnte = verbindung.Get<BuchungErnte>(be => be.BuchungId.Equals(buchungId));
-                    komplettBuchung.BuchungBodenmassnahme = verbindung.Get<BuchungBodenmassnahme>(bb => bb.BuchungId.Equals(buchungId));
+                    // A booking without a harvest or soil-work row gets an empty one.
+                    komplettBuchung.BuchungErnte = verbindung.Table<BuchungErnte>().Where(be => be.BuchungId.Equals(buchungId)).FirstOrDefault() ?? new BuchungErnte();
+                    komplettBuchung.BuchungBodenmassnahme = verbindung.Table<BuchungBodenmassnahme>().Where(bb => bb.BuchungId.Equals(buchungId)).FirstOrDefault() ?? new BuchungBodenmassnahme();
                     komplettBuchung.BuchungMaschinen = verbindung.Table<BuchungMaschine>().Where(bm => bm.BuchungId.Equals(buchungId)).ToList();
                     komplettBuchung.BuchungMitarbeiter = verbindung.Table<BuchungMitarbeiter>().Where(bm => bm.BuchungId.Equals(buchungId)).ToList();
                     komplettBuchung.BuchungSaetze = verbindung.Table<BuchungSatz>().Where(bs => bs.BuchungId.Equals(buchungId)).ToList();
@@ -83,9 +82,9 @@ namespace GalriRo.Repositories
                     }
                     
                     // The new id is one below the current smallest id, or -1 when all ids are
-                    // positive; for example with ids 5, -3 and -4 the minimum is -4 and the new
-                    // booking gets -5.
-                    int minBuchungId = verbindung.Table<Buchung>().Min(b => b.Id);
+                    // positive or the table is empty; for example with ids 5, -3 and -4 the minimum
+                    // is -4 and the new booking gets -5.
+                    int minBuchungId = verbindung.Table<Buchung>().Select(b => b.Id).DefaultIfEmpty(0).Min();
 
                     if (minBuchungId > 0)
                     {

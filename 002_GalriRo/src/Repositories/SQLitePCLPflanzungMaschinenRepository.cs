@@ -56,7 +56,7 @@ namespace GalriRo.Repositories
 
         /// <summary>
         /// Replaces all machine rows of one record, keyed by the first item's SatzId. An empty list
-        /// throws at First().
+        /// deletes and inserts nothing.
         /// </summary>
         public void PflanzungMaschinenSpeichern(IList<PflanzungMaschine> pflanzungMaschinen)
         {
@@ -65,7 +65,7 @@ namespace GalriRo.Repositories
                 // Deleting before inserting removes machines that are no longer listed for the
                 // record.
                 verbindung.Query<PflanzungMaschine>(
-                    "delete from PflanzungMaschinen where SatzId = ?", pflanzungMaschinen.First().SatzId);
+                    "delete from PflanzungMaschinen where SatzId = ?", pflanzungMaschinen.FirstOrDefault()?.SatzId);
 
                 // The inserts run inside one transaction.
                 verbindung.InsertAll(pflanzungMaschinen, true);

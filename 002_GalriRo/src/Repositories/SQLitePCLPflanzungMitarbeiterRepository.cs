@@ -57,8 +57,7 @@ namespace GalriRo.Repositories
 
         /// <summary>
         /// Replaces every row of one record. The SatzId is taken from the first item only, so all
-        /// items are expected to share it. An empty list throws at First() before anything is
-        /// deleted.
+        /// items are expected to share it. An empty list deletes and inserts nothing.
         /// </summary>
         public void PflanzungMitarbeiterSpeichern(IList<PflanzungMitarbeiter> pflanzungMitarbeiter)
         {
@@ -67,7 +66,7 @@ namespace GalriRo.Repositories
                 // Old rows are removed first so that staff left out of the new list do not remain
                 // attached to the record.
                 verbindung.Query<PflanzungMitarbeiter>(
-                    "delete from PflanzungMitarbeiter where SatzId = ?", pflanzungMitarbeiter.First().SatzId);
+                    "delete from PflanzungMitarbeiter where SatzId = ?", pflanzungMitarbeiter.FirstOrDefault()?.SatzId);
 
                 // The second argument runs the inserts in one transaction, so either all new rows
                 // are written or none are.

@@ -52,6 +52,46 @@ namespace GalriRo.Repositories
             return satz;
         }
 
+        /// <summary>
+        /// Sets of one culture, found through their variety.
+        /// </summary>
+        public List<Satz> SatzAnhandKulturIdHolen(int kulturId)
+        {
+            List<Satz> saetze = new List<Satz>();
+
+            VerbindungHerstellen(verbindung =>
+            {
+                saetze = verbindung.Query<Satz>(@"
+                    SELECT [Saetze].*
+                    FROM [Sorten] JOIN [Saetze] ON [Sorten].[SorteId] = [Saetze].[SorteId]
+                    WHERE [Sorten].[KulturartId] = ?", kulturId);
+            });
+
+            return saetze;
+        }
+
+        /// <summary>
+        /// Sets of one culture that at least one booking uses, each once.
+        /// </summary>
+        public List<Satz> SaetzeMitMindestensEinerBuchungHolen(int kulturId)
+        {
+            List<Satz> saetze = new List<Satz>();
+
+            VerbindungHerstellen(verbindung =>
+            {
+                saetze = verbindung.Query<Satz>(@"
+                    SELECT [Saetze].*
+                    FROM [Buchungen]
+                    INNER JOIN [BuchungSaetze] ON [Buchungen].[BuchungId] = [BuchungSaetze].[BuchungId]
+                    INNER JOIN [Saetze] ON [BuchungSaetze].[SatzId] = [Saetze].[SatzId]
+                    INNER JOIN [Sorten] ON [Saetze].[SorteId] = [Sorten].[SorteId]
+                    WHERE [Sorten].[KulturartId] = ?
+                    GROUP BY [Saetze].[SatzId]", kulturId);
+            });
+
+            return saetze;
+        }
+
         public void SatzSpeichern(Satz satz)
         {
             VerbindungHerstellen(verbindung =>

@@ -13,7 +13,7 @@ namespace GalriRo.Repositories
     /// Reads and writes the Pflanzenschutzmittel table, whose columns are used in the order Id,
     /// Nummer, Bezeichnung.
     /// </summary>
-    public class SQLiteProtectorsRepository : SQLiteRepositoryBase, IProtectorsRepository
+    public class SQLiteProtectorsRepository : SQLiteRepositoryBase, IProtectorsRepository, IRepository<IBaseEntity>
     {
         /// <summary>
         /// Returns the pestisider <see cref="Pflanzenschutzmittel"/> with the given id

@@ -13,7 +13,6 @@ using Android.Text.Method;
 using Android.Util;
 using Android.Content.PM;
 
-using Peltator.Android.Devices;
 using Peltator.Android.Views;
 
 namespace Peltator.Android

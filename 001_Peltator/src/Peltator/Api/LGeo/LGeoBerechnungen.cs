@@ -270,7 +270,7 @@ namespace Peltator.Api.LGeo {
             // Get the number of Points 
             if ((srcPolygon.Coordinates[0].X == srcPolygon.Coordinates[srcPolygon.Coordinates.Count - 1].X) &&
                 (srcPolygon.Coordinates[0].Y == srcPolygon.Coordinates[srcPolygon.Coordinates.Count - 1].Y)) {
-                nNumPoints = srcPolygon.Coordinates.Count + 1;
+                nNumPoints = srcPolygon.Coordinates.Count;
                 nIndex1 = srcPolygon.Coordinates.Count - 2;
                 nIndex2 = 0;
             } else {

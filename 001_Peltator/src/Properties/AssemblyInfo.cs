@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The FTP command handlers are internal; the tests call them directly.
+[assembly: InternalsVisibleTo("GalriRo.Tests")]
