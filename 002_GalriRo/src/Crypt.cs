@@ -29,10 +29,13 @@ namespace GalriRo
 			var zufall = new Random ();
 			var i = 1;
 			foreach (var c in pw) {
-				bytes [i - 1] = Convert.ToByte (zufall.Next (100));
-				bytes [i + 1] = Convert.ToByte (zufall.Next (100));
-				bytes [i] = Convert.ToByte (Convert.ToByte (c) ^ bytes [i + 1]);
-				bytes [i] = Convert.ToByte (bytes [i] ^ bytes [i - 1]);
+				// No byte may be 0: SQLite hands the text back only up to its first NUL.
+				do {
+					bytes [i - 1] = Convert.ToByte (zufall.Next (1, 100));
+					bytes [i + 1] = Convert.ToByte (zufall.Next (1, 100));
+					bytes [i] = Convert.ToByte (Convert.ToByte (c) ^ bytes [i + 1]);
+					bytes [i] = Convert.ToByte (bytes [i] ^ bytes [i - 1]);
+				} while (bytes [i] == 0);
 				i += 3;
 			}
 			return new UTF8Encoding ().GetString (bytes);

@@ -1,10 +1,10 @@
-using System.Globalization;
 using System.IO;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
+using GalriRo.DASServer;
 using GalriRo.DataStructures;
 using Peltator.Android;
 
@@ -25,7 +25,7 @@ namespace GalriRo
 
             GlobalSettings.Instance.DatabasePath = Path.Combine(FilesDir.AbsolutePath, "galriro.db");
             GlobalSettings.Instance.ExternalStorage = Path.Combine(Environment.ExternalStorageDirectory.AbsolutePath, "GalriRo");
-            GlobalSettings.Instance.NumberFormat = CultureInfo.InvariantCulture;
+            GlobalSettings.Instance.NumberFormat = System.Globalization.CultureInfo.InvariantCulture;
             GlobalSettings.Instance.TextAppearanceLarge = new ResourceValues(this).GetTextAppearanceLarge();
 
             DataProvider.InitializeDataprovider(
@@ -41,17 +41,62 @@ namespace GalriRo
 
         private void ShowError(string error)
         {
+            ShowMessage(Resource.String.SimpleError, error, (s, e) => Finish());
+        }
+
+        private void ShowMessage(int title, string message, System.EventHandler<Android.Content.DialogClickEventArgs> ok = null)
+        {
             new AlertDialog.Builder(this)
-                .SetTitle(Resource.String.SimpleError)
-                .SetMessage(error)
-                .SetPositiveButton(Android.Resource.String.Ok, (s, e) => Finish())
+                .SetTitle(title)
+                .SetMessage(message)
+                .SetPositiveButton(Android.Resource.String.Ok, ok ?? ((s, e) => { }))
                 .Show();
+        }
+
+        /// <summary>
+        /// Runs the DAS synchronisation in the background; its events arrive off the UI thread.
+        /// </summary>
+        private void Synchronize()
+        {
+            var progressDialog = new ProgressDialog(this);
+            progressDialog.SetTitle(GetString(Resource.String.Syncing));
+            progressDialog.SetMessage(GetString(Resource.String.Wait));
+            progressDialog.SetCancelable(false);
+            progressDialog.Show();
+
+            var synchronizer = new Synchronizer();
+            synchronizer.Progress += (s, e) => RunOnUiThread(() =>
+            {
+                progressDialog.Max = e.MaxProcessesAmount;
+                progressDialog.Progress = e.CurrentProcess;
+            });
+            synchronizer.ErrorOccured += (s, e) => RunOnUiThread(() =>
+            {
+                progressDialog.Dismiss();
+                ShowMessage(Resource.String.SimpleError, e.ErrorMessage ?? e.InnerException?.Message);
+            });
+            synchronizer.Finished += (s, e) => RunOnUiThread(() =>
+            {
+                progressDialog.Dismiss();
+                ShowMessage(Resource.String.SynchronisationSucceded, e.Message);
+            });
+            synchronizer.Start();
         }
 
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
             MenuInflater.Inflate(Resource.Menu.MainMenu, menu);
             return true;
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (item.ItemId == Resource.Id.Sync)
+            {
+                Synchronize();
+                return true;
+            }
+            return base.OnOptionsItemSelected(item);
         }
     }
 }

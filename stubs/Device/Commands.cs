@@ -18,6 +18,7 @@ namespace Device
 			switch (command)
 			{
 				case "screen":
+				case "quit":
 					return;
 				case "click":
 					Need(words, 2, "click ID");
@@ -129,12 +130,10 @@ namespace Device
 			var dialog = TopDialog;
 			View root = dialog != null ? (View)dialog.Root : Top.Content;
 			var all = Walk(root).ToList();
-			int id = 0;
-			if (name.StartsWith("#", StringComparison.Ordinal) && int.TryParse(name.Substring(1), out var number))
-				id = number;
-			else
-				id = Env.Resources.FindIdByName(name);
-			var matches = all.Where(v => id != 0 && v.Id == id).ToList();
+			var ids = name.StartsWith("#", StringComparison.Ordinal) && int.TryParse(name.Substring(1), out var number)
+				? new[] { number }
+				: Env.Resources.FindIdsByName(name);
+			var matches = all.Where(v => ids.Contains(v.Id)).ToList();
 			if (matches.Count == 0)
 				matches = all.Where(v => v is TextView t && t.Text == name || v is ImageView i && i.ContentDescription == name).ToList();
 			if (matches.Count == 0)
@@ -465,7 +464,7 @@ namespace Device
 				return;
 			}
 			var activity = Top;
-			if (Env.Focus is AutoCompleteTextView auto && auto.IsPopupShowing)
+			if (Env.Focus is AutoCompleteTextView auto && auto.IsPopupShowing && auto.RootView == activity.Content)
 			{
 				auto.DismissDropDown();
 				return;

@@ -64,7 +64,7 @@ namespace Device
 		/// <summary>Why the last command could not be carried out, or null.</summary>
 		public string LastError { get; private set; }
 
-		/// <summary>Runs one command (see the README of stubs/Device) and returns the screen after it.</summary>
+		/// <summary>Runs one command (stubs/Device/README.md lists them) and returns the screen after it, after "! reason" when it could not be done.</summary>
 		public string Execute(string commandLine)
 		{
 			MainThread.Attach();

@@ -1,6 +1,7 @@
 using System.IO;
 using Device;
 using GalriRo;
+using GalriRo.DataStructures;
 using GalriRo.Repositories;
 using Mono.Data.Sqlite;
 using Xunit;

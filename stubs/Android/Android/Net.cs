@@ -79,6 +79,13 @@ namespace Android.Net.Wifi
 		{
 		}
 
+		/// <summary>A new start of the device: Wi-Fi on and connected.</summary>
+		internal void Reset()
+		{
+			enabled = true;
+			connected = true;
+		}
+
 		public bool IsWifiEnabled { get { return enabled; } }
 
 		public WifiState WifiState { get { return enabled ? WifiState.Enabled : WifiState.Disabled; } }

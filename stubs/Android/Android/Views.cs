@@ -320,6 +320,8 @@ namespace Android.Views
 
 		internal bool HasTouchHandlers { get { return Touch != null; } }
 
+		internal bool HasLongClickHandlers { get { return LongClick != null; } }
+
 		public virtual bool PerformClick()
 		{
 			if (Click == null)
@@ -883,7 +885,7 @@ namespace Android.Views.InputMethods
 		{
 		}
 
-		internal static bool KeyboardShown { get; private set; }
+		internal static bool KeyboardShown { get; set; }
 
 		public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags)
 		{

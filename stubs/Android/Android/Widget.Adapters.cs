@@ -783,6 +783,7 @@ namespace Android.Widget
 		internal override IEnumerable<View> BuildRows(IList<View> oldRows)
 		{
 			var positions = RowPositions;
+			var built = new HashSet<View>();
 			for (int i = 0; i < positions.Count; i++)
 			{
 				var convert = i < oldRows.Count ? oldRows[i] : null;
@@ -802,8 +803,11 @@ namespace Android.Widget
 				rowKinds[row] = isGroup;
 				if (row.ParentGroup != null)
 					row.ParentGroup.RemoveView(row);
+				built.Add(row);
 				yield return row;
 			}
+			foreach (var stale in rowKinds.Keys.Where(v => !built.Contains(v)).ToList())
+				rowKinds.Remove(stale);
 		}
 
 		readonly Dictionary<View, bool> rowKinds = new Dictionary<View, bool>();
@@ -841,7 +845,8 @@ namespace Android.Widget
 		const long PackedChild = unchecked((long)0x8000000000000000L);
 		const long PackedGroupMask = 0x7FFFFFFF00000000L;
 		const long PackedChildMask = 0x00000000FFFFFFFFL;
-		public const long PackedPositionValueNull = 0x00000000FFFFFFFFL;
+		// No row: a value no group or child position packs to.
+		const long PackedPositionValueNull = -1L;
 
 		public static long GetPackedPositionForChild(int groupPosition, int childPosition)
 		{

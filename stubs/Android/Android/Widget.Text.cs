@@ -452,6 +452,94 @@ namespace Android.Widget
 		}
 	}
 
+	/// <summary>Keeps one of its radio buttons checked: checking one unchecks the others.</summary>
+	public class RadioGroup : LinearLayout
+	{
+		bool updating;
+
+		public RadioGroup(Context context) : base(context)
+		{
+			Orientation = Orientation.Vertical;
+		}
+
+		public RadioGroup(Context context, IAttributeSet attrs) : base(context, attrs)
+		{
+			if (XmlAttributes.Of(attrs)?.Android("orientation") != "horizontal")
+				Orientation = Orientation.Vertical;
+			var checkedButton = XmlAttributes.Of(attrs)?.Android("checkedButton");
+			if (checkedButton != null)
+				initialCheck = Env.Resources.ResolveReference(checkedButton);
+		}
+
+		int initialCheck;
+
+		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
+
+		public int CheckedRadioButtonId
+		{
+			get
+			{
+				for (int i = 0; i < ChildCount; i++)
+					if (GetChildAt(i) is RadioButton radio && radio.Checked)
+						return radio.Id;
+				return NoId;
+			}
+		}
+
+		public void Check(int id)
+		{
+			for (int i = 0; i < ChildCount; i++)
+				if (GetChildAt(i) is RadioButton radio && radio.Id == id)
+					radio.Checked = true;
+		}
+
+		public void ClearCheck()
+		{
+			for (int i = 0; i < ChildCount; i++)
+				if (GetChildAt(i) is RadioButton radio)
+					radio.Checked = false;
+		}
+
+		internal override void OnChildAdded(View child)
+		{
+			if (!(child is RadioButton radio))
+				return;
+			radio.CheckedChangedInternal += OnRadioChanged;
+			if (initialCheck != 0 && radio.Id == initialCheck)
+				radio.Checked = true;
+			else if (radio.Checked)
+				OnRadioChanged(radio);
+		}
+
+		void OnRadioChanged(CompoundButton changed)
+		{
+			if (updating || !changed.Checked)
+				return;
+			updating = true;
+			try
+			{
+				for (int i = 0; i < ChildCount; i++)
+					if (GetChildAt(i) is RadioButton radio && radio != changed)
+						radio.Checked = false;
+			}
+			finally
+			{
+				updating = false;
+			}
+			CheckedChange?.Invoke(this, new CheckedChangeEventArgs(changed.Id));
+		}
+
+		public class CheckedChangeEventArgs : EventArgs
+		{
+			public CheckedChangeEventArgs(int checkedId)
+			{
+				CheckedId = checkedId;
+			}
+
+			public int CheckedId { get; }
+		}
+	}
+
 	/// <summary>A text with a check mark, as in the rows of choice lists.</summary>
 	public class CheckedTextView : TextView
 	{

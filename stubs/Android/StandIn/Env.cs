@@ -20,7 +20,25 @@ namespace Android.StandIn
 		public static Assembly AppAssembly { get; private set; }
 
 		/// <summary>The folder of the app assembly, holding Resources/, Assets/ and Properties/.</summary>
-		public static string AppFolder { get { return Path.GetDirectoryName((AppAssembly ?? typeof(Env).Assembly).Location); } }
+		public static string AppFolder
+		{
+			get
+			{
+				// The original location, not a test runner's shadow copy.
+				var assembly = AppAssembly ?? typeof(Env).Assembly;
+				string path;
+				try
+				{
+					path = new Uri(assembly.EscapedCodeBase).LocalPath;
+				}
+				catch (Exception e) when (e is UriFormatException || e is NotSupportedException || e is InvalidOperationException)
+				{
+					path = assembly.Location;
+				}
+				var folder = Path.GetDirectoryName(path);
+				return Directory.Exists(Path.Combine(folder, "Resources")) ? folder : AppDomain.CurrentDomain.BaseDirectory;
+			}
+		}
 
 		public static Application App { get; set; }
 
@@ -64,6 +82,8 @@ namespace Android.StandIn
 			Focus = null;
 			ContextMenu = null;
 			ContextMenuOwner = null;
+			Android.Net.Wifi.WifiManager.Instance.Reset();
+			Android.Views.InputMethods.InputMethodManager.KeyboardShown = false;
 			MainThread.Reset();
 		}
 

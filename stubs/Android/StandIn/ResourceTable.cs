@@ -154,13 +154,12 @@ namespace Android.StandIn
 			return AppId(kind, name);
 		}
 
-		/// <summary>An id name typed on the device: the app's id, or a framework id.</summary>
-		public int FindIdByName(string name)
+		/// <summary>The ids an id name typed on the device may mean: the app's and the framework's.</summary>
+		public int[] FindIdsByName(string name)
 		{
 			if (name.StartsWith("android:", StringComparison.Ordinal))
-				return Framework.Id("id", name.Substring("android:".Length));
-			int id = AppId("id", name);
-			return id != 0 ? id : Framework.Id("id", name);
+				return new[] { Framework.Id("id", name.Substring("android:".Length)) }.Where(i => i != 0).ToArray();
+			return new[] { AppId("id", name), Framework.Id("id", name) }.Where(i => i != 0).ToArray();
 		}
 
 		public string GetString(int id)
