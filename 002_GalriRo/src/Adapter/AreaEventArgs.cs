@@ -11,7 +11,6 @@ using log4net;
 using Object = Java.Lang.Object;
 
 using GalriRo.DataStructures;
-using Peltator.Android.Database;
 using Android.Database;
 
 namespace GalriRo.Adapter

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GalriRo.DataStructures;
-using Plugin.Permissions;
 using GalriRo.MibelioIsWorking;
 
 namespace GalriRo.MibelioIsWorking
