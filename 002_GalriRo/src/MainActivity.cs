@@ -6,6 +6,7 @@ using Android.Views;
 using Android.Widget;
 using GalriRo.DASServer;
 using GalriRo.DataStructures;
+using GalriRo.Views;
 using Peltator.Android;
 
 namespace GalriRo
@@ -36,7 +37,10 @@ namespace GalriRo
         private void ShowHub()
         {
             SetContentView(Resource.Layout.Main);
-            Title = GetString(Resource.String.HauptansichtUeberschrift);
+            // Without a valid stored licence the title marks the test version.
+            Title = GetString(new LicenceActivator().IsLicenceValid()
+                ? Resource.String.HauptansichtUeberschrift
+                : Resource.String.HauptansichtUeberschriftTestversion);
         }
 
         private void ShowError(string error)

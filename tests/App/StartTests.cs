@@ -40,7 +40,21 @@ namespace GalriRo.Tests.App
 
             Assert.Contains("imageButton1", screen);
             Assert.Contains("Buchung", screen);
+            Assert.Contains("Testversion", screen);
+            Assert.Empty(host.Crashes);
             Assert.Equal("2.4.0", Version());
+        }
+
+        [Fact]
+        public void DatabaseThatCannotBeOpenedShowsTheError()
+        {
+            var folder = NewDataFolder();
+            // A folder where the database file belongs cannot be opened as a database.
+            Directory.CreateDirectory(Path.Combine(folder, "data", "galriro.galriro", "files", "galriro.db"));
+
+            var screen = new Host(folder).Execute("wait");
+
+            Assert.Contains("dialog \"Fehler\"", screen);
         }
 
         [Fact]
