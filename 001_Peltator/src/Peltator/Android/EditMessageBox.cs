@@ -410,10 +410,9 @@ namespace Peltator.Android
 						RaiseEvent(context, new EditResult(tv.Text, MessageBoxResult.OK));
 					else
 						RaiseEvent(context, new EditResult(tv.Text, MessageBoxResult.Yes));
-					// Cancel() closes the dialog after the result has been raised. It goes through
-					// the dialog's cancel path, so the CancelEvent handler attached in the
-					// constructor runs as well.
-					m_BaseDialog.Cancel();
+					// Dismiss() closes the dialog after the result has been raised. Unlike Cancel() it
+					// does not go through the CancelEvent handler, which would raise a second result.
+					m_BaseDialog.Dismiss();
 				}
 			};
 			// Each time the field gains focus, the cursor moves to the end of the existing text,

@@ -69,8 +69,7 @@ namespace Peltator.Android.Adapter
 
         void CheckboxAdapter_IndexCheckChanged(object sender, IndexEventArgs e)
         {
-            IndexCheckBox box = m_Boxes.First(r => sender.GetHashCode() == r.GetHashCode());
-            // The item is found through e.Index, not through the matched box.
+            // The item is found through e.Index; slots of boxes not yet created may be null.
             m_items[e.Index].CheckedValue = e.CheckState;
         }
 
