@@ -42,6 +42,7 @@ namespace GalriRo.Tests.App
             Assert.Contains("Buchung", screen);
             Assert.Contains("Testversion", screen);
             Assert.Empty(host.Crashes);
+            Assert.Same(host.CurrentActivity, Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity);
             Assert.Equal("2.4.0", Version());
         }
 

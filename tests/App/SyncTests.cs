@@ -16,18 +16,9 @@ namespace GalriRo.Tests.App
     /// </summary>
     public class SyncTests
     {
-        static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
         static int StartServer(string uploads)
         {
-            var port = FreePort();
+            var port = LocalPort.Free();
             var data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
             new Thread(() => DasServer.Program.Main(new[] { port.ToString(), "7", "geheim", data, uploads })) { IsBackground = true }.Start();
             for (var tries = 0; tries < 50; tries++)
@@ -80,7 +71,7 @@ namespace GalriRo.Tests.App
         public void SyncThatCannotStartShowsWhy(string fault, string message)
         {
             var port = fault == "no settings" ? 0
-                : fault == "stopped server" ? FreePort()
+                : fault == "stopped server" ? LocalPort.Free()
                 : StartServer(Path.Combine(Path.GetTempPath(), "das-" + Path.GetRandomFileName()));
             var host = StartApp(port, fault == "wrong password" ? "falsch" : "geheim");
 

@@ -19,15 +19,6 @@ namespace GalriRo.Tests.Data
     /// </summary>
     public class ExportTests
     {
-        static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         /// <summary>
         /// A device booking with two employees and a harvest, and a device planting on imported
         /// master data.
@@ -60,7 +51,7 @@ namespace GalriRo.Tests.Data
         {
             DataTestDatabase.Create();
             DeviceData();
-            var port = FreePort();
+            var port = LocalPort.Free();
             var server = new HttpListener();
             server.Prefixes.Add("http://127.0.0.1:" + port + "/");
             server.Start();
@@ -96,7 +87,7 @@ namespace GalriRo.Tests.Data
             DeviceData();
             var errors = new List<Exception>();
 
-            var exported = NewExporter(FreePort(), errors).StartExport();
+            var exported = NewExporter(LocalPort.Free(), errors).StartExport();
 
             Assert.False(exported);
             Assert.IsType<WebException>(Assert.Single(errors));

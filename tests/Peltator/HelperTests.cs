@@ -71,15 +71,6 @@ namespace GalriRo.Tests.Peltator
             Assert.Equal(new byte[4], "1.2.3".ToByteIP());
         }
 
-        static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
         [Fact]
         public void L9_SocketHelpersOnLoopback()
         {
@@ -99,7 +90,7 @@ namespace GalriRo.Tests.Peltator
                 Assert.False(client.Connected);
             }
             finally { listener.Stop(); }
-            Assert.Null(SocketHelpers.CreateTcpClient("127.0.0.1", FreePort()));
+            Assert.Null(SocketHelpers.CreateTcpClient("127.0.0.1", LocalPort.Free()));
         }
 
         /// <summary>
@@ -107,7 +98,7 @@ namespace GalriRo.Tests.Peltator
         /// </summary>
         static HttpListener StartHost(out int port)
         {
-            port = FreePort();
+            port = LocalPort.Free();
             var listener = new HttpListener { AuthenticationSchemes = AuthenticationSchemes.Basic };
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
@@ -149,7 +140,7 @@ namespace GalriRo.Tests.Peltator
                     new PseudoPing("127.0.0.1") { Port = port, User = "dev", Password = "wrong" }.Send());
             }
             finally { host.Close(); }
-            Assert.Equal(PseudoPingResult.NotReachalbe, new PseudoPing("127.0.0.1") { Port = FreePort() }.Send());
+            Assert.Equal(PseudoPingResult.NotReachalbe, new PseudoPing("127.0.0.1") { Port = LocalPort.Free() }.Send());
 
             var silent = new TcpListener(IPAddress.Loopback, 0);
             silent.Start();
