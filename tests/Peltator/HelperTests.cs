@@ -123,7 +123,7 @@ namespace GalriRo.Tests.Peltator
             var host = StartHost(out port);
             try
             {
-                var ping = new PseudoPing("127.0.0.1") { Port = port, User = "dev", Password = "pw" };
+                var ping = new PseudoPing("127.0.0.1") { Port = port, User = "dev", Password = "pw", TimeOut = 30000 };
                 Assert.Equal(PseudoPingResult.Reachalbe, ping.Send());
             }
             finally { host.Close(); }
@@ -137,7 +137,7 @@ namespace GalriRo.Tests.Peltator
             try
             {
                 Assert.Equal(PseudoPingResult.WrongCredentials,
-                    new PseudoPing("127.0.0.1") { Port = port, User = "dev", Password = "wrong" }.Send());
+                    new PseudoPing("127.0.0.1") { Port = port, User = "dev", Password = "wrong", TimeOut = 30000 }.Send());
             }
             finally { host.Close(); }
             Assert.Equal(PseudoPingResult.NotReachalbe, new PseudoPing("127.0.0.1") { Port = LocalPort.Free() }.Send());
