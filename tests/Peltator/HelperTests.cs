@@ -99,17 +99,19 @@ namespace GalriRo.Tests.Peltator
         static HttpListener StartHost(out int port)
         {
             port = LocalPort.Free();
-            var listener = new HttpListener { AuthenticationSchemes = AuthenticationSchemes.Basic };
+            var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
+            var expected = "Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("dev:pw"));
             new Thread(() =>
             {
                 while (listener.IsListening)
                 {
                     HttpListenerContext context;
                     try { context = listener.GetContext(); } catch (Exception) { return; }
-                    var identity = (HttpListenerBasicIdentity)context.User.Identity;
-                    context.Response.StatusCode = identity.Name == "dev" && identity.Password == "pw" ? 200 : 401;
+                    var authorized = context.Request.Headers["Authorization"] == expected;
+                    context.Response.StatusCode = authorized ? 200 : 401;
+                    if (!authorized) context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"test\"");
                     context.Response.Close();
                 }
             }) { IsBackground = true }.Start();
