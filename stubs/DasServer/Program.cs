@@ -9,9 +9,10 @@ namespace DasServer
 {
 	/// <summary>
 	/// Usage: DasServer.exe port deviceNumber password [dataFolder] [uploadsFolder]
-	/// GET /Mibelio/ answers 200, GET /mibelio/&lt;name&gt; returns dataFolder/&lt;name&gt;.xml (404 when
-	/// missing), POST /upload/&lt;file&gt; stores the body in uploadsFolder. Every request needs Basic
-	/// authentication with the device number and password; without it the answer is a 401 challenge.
+	/// GET /Mibelio/ answers 200, GET /mibelio/&lt;name&gt; returns dataFolder/&lt;name&gt;.xml or the report
+	/// dataFolder/&lt;name&gt; (404 when missing), POST /upload/&lt;file&gt; stores the body in uploadsFolder.
+	/// Every request needs Basic authentication with the device number and password; without it the
+	/// answer is a 401 challenge.
 	/// </summary>
 	public static class Program
 	{
@@ -86,20 +87,22 @@ namespace DasServer
 			catch (FormatException) { return false; }
 		}
 
-		/// <summary>Looks the name up in the data folder without regard to case.</summary>
+		/// <summary>Looks the name up in the data folder without regard to case: an import file without
+		/// its ".xml", any other file (a report) by its whole name.</summary>
 		static int SendFile(HttpListenerResponse response, string name)
 		{
 			if (name.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
 				name = name.Substring(0, name.Length - 4);
 			string file = Directory.Exists(_dataFolder) && name.IndexOfAny(new[] { '/', '\\' }) < 0
-				? Directory.GetFiles(_dataFolder, "*.xml").FirstOrDefault(f =>
-					string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase))
+				? Directory.GetFiles(_dataFolder).FirstOrDefault(f => f.EndsWith(".xml", StringComparison.OrdinalIgnoreCase)
+					? string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase)
+					: string.Equals(Path.GetFileName(f), name, StringComparison.OrdinalIgnoreCase))
 				: null;
 			if (file == null)
 				return Reply(response, 404, "Not found");
 			byte[] body = File.ReadAllBytes(file);
 			response.StatusCode = 200;
-			response.ContentType = "text/xml; charset=utf-8";
+			response.ContentType = file.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase) ? "application/pdf" : "text/xml; charset=utf-8";
 			response.ContentLength64 = body.Length;
 			response.OutputStream.Write(body, 0, body.Length);
 			return 200;

@@ -25,10 +25,11 @@ namespace Android.StandIn
 			get { return thread == null || thread == Thread.CurrentThread; }
 		}
 
-		/// <summary>Makes the calling thread the UI thread.</summary>
+		/// <summary>Makes the calling thread the UI thread; its SynchronizationContext posts to the queue, as on a device.</summary>
 		public static void Attach()
 		{
 			thread = Thread.CurrentThread;
+			SynchronizationContext.SetSynchronizationContext(UiContext.Instance);
 		}
 
 		/// <summary>Starts afresh for a new host: drops queued work and notes the threads that are not the app's.</summary>
@@ -117,6 +118,21 @@ namespace Android.StandIn
 					if (queue.Count == 0)
 						Monitor.Wait(gate, 20);
 				}
+			}
+		}
+
+		sealed class UiContext : SynchronizationContext
+		{
+			public static readonly UiContext Instance = new UiContext();
+
+			public override void Post(SendOrPostCallback d, object state)
+			{
+				MainThread.Post(() => d(state));
+			}
+
+			public override SynchronizationContext CreateCopy()
+			{
+				return this;
 			}
 		}
 
