@@ -41,6 +41,7 @@ namespace GalriRo
             Title = GetString(new LicenceActivator().IsLicenceValid()
                 ? Resource.String.HauptansichtUeberschrift
                 : Resource.String.HauptansichtUeberschriftTestversion);
+            FindViewById(Resource.Id.imageButton4).Click += (s, e) => StartActivity(typeof(MibelioIsReportingReportListView));
         }
 
         private void ShowError(string error)

@@ -202,6 +202,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00e8
 			public const int Delete = 2131362024;
 			
+			// aapt resource value: 0x7f0a0c01
+			public const int EinstellungenWithHelpMenu_MenuItemHilfe = 2131364865;
+			
 			// aapt resource value: 0x7f0a00f1
 			public const int Info = 2131362033;
 			
@@ -234,6 +237,33 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a00a4
 			public const int autoCompleteSets = 2131361956;
+			
+			// aapt resource value: 0x7f0a0c09
+			public const int berichtHeaderGueltigBis = 2131364873;
+			
+			// aapt resource value: 0x7f0a0c08
+			public const int berichtHeaderGueltigVon = 2131364872;
+			
+			// aapt resource value: 0x7f0a0c02
+			public const int berichtHeaderKulturart = 2131364866;
+			
+			// aapt resource value: 0x7f0a0c04
+			public const int berichtHeaderParzellenname = 2131364868;
+			
+			// aapt resource value: 0x7f0a0c03
+			public const int berichtHeaderQSGroesse = 2131364867;
+			
+			// aapt resource value: 0x7f0a0c05
+			public const int berichtHeaderQSNummer = 2131364869;
+			
+			// aapt resource value: 0x7f0a0c06
+			public const int berichtHeaderSatzbezeichnung = 2131364870;
+			
+			// aapt resource value: 0x7f0a0c07
+			public const int berichtHeaderSorte = 2131364871;
+			
+			// aapt resource value: 0x7f0a0c0a
+			public const int berichteListView = 2131364874;
 			
 			// aapt resource value: 0x7f0a0005
 			public const int btnBack = 2131361797;
@@ -805,6 +835,30 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a0032
 			public const int tv_MengeHa = 2131361842;
 			
+			// aapt resource value: 0x7f0a0c12
+			public const int txt_exportedFiles_listView_gueltigBisDatum = 2131364882;
+			
+			// aapt resource value: 0x7f0a0c11
+			public const int txt_exportedFiles_listView_gueltigVonDatum = 2131364881;
+			
+			// aapt resource value: 0x7f0a0c0b
+			public const int txt_exportedFiles_listView_kulturArt = 2131364875;
+			
+			// aapt resource value: 0x7f0a0c0d
+			public const int txt_exportedFiles_listView_parzelle = 2131364877;
+			
+			// aapt resource value: 0x7f0a0c0c
+			public const int txt_exportedFiles_listView_qsGroesse = 2131364876;
+			
+			// aapt resource value: 0x7f0a0c0e
+			public const int txt_exportedFiles_listView_qsNummer = 2131364878;
+			
+			// aapt resource value: 0x7f0a0c0f
+			public const int txt_exportedFiles_listView_satzbez = 2131364879;
+			
+			// aapt resource value: 0x7f0a0c10
+			public const int txt_exportedFiles_listView_sorte = 2131364880;
+			
 			// aapt resource value: 0x7f0a0008
 			public const int widget02 = 2131361800;
 			
@@ -918,6 +972,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f030008
 			public const int ExpandableListChild = 2130903048;
 			
+			// aapt resource value: 0x7f030c01
+			public const int ExportedFilesView_ListView_Entry = 2130906113;
+			
 			// aapt resource value: 0x7f030009
 			public const int Fertilization = 2130903049;
 			
@@ -941,6 +998,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f030010
 			public const int Main = 2130903056;
+			
+			// aapt resource value: 0x7f030c02
+			public const int MibelioBerichtetKulturAuswahl = 2130906114;
 			
 			// aapt resource value: 0x7f030011
 			public const int MitarbeiterMaschine = 2130903057;
@@ -1002,6 +1062,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f090001
 			public const int Berichte_Option_Menu = 2131296257;
+			
+			// aapt resource value: 0x7f090c01
+			public const int EinstellungenWithHelpMenuLayout = 2131299329;
 			
 			// aapt resource value: 0x7f090002
 			public const int MainMenu = 2131296258;
