@@ -100,6 +100,16 @@ namespace GalriRo
                 Synchronize();
                 return true;
             }
+            if (item.ItemId == Resource.Id.AppEinstellungen)
+            {
+                StartActivity(typeof(SettingsActivity));
+                return true;
+            }
+            if (item.ItemId == Resource.Id.Info)
+            {
+                StartActivity(typeof(InfoActivity));
+                return true;
+            }
             return base.OnOptionsItemSelected(item);
         }
     }

@@ -196,6 +196,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a007d
 			public const int Berichte = 2131361917;
 			
+			// aapt resource value: 0x7f0a0700
+			public const int ButtonActivation = 2131363584;
+			
 			// aapt resource value: 0x7f0a00ea
 			public const int Datum = 2131362026;
 			
@@ -231,6 +234,24 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a003d
 			public const int TableLayoutEx1 = 2131361853;
+			
+			// aapt resource value: 0x7f0a0701
+			public const int TextViewActivation = 2131363585;
+			
+			// aapt resource value: 0x7f0a0702
+			public const int TextViewBuild = 2131363586;
+			
+			// aapt resource value: 0x7f0a0703
+			public const int TextViewElse = 2131363587;
+			
+			// aapt resource value: 0x7f0a0704
+			public const int TextViewName = 2131363588;
+			
+			// aapt resource value: 0x7f0a0705
+			public const int TextViewVersionCode = 2131363589;
+			
+			// aapt resource value: 0x7f0a0706
+			public const int TextViewVersionName = 2131363590;
 			
 			// aapt resource value: 0x7f0a00a4
 			public const int autoCompleteSets = 2131361956;
@@ -286,8 +307,14 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00d6
 			public const int buttonRemovePlantsProtector = 2131362006;
 			
+			// aapt resource value: 0x7f0a0707
+			public const int buttonSave = 2131363591;
+			
 			// aapt resource value: 0x7f0a0031
 			public const int buttonSelectCulture = 2131361841;
+			
+			// aapt resource value: 0x7f0a0708
+			public const int buttonTest = 2131363592;
 			
 			// aapt resource value: 0x7f0a0039
 			public const int col1 = 2131361849;
@@ -324,6 +351,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a0086
 			public const int editTextDatum = 2131361926;
+			
+			// aapt resource value: 0x7f0a0709
+			public const int editTextDeviceNumber = 2131363593;
 			
 			// aapt resource value: 0x7f0a008e
 			public const int editTextDuengungBezeichnung = 2131361934;
@@ -370,6 +400,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a008a
 			public const int editTextMitarbeiter = 2131361930;
 			
+			// aapt resource value: 0x7f0a070a
+			public const int editTextPassword = 2131363594;
+			
 			// aapt resource value: 0x7f0a0099
 			public const int editTextPflanzenschutzBenutzerindikationGesamtmenge = 2131361945;
 			
@@ -402,6 +435,12 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a00a8
 			public const int editTextPlot = 2131361960;
+			
+			// aapt resource value: 0x7f0a070b
+			public const int editTextPort = 2131363595;
+			
+			// aapt resource value: 0x7f0a070c
+			public const int editTextServer = 2131363596;
 			
 			// aapt resource value: 0x7f0a00ca
 			public const int editTextSetNumber = 2131361994;
@@ -915,6 +954,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f030007
 			public const int CustomDialogMenge = 2130903047;
 			
+			// aapt resource value: 0x7f030700
+			public const int Einstellungen = 2130904832;
+			
 			// aapt resource value: 0x7f030008
 			public const int ExpandableListChild = 2130903048;
 			
@@ -938,6 +980,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f03000f
 			public const int Info = 2130903055;
+			
+			// aapt resource value: 0x7f030701
+			public const int LayoutInfo = 2130904833;
 			
 			// aapt resource value: 0x7f030010
 			public const int Main = 2130903056;
@@ -1022,8 +1067,14 @@ namespace GalriRo {
 		
 		public class String {
 			
+			// aapt resource value: 0x7f040700
+			public const int Activation = 2130970368;
+			
 			// aapt resource value: 0x7f0400ca
 			public const int Activation_Header = 2130968778;
+			
+			// aapt resource value: 0x7f040701
+			public const int Activation_InvalidLicence = 2130970369;
 			
 			// aapt resource value: 0x7f040073
 			public const int AddEmployee = 2130968691;
@@ -1085,11 +1136,17 @@ namespace GalriRo {
 			// aapt resource value: 0x7f040010
 			public const int BuchungsUeber_Titel = 2130968592;
 			
+			// aapt resource value: 0x7f040702
+			public const int BusinessIsBeingSaved = 2130970370;
+			
 			// aapt resource value: 0x7f040022
 			public const int Cancel = 2130968610;
 			
 			// aapt resource value: 0x7f040017
 			public const int CancelBooking = 2130968599;
+			
+			// aapt resource value: 0x7f040703
+			public const int CancelString = 2130970371;
 			
 			// aapt resource value: 0x7f04004b
 			public const int CantSaveSettings = 2130968651;
@@ -1099,6 +1156,12 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0400ba
 			public const int ChronicalTitle = 2130968762;
+			
+			// aapt resource value: 0x7f040704
+			public const int CnnTest_MessageBox_Message = 2130970372;
+			
+			// aapt resource value: 0x7f040705
+			public const int CnnTest_MessageBox_Title = 2130970373;
 			
 			// aapt resource value: 0x7f040058
 			public const int Col_MGe = 2130968664;
@@ -1114,6 +1177,12 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f04005f
 			public const int Col_benIndi = 2130968671;
+			
+			// aapt resource value: 0x7f040706
+			public const int Core_Message_Test = 2130970374;
+			
+			// aapt resource value: 0x7f040707
+			public const int Core_Title_Test = 2130970375;
 			
 			// aapt resource value: 0x7f04001e
 			public const int Day = 2130968606;
@@ -1183,6 +1252,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f04003d
 			public const int FalschEJahr = 2130968637;
+			
+			// aapt resource value: 0x7f040708
+			public const int Fehler_Einstellungen_nicht_gueltig = 2130970376;
 			
 			// aapt resource value: 0x7f04008f
 			public const int FertilizersWithoutAmountAdded = 2130968719;
@@ -1280,6 +1352,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f040021
 			public const int OK = 2130968609;
 			
+			// aapt resource value: 0x7f040709
+			public const int OkString = 2130970377;
+			
 			// aapt resource value: 0x7f0400aa
 			public const int OptionalSatzNr = 2130968746;
 			
@@ -1372,6 +1447,12 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0400bf
 			public const int Syncing = 2130968767;
+			
+			// aapt resource value: 0x7f04070a
+			public const int TestNegativ_Text = 2130970378;
+			
+			// aapt resource value: 0x7f04070b
+			public const int TestNegativ_Titel = 2130970379;
 			
 			// aapt resource value: 0x7f04001f
 			public const int ThemeFarb = 2130968607;

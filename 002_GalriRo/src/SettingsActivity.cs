@@ -4,7 +4,6 @@ using Android.Widget;
 using Android.Content.PM;
 using Android.Text;
 using Peltator.Android;
-using Peltator.Android.Track;
 using Log = Android.Util.Log;
 
 namespace GalriRo

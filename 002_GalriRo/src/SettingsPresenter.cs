@@ -101,7 +101,10 @@ namespace GalriRo
             // The test runs synchronously on the calling thread after the dialog is shown, and can
             // block for up to the 5000 ms timeout.
             _view.ShowTestDialog();
-            TestSettings();
+            // A port or server the address cannot be built from fails the test too, instead of
+            // ending the app behind the progress dialog that only a test result closes.
+            try { TestSettings(); }
+            catch (Exception) { _view.ShowFailedTestDialog(); }
         }
 
         private void SaveSettings()
