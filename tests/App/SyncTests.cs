@@ -38,7 +38,7 @@ namespace GalriRo.Tests.App
             return host;
         }
 
-        static long Count(string table)
+        internal static long Count(string table)
         {
             using (var connection = new SqliteConnection("Data Source=" + GlobalSettings.Instance.DatabasePath))
             {
