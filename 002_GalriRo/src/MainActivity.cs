@@ -28,6 +28,8 @@ namespace GalriRo
             GlobalSettings.Instance.ExternalStorage = Path.Combine(Environment.ExternalStorageDirectory.AbsolutePath, "GalriRo");
             GlobalSettings.Instance.NumberFormat = System.Globalization.CultureInfo.InvariantCulture;
             GlobalSettings.Instance.TextAppearanceLarge = new ResourceValues(this).GetTextAppearanceLarge();
+            // The planting presenter logs through log4net into the app's storage.
+            Logging.Logger.InitializeLogger(log4net.Core.Level.Info, Path.Combine(FilesDir.AbsolutePath, "galriro.log"));
 
             DataProvider.InitializeDataprovider(
                 (success, error) => RunOnUiThread(() => ShowError(error)),

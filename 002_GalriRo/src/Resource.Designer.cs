@@ -214,6 +214,54 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00f0
 			public const int MibelioBerichtetAktualisieren = 2131362032;
 			
+			// aapt resource value: 0x7f0a0a00
+			public const int MibelioIsPlantingMaster_Button_Cancel = 2131364352;
+			
+			// aapt resource value: 0x7f0a0a01
+			public const int MibelioIsPlantingMaster_Button_Next = 2131364353;
+			
+			// aapt resource value: 0x7f0a0a02
+			public const int MibelioIsPlanting_Button_Berechnen = 2131364354;
+			
+			// aapt resource value: 0x7f0a0a03
+			public const int MibelioIsPlanting_EditText_Aufwand = 2131364355;
+			
+			// aapt resource value: 0x7f0a0a04
+			public const int MibelioIsPlanting_EditText_AufwandProHa = 2131364356;
+			
+			// aapt resource value: 0x7f0a0a05
+			public const int MibelioIsPlanting_EditText_EditText_Flaeche = 2131364357;
+			
+			// aapt resource value: 0x7f0a0a06
+			public const int MibelioIsPlanting_EditText_GueltigAm = 2131364358;
+			
+			// aapt resource value: 0x7f0a0a07
+			public const int MibelioIsPlanting_EditText_Ordnungsnummer = 2131364359;
+			
+			// aapt resource value: 0x7f0a0a08
+			public const int MibelioIsPlanting_EditText_Parzelle = 2131364360;
+			
+			// aapt resource value: 0x7f0a0a09
+			public const int MibelioIsPlanting_RadioButton_Aufwand = 2131364361;
+			
+			// aapt resource value: 0x7f0a0a0a
+			public const int MibelioIsPlanting_RadioButton_AufwandProHa = 2131364362;
+			
+			// aapt resource value: 0x7f0a0a0b
+			public const int MibelioIsPlanting_RadioButton_Flaeche = 2131364363;
+			
+			// aapt resource value: 0x7f0a0a0c
+			public const int MibelioIsPlanting_Spinner_Arbeitsverfahren = 2131364364;
+			
+			// aapt resource value: 0x7f0a0a0d
+			public const int MibelioIsPlanting_Spinner_Kultur = 2131364365;
+			
+			// aapt resource value: 0x7f0a0a0e
+			public const int MibelioIsPlanting_Spinner_Sorte = 2131364366;
+			
+			// aapt resource value: 0x7f0a0a0f
+			public const int MibelioIsPlanting_TextView_Flaeche = 2131364367;
+			
 			// aapt resource value: 0x7f0a00eb
 			public const int Satz = 2131362027;
 			
@@ -966,6 +1014,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f030018
 			public const int MibelioIsReportingSetsView = 2130903064;
 			
+			// aapt resource value: 0x7f030a00
+			public const int MibelioIsPlanting = 2130905600;
+			
 			// aapt resource value: 0x7f030019
 			public const int Planting = 2130903065;
 			
@@ -1430,6 +1481,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f040025
 			public const int buchung = 2130968613;
 			
+			// aapt resource value: 0x7f040a00
+			public const int cancelMessage = 2130971136;
+			
 			// aapt resource value: 0x7f040038
 			public const int datum = 2130968632;
 			
@@ -1450,6 +1504,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0400ae
 			public const int dialog_warning_title = 2130968750;
+			
+			// aapt resource value: 0x7f040a01
+			public const int divizionByZeroMessage = 2130971137;
 			
 			// aapt resource value: 0x7f04002f
 			public const int dueng = 2130968623;
@@ -1621,6 +1678,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0400b4
 			public const int theme_dialog = 2130968756;
+			
+			// aapt resource value: 0x7f040a02
+			public const int toBigAmountMessage = 2130971138;
 			
 			// aapt resource value: 0x7f040037
 			public const int weiter = 2130968631;
