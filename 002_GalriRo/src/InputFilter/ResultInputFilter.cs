@@ -1,0 +1,21 @@
+using Android.Text;
+using Java.Lang;
+
+namespace GalriRo.InputFilter
+{
+    /// <summary>
+    /// An input filter that judges the text an edit would leave in the field: the edit is taken
+    /// as it is when that text is accepted, else nothing is inserted.
+    /// </summary>
+    public abstract class ResultInputFilter : Java.Lang.Object, IInputFilter
+    {
+        public ICharSequence FilterFormatted(ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend)
+        {
+            var text = dest.ToString();
+            var result = text.Substring(0, dstart) + source.SubSequenceFormatted(start, end) + text.Substring(dend);
+            return Accepts(result) ? null : new Java.Lang.String(string.Empty);
+        }
+
+        protected abstract bool Accepts(string result);
+    }
+}
