@@ -39,6 +39,7 @@ namespace GalriRo
         private void ShowHub()
         {
             SetContentView(Resource.Layout.Main);
+            FindViewById(Resource.Id.imageButton2).Click += (s, e) => StartActivity(typeof(MibelioIsPlantingActivity));
             // Without a valid stored licence the title marks the test version.
             Title = GetString(new LicenceActivator().IsLicenceValid()
                 ? Resource.String.HauptansichtUeberschrift

@@ -323,7 +323,8 @@ namespace GalriRo
 			_selectedPlantingEmployees =
 				selectedEmployeesHours.Select((hours, index) => new PflanzungMitarbeiter
 				{
-					Stunden = float.Parse(hours),
+					// The hours are NumberFormat text (e.g. "7.5"), so they are read with it too.
+					Stunden = float.Parse(hours, _numberFormat),
 					MitarbeiterId = _selectedEmployees[index].Id
 				}).ToList();
 
@@ -348,7 +349,8 @@ namespace GalriRo
 			_selectedPlantingMachines =
 				selectedMachinesHours.Select((hours, index) => new PflanzungMaschine
 				{
-					Stunden = float.Parse(hours),
+					// Read with NumberFormat, as they were written.
+					Stunden = float.Parse(hours, _numberFormat),
 					MaschineId = _selectedMachines[index].Id
 				}).ToList();
 

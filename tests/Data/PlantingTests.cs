@@ -12,7 +12,7 @@ namespace GalriRo.Tests.Data
     /// </summary>
     public class PlantingTests
     {
-        static void MasterData()
+        internal static void MasterData()
         {
             new SQLitePCLParzellenRepository().Save(new List<IBaseEntity> { new Parzelle { Id = 1, Nummer = 1, Bezeichnung = "A1", Flaeche = 2 } });
             new SQLiteIPCLSortenRepository().Save(new List<IBaseEntity> { new Sorte { Id = 2, KulturartId = 3, Nummer = 2, Bezeichnung = "Elsanta" } });
