@@ -502,7 +502,7 @@ namespace GalriRo
 
 		/// <summary>
 		/// Returns true only when a plot is chosen, the inputs pass the state's checks and a result
-		/// was written back. Missing or zero inputs come out as false, not as an error.
+		/// was written back. Missing inputs come out as false; a zero divisor also shows its message.
 		/// </summary>
 		private bool Calculate()
 		{
@@ -532,6 +532,7 @@ namespace GalriRo
 			}
 			catch (DivideByZeroException)
 			{
+				_view.ShowDivideByZeroMessage();
 				return false;
 			}
 			catch (ArgumentException)

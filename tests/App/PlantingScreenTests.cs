@@ -102,6 +102,7 @@ namespace GalriRo.Tests.App
         [InlineData(null, "", "2500", "3", "Die Fläche ist größer als die Fläche der Parzelle.")]
         [InlineData("Flaeche", "1000", "400", "", "Die Fläche ist größer als die Fläche der Parzelle.")]
         [InlineData(null, "", "2500", "", null)]
+        [InlineData("Flaeche", "1000", "0", "", "Fläche und Menge pro ha dürfen nicht 0 sein.")]
         public void AreaLargerThanThePlotOrAMissingValueComputesNothing(string computed, string amount, string amountPerHa, string area, string message)
         {
             var host = OpenPlantingWithPlot();
