@@ -152,13 +152,47 @@ namespace GalriRo.Tests.Peltator
 
             var outset = new LGeoMultiPolygon();
             Assert.True(LGeoBerechnungen.OutsetPolygon(ref outset, square, 10));
-            Assert.InRange(Area(outset), 14200, 14400);
+            Assert.InRange(Area(outset), 14390, 14450);
+            for (int corner = 0; corner < 4; corner++)
+            {
+                // 7 m diagonally off each corner lies inside its rounded join.
+                double x, y;
+                LGeoGradBerechnungen.KoordinatePlusOffset(square.Coordinates[corner].X, square.Coordinates[corner].Y, (225 + 90 * corner) % 360, 7, out x, out y);
+                Assert.True(outset.Polygons.Cast<LGeoPolygon>().Any(p => LGeoBerechnungen.PointInPolygon(p.Coordinates, x, y)), "corner " + corner);
+            }
 
             var buffer = new LGeoMultiPolygon();
             var line = new LGeoCoordinateVector();
             line.AddRange(new[] { square.Coordinates[0], square.Coordinates[1] });
             Assert.True(LGeoBerechnungen.BufferLine(ref buffer, line, 10, LGeoExtensions.LGeoBufferDirection.bufferLeft));
             Assert.Equal(1000, Area(buffer), 20.0);
+        }
+
+        /// <summary>A clockwise L-shaped field (metres east, north of 10°E 50°N), its ring started at corner start.</summary>
+        static LGeoPolygon LField(int start)
+        {
+            double[] metres = { 0, 0, 0, 200, 100, 200, 100, 100, 200, 100, 200, 0 };
+            var corners = Enumerable.Range(0, 7).Select(i => (start + i) % 6).Select(i =>
+            {
+                double nx, ny, x, y;
+                LGeoGradBerechnungen.KoordinatePlusOffset(10, 50, 0, metres[2 * i + 1], out nx, out ny);
+                LGeoGradBerechnungen.KoordinatePlusOffset(nx, ny, 90, metres[2 * i], out x, out y);
+                return C(x, y);
+            });
+            return new LGeoPolygon(corners.ToArray());
+        }
+
+        [Fact]
+        public void L4_InsetJoinsTheLastCornerFromAnyStart()
+        {
+            // From corner 4 the ring ends at the inner corner (100, 100), whose join the closing edge's second pass makes.
+            var areas = new[] { 0, 4 }.Select(start =>
+            {
+                var inset = new LGeoMultiPolygon();
+                Assert.True(LGeoBerechnungen.InsetPolygon(ref inset, LField(start), 10));
+                return Area(inset);
+            }).ToArray();
+            Assert.Equal(areas[0], areas[1], 1.0);
         }
 
         static GpcWrapper.Polygon Gpc(params double[] xy)

@@ -267,10 +267,11 @@ namespace Peltator.Api.LGeo {
                 bufferDirection = (srcOrientation == LGeoExtensions.PolygonOrientation.orientationClockwise) ? LGeoExtensions.LGeoBufferDirection.bufferRight : LGeoExtensions.LGeoBufferDirection.bufferLeft;
             }
 
-            // Get the number of Points 
+            // Get the number of Points: a closed ring walks its closing edge twice, before the loop
+            // and again as the loop's last edge, because that second pass joins its last corner.
             if ((srcPolygon.Coordinates[0].X == srcPolygon.Coordinates[srcPolygon.Coordinates.Count - 1].X) &&
                 (srcPolygon.Coordinates[0].Y == srcPolygon.Coordinates[srcPolygon.Coordinates.Count - 1].Y)) {
-                nNumPoints = srcPolygon.Coordinates.Count;
+                nNumPoints = srcPolygon.Coordinates.Count + 1;
                 nIndex1 = srcPolygon.Coordinates.Count - 2;
                 nIndex2 = 0;
             } else {
@@ -399,6 +400,13 @@ namespace Peltator.Api.LGeo {
                     }
                     oldDirAngle = dirAngle;
                 }
+            }
+            // A closed ring that never split is one strip that opened with the closing edge and
+            // ends with its second pass; the opening copy goes, as even-odd filling would cancel
+            // the band of an edge covered twice.
+            if ((newPolygons.Count == 0) && polygonLine[1].Equals(polygonLine[polygonLine.Count - 1])) {
+                polygonLine.RemoveAt(0);
+                offsetLine.RemoveAt(0);
             }
             // A strip needs at least three vertices to be a polygon; smaller leftovers are
             // dropped.
