@@ -27,7 +27,7 @@ namespace GalriRo.Tests.Peltator
         {
         }
 
-        static Host Start(out Activity activity)
+        internal static Host Start(out Activity activity)
         {
             var host = new Host(Path.Combine(Path.GetTempPath(), "peltator-" + Path.GetRandomFileName()), typeof(WidgetActivity).Assembly);
             activity = (WidgetActivity)host.CurrentActivity;

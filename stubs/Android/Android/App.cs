@@ -102,6 +102,7 @@ namespace Android.App
 
 		readonly FrameLayout content;
 		string title;
+		bool titleSet;
 		Android.Views.Menu optionsMenu;
 
 		public Activity()
@@ -143,8 +144,9 @@ namespace Android.App
 
 		public string Title
 		{
-			get { return title ?? DefaultTitle(); }
-			set { title = value; }
+			// The label until the app sets a title; a title set to null reads back as null.
+			get { return titleSet ? title : DefaultTitle(); }
+			set { title = value; titleSet = true; }
 		}
 
 		public void SetTitle(int titleId)

@@ -348,7 +348,7 @@ namespace Android.Content.PM
 				Activities = (flags & PackageInfoFlags.Activities) != 0 ? manifest.Activities.Select(n => new ActivityInfo { Name = n }).ToList() : null,
 				ApplicationInfo = new ApplicationInfo
 				{
-					TargetSdkVersion = manifest.TargetSdk,
+					TargetSdkVersion = (Android.OS.BuildVersionCodes)manifest.TargetSdk,
 					Icon = manifest.Icon == null ? 0 : Env.Resources.ResolveReference(manifest.Icon),
 				},
 			};
@@ -375,7 +375,7 @@ namespace Android.Content.PM
 	public class ApplicationInfo : Java.Lang.Object
 	{
 		public int Icon { get; set; }
-		public int TargetSdkVersion { get; set; }
+		public Android.OS.BuildVersionCodes TargetSdkVersion { get; set; }
 	}
 
 	public class ActivityInfo : Java.Lang.Object

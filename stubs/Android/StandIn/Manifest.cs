@@ -27,10 +27,11 @@ namespace Android.StandIn
 			Icon = (string)application?.Attribute(AndroidNs + "icon");
 			var activities = (application?.Elements("activity") ?? Enumerable.Empty<XElement>())
 				.Select(e => (string)e.Attribute(AndroidNs + "name")).Where(n => n != null).ToList();
-			// The build writes the [Activity] classes into the manifest; the stand-in reads them from the assembly.
+			// The build writes the [Activity] classes of the app and of the libraries it references into
+			// the manifest; the stand-in reads them from those assemblies.
 			if (appAssembly != null)
 			{
-				foreach (var type in SafeTypes(appAssembly))
+				foreach (var type in new[] { appAssembly }.Concat(appAssembly.GetReferencedAssemblies().Select(Assembly.Load)).SelectMany(SafeTypes))
 				{
 					var attribute = type.GetCustomAttribute<Android.App.ActivityAttribute>(false);
 					if (attribute != null)

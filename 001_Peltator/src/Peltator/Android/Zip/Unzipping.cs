@@ -64,6 +64,7 @@ namespace Peltator.Android.Zip
                     else
                     {
                         byte[] buffer = new byte[IPacking.BUFFER_SIZE];
+                        file.ParentFile.Mkdirs(); // the entry's folders, the destination included
 						StreamWriter forstream = new StreamWriter(file.AbsolutePath);
                         bfs = new BufferedStream(forstream.BaseStream, IPacking.BUFFER_SIZE);
 
