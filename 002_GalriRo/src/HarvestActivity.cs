@@ -20,6 +20,8 @@ namespace GalriRo
 
 		HarvestPresenter _harvestPresenter;
 
+		bool _profitInvalid;
+
 		#endregion
 
 		#region Overrides of View
@@ -54,6 +56,7 @@ namespace GalriRo
 
 		public void ShowDecimalNumberAlert()
 		{
+			_profitInvalid = true;
 			var dialog = new AlertDialog.Builder(this);
 			dialog.SetTitle("Ungültige Eingabe");
 			dialog.SetMessage("Überprüfen Sie bitte Ihre Eingabe!");
@@ -87,6 +90,15 @@ namespace GalriRo
 
 		void OnButtonNextClick(object sender, EventArgs eventArgs)
 		{
+			// A yield typed without the keyboard's Done key is checked here as well, else Weiter
+			// would drop it; an invalid one shows the alert and the screen stays.
+			if (!string.IsNullOrEmpty(_editTextHarvestProfitPerHa.Text))
+			{
+				_profitInvalid = false;
+				ProfitProHaChanged(_editTextHarvestProfitPerHa.Text);
+				if (_profitInvalid)
+					return;
+			}
 			NextRequested();
 		}
 

@@ -37,6 +37,7 @@ namespace GalriRo
         private void ShowHub()
         {
             SetContentView(Resource.Layout.Main);
+            FindViewById<Button>(Resource.Id.imageButton1).Click += (s, e) => StartActivity(typeof(MibelioIsWorkingView));
             // Without a valid stored licence the title marks the test version.
             Title = GetString(new LicenceActivator().IsLicenceValid()
                 ? Resource.String.HauptansichtUeberschrift

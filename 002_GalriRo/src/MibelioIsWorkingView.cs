@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using Peltator.Android;
 using GalriRo.DataStructures;
-using GalriRo.ManualWork;
 using GalriRo.MibelioIsWorking;
 using Switch = Android.Widget.Switch;
 

@@ -202,6 +202,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00e8
 			public const int Delete = 2131362024;
 			
+			// aapt resource value: 0x7f0a0814
+			public const int EditText_LEArbeitstiefe = 2131363860;
+			
 			// aapt resource value: 0x7f0a00f1
 			public const int Info = 2131362033;
 			
@@ -226,6 +229,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00e9
 			public const int Sortieren = 2131362025;
 			
+			// aapt resource value: 0x7f0a0800
+			public const int Switch_Bodenarbeiten = 2131363840;
+			
 			// aapt resource value: 0x7f0a00ee
 			public const int Sync = 2131362030;
 			
@@ -234,6 +240,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a00a4
 			public const int autoCompleteSets = 2131361956;
+			
+			// aapt resource value: 0x7f0a080c
+			public const int autoCompleteTextViewSetsSelection = 2131363852;
 			
 			// aapt resource value: 0x7f0a0005
 			public const int btnBack = 2131361797;
@@ -277,6 +286,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00c1
 			public const int buttonCalculate = 2131361985;
 			
+			// aapt resource value: 0x7f0a080e
+			public const int buttonCancel = 2131363854;
+			
 			// aapt resource value: 0x7f0a000d
 			public const int buttonFetch = 2131361805;
 			
@@ -288,6 +300,15 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a0031
 			public const int buttonSelectCulture = 2131361841;
+			
+			// aapt resource value: 0x7f0a0805
+			public const int button_back = 2131363845;
+			
+			// aapt resource value: 0x7f0a0804
+			public const int button_out = 2131363844;
+			
+			// aapt resource value: 0x7f0a0806
+			public const int button_select_set = 2131363846;
 			
 			// aapt resource value: 0x7f0a0039
 			public const int col1 = 2131361849;
@@ -414,6 +435,24 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a004b
 			public const int editTextWorkWidth = 2131361867;
+			
+			// aapt resource value: 0x7f0a0813
+			public const int editText_LEGoerateArbeitsbreite = 2131363859;
+			
+			// aapt resource value: 0x7f0a0809
+			public const int edittext_date = 2131363849;
+			
+			// aapt resource value: 0x7f0a080a
+			public const int edittext_year = 2131363850;
+			
+			// aapt resource value: 0x7f0a0817
+			public const int ernteErfassen_ErtragProHaInputEditText = 2131363863;
+			
+			// aapt resource value: 0x7f0a0815
+			public const int ernteErfassen_WeiterButton = 2131363861;
+			
+			// aapt resource value: 0x7f0a0816
+			public const int ernteErfassen_Zurueck = 2131363862;
 			
 			// aapt resource value: 0x7f0a0022
 			public const int etDatum = 2131361826;
@@ -643,6 +682,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00c7
 			public const int spinnerWorkProcesses = 2131361991;
 			
+			// aapt resource value: 0x7f0a080b
+			public const int spinner_work_processes = 2131363851;
+			
 			// aapt resource value: 0x7f0a007e
 			public const int switchBodenmassname = 2131361918;
 			
@@ -657,6 +699,15 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a0080
 			public const int switchPflanzenschutz = 2131361920;
+			
+			// aapt resource value: 0x7f0a0801
+			public const int switch_fertilization = 2131363841;
+			
+			// aapt resource value: 0x7f0a0803
+			public const int switch_harvest = 2131363843;
+			
+			// aapt resource value: 0x7f0a0802
+			public const int switch_plants_protection = 2131363842;
 			
 			// aapt resource value: 0x7f0a0052
 			public const int tableLayout1 = 2131361874;
@@ -688,6 +739,18 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a001c
 			public const int tableRowHarvest = 2131361820;
 			
+			// aapt resource value: 0x7f0a0807
+			public const int tablelayout_sets = 2131363847;
+			
+			// aapt resource value: 0x7f0a0811
+			public const int templateFooterBtn_Weiter = 2131363857;
+			
+			// aapt resource value: 0x7f0a0810
+			public const int templateFooterBtn_Zurueck = 2131363856;
+			
+			// aapt resource value: 0x7f0a0812
+			public const int templateHeader_Flaeche = 2131363858;
+			
 			// aapt resource value: 0x7f0a0046
 			public const int textLicense = 2131361862;
 			
@@ -703,8 +766,14 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a0045
 			public const int textView3 = 2131361861;
 			
+			// aapt resource value: 0x7f0a080f
+			public const int textViewActualArea = 2131363855;
+			
 			// aapt resource value: 0x7f0a00d9
 			public const int textViewArea = 2131362009;
+			
+			// aapt resource value: 0x7f0a080d
+			public const int textViewAreaSets = 2131363853;
 			
 			// aapt resource value: 0x7f0a00aa
 			public const int textViewCulture = 2131361962;
@@ -726,6 +795,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a0009
 			public const int textViewReportType = 2131361801;
+			
+			// aapt resource value: 0x7f0a0808
+			public const int textview_area = 2131363848;
 			
 			// aapt resource value: 0x7f0a0017
 			public const int togBoden = 2131361815;
@@ -894,6 +966,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f030000
 			public const int AbbruchWeiter = 2130903040;
 			
+			// aapt resource value: 0x7f030802
+			public const int BenBo_Mask = 2130905090;
+			
 			// aapt resource value: 0x7f030001
 			public const int BerichtAbruf = 2130903041;
 			
@@ -914,6 +989,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f030007
 			public const int CustomDialogMenge = 2130903047;
+			
+			// aapt resource value: 0x7f030803
+			public const int ErnteErfassen = 2130905091;
 			
 			// aapt resource value: 0x7f030008
 			public const int ExpandableListChild = 2130903048;
@@ -972,6 +1050,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f03001a
 			public const int PlantsProtection = 2130903066;
 			
+			// aapt resource value: 0x7f030801
+			public const int SaetzeAuswahlLayout = 2130905089;
+			
 			// aapt resource value: 0x7f03001b
 			public const int Satzauswahl = 2130903067;
 			
@@ -986,6 +1067,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f03001f
 			public const int StartSplash = 2130903071;
+			
+			// aapt resource value: 0x7f030800
+			public const int activity_arbeit_am_naechsten = 2130905088;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1090,6 +1174,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f040017
 			public const int CancelBooking = 2130968599;
+			
+			// aapt resource value: 0x7f040806
+			public const int CancelString = 2130970630;
 			
 			// aapt resource value: 0x7f04004b
 			public const int CantSaveSettings = 2130968651;
@@ -1277,8 +1364,29 @@ namespace GalriRo {
 			// aapt resource value: 0x7f04005e
 			public const int NoFertilizersAvailable = 2130968670;
 			
+			// aapt resource value: 0x7f040800
+			public const int No_Arbeitsvorgang_selected = 2130970624;
+			
+			// aapt resource value: 0x7f040802
+			public const int No_Bodenbearbeitung_erfassen = 2130970626;
+			
+			// aapt resource value: 0x7f040801
+			public const int No_Duengung_erfassen = 2130970625;
+			
+			// aapt resource value: 0x7f040803
+			public const int No_Ernte_erfassen = 2130970627;
+			
+			// aapt resource value: 0x7f040804
+			public const int No_Pflanzenschutz_erfassen = 2130970628;
+			
 			// aapt resource value: 0x7f040021
 			public const int OK = 2130968609;
+			
+			// aapt resource value: 0x7f040807
+			public const int Ok = 2130970631;
+			
+			// aapt resource value: 0x7f040805
+			public const int OkString = 2130970629;
 			
 			// aapt resource value: 0x7f0400aa
 			public const int OptionalSatzNr = 2130968746;

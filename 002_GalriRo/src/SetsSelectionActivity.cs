@@ -149,6 +149,10 @@ namespace GalriRo
             int index = _setNames == null || name == null ? -1 : System.Array.IndexOf(_setNames, name);
             if (index >= 0)
                 position = index;
+            // A row already ticked stays chosen: raising SetSelected again would toggle it off in
+            // the presenter while the row still shows ticked.
+            if (ListView.IsItemChecked(position))
+                return;
             // The row is checked here by code; a checked row in the list view has to show what was
             // picked through the autocomplete.
             ListView.SetItemChecked(position, true);

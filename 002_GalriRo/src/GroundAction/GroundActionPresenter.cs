@@ -71,9 +71,8 @@ namespace GalriRo.GroundAction
             if (string.IsNullOrEmpty(workWidth) || ( workWidth.Length.Equals(1) && workWidth[0].Equals('.')) )
                 return;
 
-            // Dots become commas and no format provider is passed, so the parsed value depends on
-            // the current thread culture.
-            _workWidth = float.Parse(workWidth.Replace(".", ","));
+            // The field holds '.' decimals (DigitsPrecisionInputFilter), read with NumberFormat.
+            _workWidth = float.Parse(workWidth, _numberFormat);
         }
 
 
@@ -82,7 +81,7 @@ namespace GalriRo.GroundAction
             if (string.IsNullOrEmpty(workDepth) || (workDepth.Length.Equals(1) && workDepth[0].Equals('.')))
                 return;
 
-            _workDepth = float.Parse(workDepth.Replace(".", ","));
+            _workDepth = float.Parse(workDepth, _numberFormat);
         }
 
 

@@ -76,8 +76,8 @@ namespace GalriRo.Harvest
         private bool ValidateDecimalNumber(string number)
         {
             // Accepts digits with an optional dot part and digits after it, for example "12",
-            // "12.5" or ".5". A comma is never accepted.
-            var regex = new Regex(@"^\d*([.]+\d+|\d*)$");
+            // "12.5" or ".5". A comma is never accepted, nor a second dot ("1..5" would not convert).
+            var regex = new Regex(@"^\d*([.]\d+|\d*)$");
 
             var match = regex.Match(number);
 

@@ -337,8 +337,9 @@ namespace GalriRo.MibelioIsWorking
             
             // Hours are matched to employees by position, so both lists must be in the same order.
             // If there are more hour entries than employees, the index lookup throws.
+            // The hours are NumberFormat text (e.g. "7.5"), so they are read with it too.
             _selectedBookingEmployees = selectedEmployeesHours.Select((hours, index) => 
-                new BuchungMitarbeiter {Stunden = float.Parse(hours), MitarbeiterId = _selectedEmployees[index].Id}).ToList();
+                new BuchungMitarbeiter {Stunden = float.Parse(hours, _numberFormat), MitarbeiterId = _selectedEmployees[index].Id}).ToList();
 
             // The machine hours already chosen (restored from a saved booking, or from an earlier
             // pass) are passed along so the machines screen opens pre-filled.
@@ -479,8 +480,9 @@ namespace GalriRo.MibelioIsWorking
             _selectedMachines = selectedMachines.Select(machine => Maschine.FromString(machine)).ToList();
             // Hours are matched to machines by position, as with employees. This is the last step
             // of the wizard, so the booking is saved right away.
+            // The hours are read with NumberFormat, as they were written.
             _selectedBookingMachines = selectedMachinesHours.Select((hours, index) => 
-                new BuchungMaschine {Stunden = float.Parse(hours), MaschineId = _selectedMachines[index].Id}).ToList();
+                new BuchungMaschine {Stunden = float.Parse(hours, _numberFormat), MaschineId = _selectedMachines[index].Id}).ToList();
 
             SaveCompleteBooking();
         }
