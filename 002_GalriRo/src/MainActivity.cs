@@ -41,6 +41,7 @@ namespace GalriRo
             SetContentView(Resource.Layout.Main);
             FindViewById<Button>(Resource.Id.imageButton1).Click += (s, e) => StartActivity(typeof(MibelioIsWorkingView));
             FindViewById(Resource.Id.imageButton2).Click += (s, e) => StartActivity(typeof(MibelioIsPlantingActivity));
+            FindViewById(Resource.Id.imageButton3).Click += (s, e) => StartActivity(typeof(MibelioHatGearbeitetView));
             // Without a valid stored licence the title marks the test version.
             Title = GetString(new LicenceActivator().IsLicenceValid()
                 ? Resource.String.HauptansichtUeberschrift

@@ -92,8 +92,9 @@ namespace GalriRo
         {
             var messageBox = new MessageBox(
                 this,
-                GetString(Resource.String.MsgBoxAender_Titel),
+                // MessageBox takes the message before the title.
                 GetString(Resource.String.MsgBoxAender_Text),
+                GetString(Resource.String.MsgBoxAender_Titel),
                 MessageBoxButton.YesNo
             );
 

@@ -541,6 +541,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a0033
 			public const int et_MengeHa = 2131361843;
 			
+			// aapt resource value: 0x7f0a0b01
+			public const int first_column = 2131364609;
+			
 			// aapt resource value: 0x7f0a006e
 			public const int imageButton1 = 2131361902;
 			
@@ -643,6 +646,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a000b
 			public const int listViewSelectedSetsIds = 2131361803;
 			
+			// aapt resource value: 0x7f0a0b03
+			public const int menu_deleteGroup = 2131364611;
+			
 			// aapt resource value: 0x7f0a00a5
 			public const int principalTable = 2131361957;
 			
@@ -708,6 +714,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a00d2
 			public const int scrollViewProtectors = 2131362002;
+			
+			// aapt resource value: 0x7f0a0b02
+			public const int second_column = 2131364610;
 			
 			// aapt resource value: 0x7f0a0028
 			public const int spArbVerf = 2131361832;
@@ -1122,6 +1131,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f030800
 			public const int activity_arbeit_am_naechsten = 2130905088;
 			
+			// aapt resource value: 0x7f030b01
+			public const int parcel_expanded_item_layout = 2130905857;
+			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1174,6 +1186,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f04001a
 			public const int AllMachinesSelectedMessage = 2130968602;
+			
+			// aapt resource value: 0x7f040b01
+			public const int AnzeigeBuchung_Option_MarkiertesLoechen = 2130971393;
 			
 			// aapt resource value: 0x7f040016
 			public const int AppEinstellungen = 2130968598;
@@ -1412,6 +1427,12 @@ namespace GalriRo {
 			// aapt resource value: 0x7f04005b
 			public const int MittelHinzu = 2130968667;
 			
+			// aapt resource value: 0x7f040b02
+			public const int MsgBoxAender_Text = 2130971394;
+			
+			// aapt resource value: 0x7f040b03
+			public const int MsgBoxAender_Titel = 2130971395;
+			
 			// aapt resource value: 0x7f04005e
 			public const int NoFertilizersAvailable = 2130968670;
 			
@@ -1438,6 +1459,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f040805
 			public const int OkString = 2130970629;
+			
+			// aapt resource value: 0x7f040b04
+			public const int Option_Start = 2130971396;
 			
 			// aapt resource value: 0x7f0400aa
 			public const int OptionalSatzNr = 2130968746;

@@ -114,7 +114,8 @@ namespace GalriRo.MibelioHasWorked
                 string setString = set.Bezeichnung + " - " + set.Zeitstempel.ToShortTimeString() + " | S";
                 return new BookingPlanting
                 {
-                    Date = set.Zeitstempel,
+                    // Grouped by day, as the bookings are, not by date and time.
+                    Date = set.Zeitstempel.Date,
                     DisplayName = setString,
                     IsBooking = false,
                     Id = set.Id
