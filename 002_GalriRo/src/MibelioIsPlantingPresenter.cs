@@ -306,6 +306,9 @@ namespace GalriRo
 
 			_ilks = _ilksRepository.GetAll(SelectedCulture.Id);
 			View.InitializeIlks(_ilks);
+			// A resumed planting gets its own ilk back once its culture's ilks are loaded.
+			if (SelectedSet != null)
+				View.SetIlk(Math.Max(0, _ilks.FindIndex(ilk => ilk.Id.Equals(SelectedSet.SorteId))));
 		}
 
 		private void OnEmployeesSelected(List<string> selectedEmployees, List<string> selectedEmployeesHours)
@@ -443,7 +446,7 @@ namespace GalriRo
 			var index = _cultures.FindIndex(culture => culture.Id.Equals(selectedIlk.KulturartId));
 			View.SetCulture(index);
 			// _ilks is filled only when SetCulture makes the view raise CultureSelected; otherwise
-			// this search finds nothing.
+			// this search finds nothing, and OnCultureSelected sets the ilk once they are loaded.
 			index = _ilks.FindIndex(ilk => ilk.Id.Equals(selectedIlk.Id));
 			View.SetIlk(index);
 			View.SetSetNumber(SelectedSet.Nummer);
