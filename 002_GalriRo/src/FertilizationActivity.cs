@@ -17,7 +17,6 @@ using Android.Views.InputMethods;
 using System.Text.RegularExpressions;
 using Peltator.Android;
 using Android.Content.PM;
-using Peltator.Android.Track;
 using Log = Android.Util.Log;
 
 namespace GalriRo
@@ -308,7 +307,9 @@ namespace GalriRo
             var messageBox = new EditMessageBox(this, GetString(Resource.String.Menge), int.Parse(GetString(Resource.String.MaxEingabeLaenge)), this.Resources.GetString(Resource.String.Duengemittel), MessageBoxButton.OkAbort, Android.Text.InputTypes.ClassNumber | Android.Text.InputTypes.NumberFlagDecimal);
             messageBox.OnButtonClick += (s, result) =>
             {
-                if (result.Result != MessageBoxResult.Ok)
+                // An empty entry is ignored, as on the plant protection screen: float.Parse would
+                // throw on it.
+                if (result.Result != MessageBoxResult.Ok || string.IsNullOrEmpty(result.Msg))
                 {
                     return;
                 }
@@ -322,7 +323,9 @@ namespace GalriRo
             var messageBox = new EditMessageBox(this, GetString(Resource.String.Menge), int.Parse(GetString(Resource.String.MaxEingabeLaenge)), this.Resources.GetString(Resource.String.Duengemittel), MessageBoxButton.OkAbort, Android.Text.InputTypes.ClassNumber | Android.Text.InputTypes.NumberFlagDecimal);
             messageBox.OnButtonClick += (s, result) =>
             {
-                if (result.Result != MessageBoxResult.Ok)
+                // An empty entry is ignored, as on the plant protection screen: float.Parse would
+                // throw on it.
+                if (result.Result != MessageBoxResult.Ok || string.IsNullOrEmpty(result.Msg))
                 {
                     return;
                 }

@@ -268,8 +268,14 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00e4
 			public const int btnSave = 2131362020;
 			
+			// aapt resource value: 0x7f0a0907
+			public const int buttonAdd = 2131364103;
+			
 			// aapt resource value: 0x7f0a00d5
 			public const int buttonAddPlantsProtector = 2131362005;
+			
+			// aapt resource value: 0x7f0a090f
+			public const int buttonAddProtector = 2131364111;
 			
 			// aapt resource value: 0x7f0a000c
 			public const int buttonBack = 2131361804;
@@ -277,14 +283,23 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00c1
 			public const int buttonCalculate = 2131361985;
 			
+			// aapt resource value: 0x7f0a0905
+			public const int buttonCancel = 2131364101;
+			
 			// aapt resource value: 0x7f0a000d
 			public const int buttonFetch = 2131361805;
 			
 			// aapt resource value: 0x7f0a0050
 			public const int buttonNext = 2131361872;
 			
+			// aapt resource value: 0x7f0a0906
+			public const int buttonRemove = 2131364102;
+			
 			// aapt resource value: 0x7f0a00d6
 			public const int buttonRemovePlantsProtector = 2131362006;
+			
+			// aapt resource value: 0x7f0a090e
+			public const int buttonRemoveProtector = 2131364110;
 			
 			// aapt resource value: 0x7f0a0031
 			public const int buttonSelectCulture = 2131361841;
@@ -405,6 +420,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a00ca
 			public const int editTextSetNumber = 2131361994;
+			
+			// aapt resource value: 0x7f0a0908
+			public const int editTextTotalAmount = 2131364104;
 			
 			// aapt resource value: 0x7f0a00c4
 			public const int editTextValidSince = 2131361988;
@@ -658,6 +676,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a0080
 			public const int switchPflanzenschutz = 2131361920;
 			
+			// aapt resource value: 0x7f0a0900
+			public const int tableLayout = 2131364096;
+			
 			// aapt resource value: 0x7f0a0052
 			public const int tableLayout1 = 2131361874;
 			
@@ -670,8 +691,14 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a009e
 			public const int tableLayoutErnte = 2131361950;
 			
+			// aapt resource value: 0x7f0a0909
+			public const int tableLayoutIndicatorsBooking = 2131364105;
+			
 			// aapt resource value: 0x7f0a0093
 			public const int tableLayoutPflanzenschutz = 2131361939;
+			
+			// aapt resource value: 0x7f0a090a
+			public const int tableLayoutProtectorsBooking = 2131364106;
 			
 			// aapt resource value: 0x7f0a00d3
 			public const int tablePlantsProtectors = 2131362003;
@@ -688,6 +715,15 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a001c
 			public const int tableRowHarvest = 2131361820;
 			
+			// aapt resource value: 0x7f0a091b
+			public const int templateFooterBtn_Weiter = 2131364123;
+			
+			// aapt resource value: 0x7f0a091a
+			public const int templateFooterBtn_Zurueck = 2131364122;
+			
+			// aapt resource value: 0x7f0a0919
+			public const int templateHeader_Flaeche = 2131364121;
+			
 			// aapt resource value: 0x7f0a0046
 			public const int textLicense = 2131361862;
 			
@@ -703,8 +739,29 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a0045
 			public const int textView3 = 2131361861;
 			
+			// aapt resource value: 0x7f0a0911
+			public const int textViewAmount = 2131364113;
+			
 			// aapt resource value: 0x7f0a00d9
 			public const int textViewArea = 2131362009;
+			
+			// aapt resource value: 0x7f0a0902
+			public const int textViewColumn1 = 2131364098;
+			
+			// aapt resource value: 0x7f0a0903
+			public const int textViewColumn2 = 2131364099;
+			
+			// aapt resource value: 0x7f0a0904
+			public const int textViewColumn3 = 2131364100;
+			
+			// aapt resource value: 0x7f0a090c
+			public const int textViewColumnProtectorsAmount = 2131364108;
+			
+			// aapt resource value: 0x7f0a090b
+			public const int textViewColumnProtectorsName = 2131364107;
+			
+			// aapt resource value: 0x7f0a090d
+			public const int textViewColumnProtectorsTotalAmount = 2131364109;
 			
 			// aapt resource value: 0x7f0a00aa
 			public const int textViewCulture = 2131361962;
@@ -721,11 +778,35 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00ad
 			public const int textViewIlk = 2131361965;
 			
+			// aapt resource value: 0x7f0a0910
+			public const int textViewIndicators = 2131364112;
+			
+			// aapt resource value: 0x7f0a0917
+			public const int textViewMenge = 2131364119;
+			
 			// aapt resource value: 0x7f0a00a7
 			public const int textViewPlot = 2131361959;
 			
 			// aapt resource value: 0x7f0a0009
 			public const int textViewReportType = 2131361801;
+			
+			// aapt resource value: 0x7f0a0915
+			public const int textViewSchmarotzer = 2131364117;
+			
+			// aapt resource value: 0x7f0a0912
+			public const int textViewTotalAmount = 2131364114;
+			
+			// aapt resource value: 0x7f0a0913
+			public const int textView_Einheit1 = 2131364115;
+			
+			// aapt resource value: 0x7f0a0914
+			public const int textView_Einheit2 = 2131364116;
+			
+			// aapt resource value: 0x7f0a0918
+			public const int textView_Inzahlmenge = 2131364120;
+			
+			// aapt resource value: 0x7f0a0916
+			public const int textView_Pause = 2131364118;
 			
 			// aapt resource value: 0x7f0a0017
 			public const int togBoden = 2131361815;
@@ -798,6 +879,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a005e
 			public const int tvWarte = 2131361886;
+			
+			// aapt resource value: 0x7f0a0901
+			public const int tv_Fläche = 2131364097;
 			
 			// aapt resource value: 0x7f0a0034
 			public const int tv_Gesamtmenge = 2131361844;
@@ -894,6 +978,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f030000
 			public const int AbbruchWeiter = 2130903040;
 			
+			// aapt resource value: 0x7f030903
+			public const int BenIndi_IndikatorMaske = 2130905347;
+			
 			// aapt resource value: 0x7f030001
 			public const int BerichtAbruf = 2130903041;
 			
@@ -914,6 +1001,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f030007
 			public const int CustomDialogMenge = 2130903047;
+			
+			// aapt resource value: 0x7f030901
+			public const int DuengemittelMengeDialog = 2130905345;
 			
 			// aapt resource value: 0x7f030008
 			public const int ExpandableListChild = 2130903048;
@@ -966,6 +1056,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f030018
 			public const int MibelioIsReportingSetsView = 2130903064;
 			
+			// aapt resource value: 0x7f030902
+			public const int PflSchutzLayout = 2130905346;
+			
 			// aapt resource value: 0x7f030019
 			public const int Planting = 2130903065;
 			
@@ -986,6 +1079,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f03001f
 			public const int StartSplash = 2130903071;
+			
+			// aapt resource value: 0x7f030900
+			public const int TabelleDuengung = 2130905344;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1022,6 +1118,12 @@ namespace GalriRo {
 		
 		public class String {
 			
+			// aapt resource value: 0x7f040919
+			public const int Abbrechen = 2130970905;
+			
+			// aapt resource value: 0x7f04091a
+			public const int Abbruch_Frage = 2130970906;
+			
 			// aapt resource value: 0x7f0400ca
 			public const int Activation_Header = 2130968778;
 			
@@ -1040,6 +1142,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f04001a
 			public const int AllMachinesSelectedMessage = 2130968602;
 			
+			// aapt resource value: 0x7f04090d
+			public const int AllgemeinM_Button_Speichern = 2130970893;
+			
 			// aapt resource value: 0x7f040016
 			public const int AppEinstellungen = 2130968598;
 			
@@ -1055,11 +1160,17 @@ namespace GalriRo {
 			// aapt resource value: 0x7f040015
 			public const int AuswahlParzelle_Titel = 2130968597;
 			
+			// aapt resource value: 0x7f04090e
+			public const int BenIndi_Msg_Keine_Indikatoren = 2130970894;
+			
 			// aapt resource value: 0x7f040008
 			public const int BenIndi_Titel = 2130968584;
 			
 			// aapt resource value: 0x7f040088
 			public const int Berichte_Abruf = 2130968712;
+			
+			// aapt resource value: 0x7f040912
+			public const int Bestaetigung_OKAY = 2130970898;
 			
 			// aapt resource value: 0x7f04006f
 			public const int Bezeichnung = 2130968687;
@@ -1084,6 +1195,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f040010
 			public const int BuchungsUeber_Titel = 2130968592;
+			
+			// aapt resource value: 0x7f04090b
+			public const int Business_Add_Button = 2130970891;
 			
 			// aapt resource value: 0x7f040022
 			public const int Cancel = 2130968610;
@@ -1166,8 +1280,32 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0400ab
 			public const int DialogSeedPlantingCancelMessage = 2130968747;
 			
+			// aapt resource value: 0x7f040907
+			public const int Duengemittel = 2130970887;
+			
+			// aapt resource value: 0x7f040900
+			public const int DuengungKeinDuengerMehr = 2130970880;
+			
+			// aapt resource value: 0x7f04090a
+			public const int DuengungLoeschen = 2130970890;
+			
+			// aapt resource value: 0x7f040901
+			public const int Duengung_AlleDuengeselectiert = 2130970881;
+			
+			// aapt resource value: 0x7f040909
+			public const int Duengung_MengeGes = 2130970889;
+			
+			// aapt resource value: 0x7f040908
+			public const int Duengung_MengeHa = 2130970888;
+			
+			// aapt resource value: 0x7f040902
+			public const int Duengung_Produkt = 2130970882;
+			
 			// aapt resource value: 0x7f040005
 			public const int Duengung_Titel = 2130968581;
+			
+			// aapt resource value: 0x7f040905
+			public const int Duengung_Warnung = 2130970885;
 			
 			// aapt resource value: 0x7f040019
 			public const int EditTitle = 2130968601;
@@ -1253,6 +1391,12 @@ namespace GalriRo {
 			// aapt resource value: 0x7f04000a
 			public const int Maschinen = 2130968586;
 			
+			// aapt resource value: 0x7f040906
+			public const int MaxEingabeLaenge = 2130970886;
+			
+			// aapt resource value: 0x7f040911
+			public const int MaxLaenge_Anzahl = 2130970897;
+			
 			// aapt resource value: 0x7f040056
 			public const int Medicine = 2130968662;
 			
@@ -1304,8 +1448,32 @@ namespace GalriRo {
 			// aapt resource value: 0x7f040011
 			public const int MibelioInfo = 2130968593;
 			
+			// aapt resource value: 0x7f040914
+			public const int PflSchutz_Anzahl = 2130970900;
+			
+			// aapt resource value: 0x7f040915
+			public const int PflSchutz_Gesamtmenge = 2130970901;
+			
+			// aapt resource value: 0x7f040910
+			public const int PflSchutz_Gesamtmenge_IndikatorenPSM_bearbeiten = 2130970896;
+			
+			// aapt resource value: 0x7f040913
+			public const int PflSchutz_Indikator = 2130970899;
+			
+			// aapt resource value: 0x7f040916
+			public const int PflSchutz_Indikator_entfernen = 2130970902;
+			
+			// aapt resource value: 0x7f040917
+			public const int PflSchutz_Indikator_hinzufuegen = 2130970903;
+			
+			// aapt resource value: 0x7f04090f
+			public const int PflSchutz_Indikatoren_Anzahl_bearbeiten = 2130970895;
+			
 			// aapt resource value: 0x7f040006
 			public const int PflSchutz_Titel = 2130968582;
+			
+			// aapt resource value: 0x7f040918
+			public const int PflSchutz_ausfueht_PSM_auswaehlen = 2130970904;
 			
 			// aapt resource value: 0x7f040007
 			public const int Pflanzenschutz = 2130968583;
@@ -1336,6 +1504,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f040066
 			public const int Schadorg = 2130968678;
+			
+			// aapt resource value: 0x7f04090c
+			public const int SchlepperM_Button_Zurueck = 2130970892;
 			
 			// aapt resource value: 0x7f040023
 			public const int Select = 2130968611;
@@ -1426,6 +1597,12 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f04002e
 			public const int boden = 2130968622;
+			
+			// aapt resource value: 0x7f040904
+			public const int btn_noRecord = 2130970884;
+			
+			// aapt resource value: 0x7f040903
+			public const int btn_yesRecord = 2130970883;
 			
 			// aapt resource value: 0x7f040025
 			public const int buchung = 2130968613;

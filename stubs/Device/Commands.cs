@@ -6,6 +6,7 @@ using System.Linq;
 using Android.App;
 using Android.StandIn;
 using Android.Views;
+using Android.Views.InputMethods;
 using Android.Widget;
 
 namespace Device
@@ -31,6 +32,10 @@ namespace Device
 				case "type":
 					Need(words, 2, "type ID TEXT");
 					host.Run(() => Type(Find(words[1]), TextAfter(line, 2)));
+					return;
+				case "enter":
+					Need(words, 2, "enter ID");
+					host.Run(() => Enter(Find(words[1])));
 					return;
 				case "check":
 					Need(words, 2, "check ID");
@@ -65,7 +70,7 @@ namespace Device
 						throw new CommandException("the app is still busy after " + timeout + " ms");
 					return;
 				default:
-					throw new CommandException("unknown command '" + words[0] + "' (screen, click, longclick, type, check, select, item, longitem, menu, dialog, back, wait, quit)");
+					throw new CommandException("unknown command '" + words[0] + "' (screen, click, longclick, type, enter, check, select, item, longitem, menu, dialog, back, wait, quit)");
 			}
 		}
 
@@ -245,6 +250,15 @@ namespace Device
 				default:
 					throw new CommandException(Describe(view) + " is not a text field");
 			}
+		}
+
+		/// <summary>The keyboard's action key pressed in a text field: the field's own action (imeOptions), Done when it names none.</summary>
+		static void Enter(View view)
+		{
+			NeedEnabled(view);
+			var edit = view as EditText ?? throw new CommandException(Describe(view) + " is not a text field");
+			edit.RequestFocus();
+			edit.OnEditorAction(edit.ImeOptions == ImeAction.Unspecified ? ImeAction.Done : edit.ImeOptions);
 		}
 
 		static void Try(Action action)

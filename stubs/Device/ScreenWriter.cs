@@ -106,6 +106,8 @@ namespace Device
 				line.Append(" [disabled]");
 			if (Env.Focus == view)
 				line.Append(" [focused]");
+			if (prefix != null && view.BackgroundColor?.A > 0)
+				line.Append(" [highlighted]");
 			Line(depth, line.ToString());
 			if (view.Visibility != ViewStates.Visible)
 				return;

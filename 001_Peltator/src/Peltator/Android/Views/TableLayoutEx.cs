@@ -82,11 +82,12 @@ namespace Peltator.Android.Views
         }
 
         /// <summary>
-        /// Removes the rows at the given positions, all counted before the first removal.
+        /// Removes the rows at the given positions, all counted before the first removal. Positions
+        /// past the last row are skipped, so a caller may clear as many rows as its own list holds.
         /// </summary>
         public void DeleteRow(params int[] rows)
         {
-            foreach (int row in rows.Distinct().OrderByDescending(r => r))
+            foreach (int row in rows.Distinct().Where(r => r < ChildCount).OrderByDescending(r => r))
             {
                 RemoveRow(row);
             }
