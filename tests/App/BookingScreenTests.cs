@@ -55,7 +55,7 @@ namespace GalriRo.Tests.App
         /// From a booking screen with ground action or harvest done: one employee and one machine
         /// with their hours, after which the booking is saved and the hub shows again.
         /// </summary>
-        static string EmployeeAndMachine(Host host, string employeeHours, string machineHours)
+        internal static string EmployeeAndMachine(Host host, string employeeHours, string machineHours)
         {
             return Run(host, "click btnHinzu", "dialog 0", "dialog positive", "item TableLayoutEx1 0 1", "type #666 " + employeeHours, "dialog positive", "click btnNext",
                 "click btnHinzu", "dialog 2", "dialog positive", "click btnEditAll", "type #666 " + machineHours, "dialog positive", "click btnNext");

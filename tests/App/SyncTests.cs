@@ -16,7 +16,7 @@ namespace GalriRo.Tests.App
     /// </summary>
     public class SyncTests
     {
-        static int StartServer(string uploads)
+        internal static int StartServer(string uploads)
         {
             var port = LocalPort.Free();
             var data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
@@ -29,7 +29,7 @@ namespace GalriRo.Tests.App
             return port;
         }
 
-        static Host StartApp(int port, string password)
+        internal static Host StartApp(int port, string password)
         {
             var host = new Host(Path.Combine(Path.GetTempPath(), "galriro-" + Path.GetRandomFileName()));
             host.Execute("wait");
