@@ -374,8 +374,14 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00e4
 			public const int btnSave = 2131362020;
 			
+			// aapt resource value: 0x7f0a0907
+			public const int buttonAdd = 2131364103;
+			
 			// aapt resource value: 0x7f0a00d5
 			public const int buttonAddPlantsProtector = 2131362005;
+			
+			// aapt resource value: 0x7f0a090f
+			public const int buttonAddProtector = 2131364111;
 			
 			// aapt resource value: 0x7f0a000c
 			public const int buttonBack = 2131361804;
@@ -392,11 +398,16 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a0050
 			public const int buttonNext = 2131361872;
 			
+			// aapt resource value: 0x7f0a0906
+			public const int buttonRemove = 2131364102;
+			
 			// aapt resource value: 0x7f0a00d6
 			public const int buttonRemovePlantsProtector = 2131362006;
 			
 			// aapt resource value: 0x7f0a0707
 			public const int buttonSave = 2131363591;
+			// aapt resource value: 0x7f0a090e
+			public const int buttonRemoveProtector = 2131364110;
 			
 			// aapt resource value: 0x7f0a0031
 			public const int buttonSelectCulture = 2131361841;
@@ -540,6 +551,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a00ca
 			public const int editTextSetNumber = 2131361994;
+			
+			// aapt resource value: 0x7f0a0908
+			public const int editTextTotalAmount = 2131364104;
 			
 			// aapt resource value: 0x7f0a00c4
 			public const int editTextValidSince = 2131361988;
@@ -832,6 +846,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a0802
 			public const int switch_plants_protection = 2131363842;
 			
+			// aapt resource value: 0x7f0a0900
+			public const int tableLayout = 2131364096;
+			
 			// aapt resource value: 0x7f0a0052
 			public const int tableLayout1 = 2131361874;
 			
@@ -844,8 +861,14 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a009e
 			public const int tableLayoutErnte = 2131361950;
 			
+			// aapt resource value: 0x7f0a0909
+			public const int tableLayoutIndicatorsBooking = 2131364105;
+			
 			// aapt resource value: 0x7f0a0093
 			public const int tableLayoutPflanzenschutz = 2131361939;
+			
+			// aapt resource value: 0x7f0a090a
+			public const int tableLayoutProtectorsBooking = 2131364106;
 			
 			// aapt resource value: 0x7f0a00d3
 			public const int tablePlantsProtectors = 2131362003;
@@ -892,11 +915,32 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a080f
 			public const int textViewActualArea = 2131363855;
 			
+			// aapt resource value: 0x7f0a0911
+			public const int textViewAmount = 2131364113;
+			
 			// aapt resource value: 0x7f0a00d9
 			public const int textViewArea = 2131362009;
 			
 			// aapt resource value: 0x7f0a080d
 			public const int textViewAreaSets = 2131363853;
+			
+			// aapt resource value: 0x7f0a0902
+			public const int textViewColumn1 = 2131364098;
+			
+			// aapt resource value: 0x7f0a0903
+			public const int textViewColumn2 = 2131364099;
+			
+			// aapt resource value: 0x7f0a0904
+			public const int textViewColumn3 = 2131364100;
+			
+			// aapt resource value: 0x7f0a090c
+			public const int textViewColumnProtectorsAmount = 2131364108;
+			
+			// aapt resource value: 0x7f0a090b
+			public const int textViewColumnProtectorsName = 2131364107;
+			
+			// aapt resource value: 0x7f0a090d
+			public const int textViewColumnProtectorsTotalAmount = 2131364109;
 			
 			// aapt resource value: 0x7f0a00aa
 			public const int textViewCulture = 2131361962;
@@ -913,11 +957,35 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0a00ad
 			public const int textViewIlk = 2131361965;
 			
+			// aapt resource value: 0x7f0a0910
+			public const int textViewIndicators = 2131364112;
+			
+			// aapt resource value: 0x7f0a0917
+			public const int textViewMenge = 2131364119;
+			
 			// aapt resource value: 0x7f0a00a7
 			public const int textViewPlot = 2131361959;
 			
 			// aapt resource value: 0x7f0a0009
 			public const int textViewReportType = 2131361801;
+			
+			// aapt resource value: 0x7f0a0915
+			public const int textViewSchmarotzer = 2131364117;
+			
+			// aapt resource value: 0x7f0a0912
+			public const int textViewTotalAmount = 2131364114;
+			
+			// aapt resource value: 0x7f0a0913
+			public const int textView_Einheit1 = 2131364115;
+			
+			// aapt resource value: 0x7f0a0914
+			public const int textView_Einheit2 = 2131364116;
+			
+			// aapt resource value: 0x7f0a0918
+			public const int textView_Inzahlmenge = 2131364120;
+			
+			// aapt resource value: 0x7f0a0916
+			public const int textView_Pause = 2131364118;
 			
 			// aapt resource value: 0x7f0a0808
 			public const int textview_area = 2131363848;
@@ -993,6 +1061,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f0a005e
 			public const int tvWarte = 2131361886;
+			
+			// aapt resource value: 0x7f0a0901
+			public const int tv_Fläche = 2131364097;
 			
 			// aapt resource value: 0x7f0a0034
 			public const int tv_Gesamtmenge = 2131361844;
@@ -1116,6 +1187,9 @@ namespace GalriRo {
 			// aapt resource value: 0x7f030802
 			public const int BenBo_Mask = 2130905090;
 			
+			// aapt resource value: 0x7f030903
+			public const int BenIndi_IndikatorMaske = 2130905347;
+			
 			// aapt resource value: 0x7f030001
 			public const int BerichtAbruf = 2130903041;
 			
@@ -1139,6 +1213,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f030700
 			public const int Einstellungen = 2130904832;
+			// aapt resource value: 0x7f030901
+			public const int DuengemittelMengeDialog = 2130905345;
+			
 			// aapt resource value: 0x7f030803
 			public const int ErnteErfassen = 2130905091;
 			
@@ -1204,6 +1281,8 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f030a00
 			public const int MibelioIsPlanting = 2130905600;
+			// aapt resource value: 0x7f030902
+			public const int PflSchutzLayout = 2130905346;
 			
 			// aapt resource value: 0x7f030019
 			public const int Planting = 2130903065;
@@ -1228,6 +1307,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f03001f
 			public const int StartSplash = 2130903071;
+			
+			// aapt resource value: 0x7f030900
+			public const int TabelleDuengung = 2130905344;
 			
 			// aapt resource value: 0x7f030800
 			public const int activity_arbeit_am_naechsten = 2130905088;
@@ -1275,6 +1357,11 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f040700
 			public const int Activation = 2130970368;
+			// aapt resource value: 0x7f040919
+			public const int Abbrechen = 2130970905;
+			
+			// aapt resource value: 0x7f04091a
+			public const int Abbruch_Frage = 2130970906;
 			
 			// aapt resource value: 0x7f0400ca
 			public const int Activation_Header = 2130968778;
@@ -1299,6 +1386,8 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f040b01
 			public const int AnzeigeBuchung_Option_MarkiertesLoechen = 2130971393;
+			// aapt resource value: 0x7f04090d
+			public const int AllgemeinM_Button_Speichern = 2130970893;
 			
 			// aapt resource value: 0x7f040016
 			public const int AppEinstellungen = 2130968598;
@@ -1315,11 +1404,17 @@ namespace GalriRo {
 			// aapt resource value: 0x7f040015
 			public const int AuswahlParzelle_Titel = 2130968597;
 			
+			// aapt resource value: 0x7f04090e
+			public const int BenIndi_Msg_Keine_Indikatoren = 2130970894;
+			
 			// aapt resource value: 0x7f040008
 			public const int BenIndi_Titel = 2130968584;
 			
 			// aapt resource value: 0x7f040088
 			public const int Berichte_Abruf = 2130968712;
+			
+			// aapt resource value: 0x7f040912
+			public const int Bestaetigung_OKAY = 2130970898;
 			
 			// aapt resource value: 0x7f04006f
 			public const int Bezeichnung = 2130968687;
@@ -1347,6 +1442,8 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f040702
 			public const int BusinessIsBeingSaved = 2130970370;
+			// aapt resource value: 0x7f04090b
+			public const int Business_Add_Button = 2130970891;
 			
 			// aapt resource value: 0x7f040022
 			public const int Cancel = 2130968610;
@@ -1444,8 +1541,32 @@ namespace GalriRo {
 			// aapt resource value: 0x7f0400ab
 			public const int DialogSeedPlantingCancelMessage = 2130968747;
 			
+			// aapt resource value: 0x7f040907
+			public const int Duengemittel = 2130970887;
+			
+			// aapt resource value: 0x7f040900
+			public const int DuengungKeinDuengerMehr = 2130970880;
+			
+			// aapt resource value: 0x7f04090a
+			public const int DuengungLoeschen = 2130970890;
+			
+			// aapt resource value: 0x7f040901
+			public const int Duengung_AlleDuengeselectiert = 2130970881;
+			
+			// aapt resource value: 0x7f040909
+			public const int Duengung_MengeGes = 2130970889;
+			
+			// aapt resource value: 0x7f040908
+			public const int Duengung_MengeHa = 2130970888;
+			
+			// aapt resource value: 0x7f040902
+			public const int Duengung_Produkt = 2130970882;
+			
 			// aapt resource value: 0x7f040005
 			public const int Duengung_Titel = 2130968581;
+			
+			// aapt resource value: 0x7f040905
+			public const int Duengung_Warnung = 2130970885;
 			
 			// aapt resource value: 0x7f040019
 			public const int EditTitle = 2130968601;
@@ -1534,6 +1655,12 @@ namespace GalriRo {
 			// aapt resource value: 0x7f04000a
 			public const int Maschinen = 2130968586;
 			
+			// aapt resource value: 0x7f040906
+			public const int MaxEingabeLaenge = 2130970886;
+			
+			// aapt resource value: 0x7f040911
+			public const int MaxLaenge_Anzahl = 2130970897;
+			
 			// aapt resource value: 0x7f040056
 			public const int Medicine = 2130968662;
 			
@@ -1615,8 +1742,32 @@ namespace GalriRo {
 			// aapt resource value: 0x7f040011
 			public const int MibelioInfo = 2130968593;
 			
+			// aapt resource value: 0x7f040914
+			public const int PflSchutz_Anzahl = 2130970900;
+			
+			// aapt resource value: 0x7f040915
+			public const int PflSchutz_Gesamtmenge = 2130970901;
+			
+			// aapt resource value: 0x7f040910
+			public const int PflSchutz_Gesamtmenge_IndikatorenPSM_bearbeiten = 2130970896;
+			
+			// aapt resource value: 0x7f040913
+			public const int PflSchutz_Indikator = 2130970899;
+			
+			// aapt resource value: 0x7f040916
+			public const int PflSchutz_Indikator_entfernen = 2130970902;
+			
+			// aapt resource value: 0x7f040917
+			public const int PflSchutz_Indikator_hinzufuegen = 2130970903;
+			
+			// aapt resource value: 0x7f04090f
+			public const int PflSchutz_Indikatoren_Anzahl_bearbeiten = 2130970895;
+			
 			// aapt resource value: 0x7f040006
 			public const int PflSchutz_Titel = 2130968582;
+			
+			// aapt resource value: 0x7f040918
+			public const int PflSchutz_ausfueht_PSM_auswaehlen = 2130970904;
 			
 			// aapt resource value: 0x7f040007
 			public const int Pflanzenschutz = 2130968583;
@@ -1647,6 +1798,9 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f040066
 			public const int Schadorg = 2130968678;
+			
+			// aapt resource value: 0x7f04090c
+			public const int SchlepperM_Button_Zurueck = 2130970892;
 			
 			// aapt resource value: 0x7f040023
 			public const int Select = 2130968611;
@@ -1743,6 +1897,12 @@ namespace GalriRo {
 			
 			// aapt resource value: 0x7f04002e
 			public const int boden = 2130968622;
+			
+			// aapt resource value: 0x7f040904
+			public const int btn_noRecord = 2130970884;
+			
+			// aapt resource value: 0x7f040903
+			public const int btn_yesRecord = 2130970883;
 			
 			// aapt resource value: 0x7f040025
 			public const int buchung = 2130968613;
