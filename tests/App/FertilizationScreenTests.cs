@@ -46,6 +46,17 @@ namespace GalriRo.Tests.App
             Assert.Empty(host.Crashes);
         }
 
+        [Fact]
+        public void AComputedAmountPerHaShowsInTheDialogWithTwoDecimals()
+        {
+            var host = SyncedApp();
+            Start(host, typeof(FertilizationActivity));
+
+            var screen = Run(host, "click buttonAdd;dialog 1;dialog positive;type editTextTotalAmount 100");
+
+            Assert.Contains("editTextAmountPerHa \"66.66\"", screen);
+        }
+
         [Theory]
         [InlineData("click buttonNext", "toast: Düngemittel ohne Menge hinzugefügt")]
         [InlineData("item tableLayout 0 1;dialog positive", "TableLayoutEx tableLayout")]

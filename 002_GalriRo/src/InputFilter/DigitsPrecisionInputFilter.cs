@@ -14,5 +14,11 @@ namespace GalriRo.InputFilter
         {
             return DecimalNumber.IsMatch(result);
         }
+
+        /// <summary>A computed amount set into the field shows its first two decimals.</summary>
+        protected override string AcceptedStart(string text)
+        {
+            return Regex.Match(text, @"^\d*(\.\d{0,2})?").Value;
+        }
     }
 }
