@@ -23,7 +23,7 @@ namespace GalriRo.Tests.App
         {
             var host = SyncTests.StartApp(SyncTests.StartServer(Path.Combine(Path.GetTempPath(), "das-" + Path.GetRandomFileName())), "geheim");
             host.Execute("menu Sync");
-            host.Execute("wait");
+            Assert.Contains("Synchronisation erfolgreich", host.Execute("wait"));
             host.Execute("dialog positive");
             return host;
         }

@@ -1,12 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
-using System.Threading;
 using Device;
 using GalriRo.DataStructures;
 using GalriRo.Repositories;
 using Xunit;
+using static GalriRo.Tests.App.BookingDetailScreens;
 
 namespace GalriRo.Tests.App
 {
@@ -16,26 +15,6 @@ namespace GalriRo.Tests.App
     /// </summary>
     public class BookingScreenTests
     {
-        static Host SyncedApp()
-        {
-            var port = LocalPort.Free();
-            var data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-            var uploads = Path.Combine(Path.GetTempPath(), "das-" + Path.GetRandomFileName());
-            new Thread(() => DasServer.Program.Main(new[] { port.ToString(), "7", "geheim", data, uploads })) { IsBackground = true }.Start();
-            for (var tries = 0; tries < 100; tries++)
-            {
-                try { new TcpClient("127.0.0.1", port).Close(); break; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
-            var host = new Host(Path.Combine(Path.GetTempPath(), "galriro-" + Path.GetRandomFileName()));
-            host.Execute("wait");
-            new SQLiteSettingsRepository().Save(new Settings { ServerName = "127.0.0.1", Port = port, DeviceNumber = "7", Password = "geheim" });
-            host.Execute("menu Sync");
-            Assert.Contains("Synchronisation erfolgreich", host.Execute("wait"));
-            Run(host, "dialog positive");
-            return host;
-        }
-
         /// <summary>
         /// Runs the commands; each must be carried out. Returns the last screen.
         /// </summary>
