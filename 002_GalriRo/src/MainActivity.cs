@@ -39,14 +39,14 @@ namespace GalriRo
         private void ShowHub()
         {
             SetContentView(Resource.Layout.Main);
-            FindViewById<Button>(Resource.Id.imageButton1).Click += (s, e) => StartActivity(typeof(MibelioIsWorkingView));
+            FindViewById(Resource.Id.imageButton1).Click += (s, e) => StartActivity(typeof(MibelioIsWorkingView));
             FindViewById(Resource.Id.imageButton2).Click += (s, e) => StartActivity(typeof(MibelioIsPlantingActivity));
             FindViewById(Resource.Id.imageButton3).Click += (s, e) => StartActivity(typeof(MibelioHatGearbeitetView));
+            FindViewById(Resource.Id.imageButton4).Click += (s, e) => StartActivity(typeof(MibelioIsReportingReportListView));
             // Without a valid stored licence the title marks the test version.
             Title = GetString(new LicenceActivator().IsLicenceValid()
                 ? Resource.String.HauptansichtUeberschrift
                 : Resource.String.HauptansichtUeberschriftTestversion);
-            FindViewById(Resource.Id.imageButton4).Click += (s, e) => StartActivity(typeof(MibelioIsReportingReportListView));
         }
 
         private void ShowError(string error)
