@@ -439,7 +439,7 @@ namespace GalriRo
 			SetArea(SelectedSet.Flaeche.ToString(_numberFormat));
 			SetAmount(SelectedSet.Gesamtmenge.ToString(_numberFormat));
 			SetAmountPerHa(SelectedSet.MengeProHa.ToString(_numberFormat));
-			View.SetValidSince(SelectedSet.GueltigVon.ToShortDateString());
+			OnValidSinceSelected(SelectedSet.GueltigVon);
 			var selectedIlk = _ilksRepository.GetById(SelectedSet.SorteId);
 
 			// FindIndex returns -1 if the ilk's culture is not in the loaded list.

@@ -462,6 +462,7 @@ namespace GalriRo
 			// Limits the year to at most 4 characters. This only limits length and does not check
 			// that the text is a number.
 			_editTextYear.SetFilters(new IInputFilter[] { new InputFilterLengthFilter(4) });
+			_editTextYear.TextChanged += OnEditTextYearTextChanged;
 
 			// Spinner Listen
 			_spinnerWorkProcesses = FindViewById<Spinner>(Resource.Id.spinner_work_processes);
@@ -492,6 +493,14 @@ namespace GalriRo
 				var day = bookingDate.Day;
 				var dialog = new DatePickerDialog(this, ReceiveDatePickerResult, year, month, day);
 				dialog.Show();
+			}
+		}
+
+		private void OnEditTextYearTextChanged(object sender, TextChangedEventArgs e)
+		{
+			if (int.TryParse(_editTextYear.Text, out var year))
+			{
+				YearChanged(year);
 			}
 		}
 

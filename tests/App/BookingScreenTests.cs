@@ -50,7 +50,7 @@ namespace GalriRo.Tests.App
         {
             var host = SyncedApp();
 
-            Run(host, "click imageButton1", "click edittext_date", "type datePicker 03.05.2016", "dialog positive",
+            Run(host, "click imageButton1", "click edittext_date", "type datePicker 03.05.2016", "dialog positive", "type edittext_year 2015",
                 "click button_select_set", "item list 1", "item list 0", "click buttonNext", "check Switch_Bodenarbeiten", "click button_out");
             var screen = Run(host, "type editText_LEGoerateArbeitsbreite 150", "type EditText_LEArbeitstiefe 25.555");
             Assert.Contains("editText_LEGoerateArbeitsbreite \"15\"", screen);
@@ -61,6 +61,7 @@ namespace GalriRo.Tests.App
             Assert.Contains("(MainActivity)", screen);
             var booking = StoredBooking();
             Assert.Equal(new DateTime(2016, 5, 3), booking.Buchung.Datum.Date);
+            Assert.Equal(2015, booking.Buchung.ErnteJahr);
             Assert.Equal(2, booking.Buchung.KulturartId);
             Assert.Equal(1.75f, booking.Buchung.Flaeche);
             Assert.True(booking.Buchung.IstBodenmassnahme && !booking.Buchung.IstErnte);
@@ -88,6 +89,7 @@ namespace GalriRo.Tests.App
 
             var booking = StoredBooking();
             Assert.True(booking.Buchung.IstErnte && !booking.Buchung.IstBodenmassnahme);
+            Assert.Equal(DateTime.Now.Year, booking.Buchung.ErnteJahr);
             Assert.Equal(85.5, booking.BuchungErnte.ErtragProHa);
             Assert.Equal(1001, booking.BuchungSaetze.Single().SatzId);
             Assert.Equal(1.25f, booking.BuchungMaschinen.Single().Stunden);

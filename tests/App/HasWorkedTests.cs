@@ -29,7 +29,11 @@ namespace GalriRo.Tests.App
             new SQLitePCLKulturartenRepository().Save(new List<IBaseEntity> { new Kulturart { Id = 3, Nummer = 3, Bezeichnung = "Erdbeere" } });
             new SQLitePCLMitarbeiterRepository().Save(new List<IBaseEntity> { new Mitarbeiter { Id = 5, Nummer = 5, Nachname = "Berger", Vorname = "Anna" } });
             new SQLitePCLMaschinenRepository().Save(new List<IBaseEntity> { new Maschine { Id = 6, Nummer = 6, Bezeichnung = "Traktor" } });
-            new SQLitePCLPflanzungenRepository().KomplettPflanzungSpeichern(new KomplettPflanzung(new Satz { ParzelleId = 1, SorteId = 2, Flaeche = 1, GueltigVon = DateTime.Today, Nummer = "7" }));
+            new SQLitePCLPflanzungenRepository().KomplettPflanzungSpeichern(new KomplettPflanzung(new Satz { ParzelleId = 1, SorteId = 2, Flaeche = 1, GueltigVon = new DateTime(2016, 10, 15), Nummer = "7" })
+            {
+                PflanzungMitarbeiter = { new PflanzungMitarbeiter { MitarbeiterId = 5, Stunden = 2 } },
+                PflanzungMaschinen = { new PflanzungMaschine { MaschineId = 6, Stunden = 1 } }
+            });
             new SQLitePCLKomplettBuchungenRepository().KomplettBuchungSpeichern(new KomplettBuchung
             {
                 Buchung = new Buchung { KulturartId = 3, Flaeche = 1, Datum = DateTime.Now, ErnteJahr = DateTime.Today.Year, IstErnte = true },
@@ -104,6 +108,20 @@ namespace GalriRo.Tests.App
             var booking = Assert.Single(new SQLitePCLBuchungenRepository().GetAllCreatedOnMobileDevice());
             Assert.Equal(-1, booking.Id);
             Assert.Equal(20, new SQLitePCLKomplettBuchungenRepository().KomplettBuchungHolen(-1).BuchungErnte.ErtragProHa);
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void EditedPlantingKeepsItsValidSinceDate()
+        {
+            var host = OpenListWithWork();
+
+            var screen = "";
+            foreach (var command in new[] { "item list 0 1", "dialog positive", "click MibelioIsPlantingMaster_Button_Next", "click btnNext", "click btnNext" })
+                screen = host.Execute(command);
+
+            Assert.Contains("(MibelioHatGearbeitetView)", screen);
+            Assert.Equal(new DateTime(2016, 10, 15), new SQLitePCLPflanzungenRepository().KomplettPflanzungHolen(-1).Satz.GueltigVon);
             Assert.Empty(host.Crashes);
         }
     }

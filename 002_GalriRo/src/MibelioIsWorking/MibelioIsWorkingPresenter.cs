@@ -26,6 +26,7 @@ namespace GalriRo.MibelioIsWorking
 
         private float _area = 0;
         private DateTime _bookingDate;
+        private int _harvestYear;
         private readonly IProtectorsRepository _protectorsRepository = new SQLiteProtectorsRepository();
         private IBookingsProtectorsRepository _bookingProtectorsRepository = new SQLiteBookingsProtectorsRepository();
         private readonly IMachinesRepository _machinesRepository = new SQLitePCLMaschinenRepository();
@@ -53,7 +54,9 @@ namespace GalriRo.MibelioIsWorking
         public void Initialize(int bookingId)
         {
             _bookingDate = DateTime.Now;
+            _harvestYear = _bookingDate.Year;
             View.BookingDateSelected += OnBookingDateSelected;
+            View.YearChanged += OnYearChanged;
             View.SetSelectionRequested += OnSetSelectionRequested;
             View.CultureSelected += OnCultureSelected;
             View.SetsSelected += OnSetsSelected;
@@ -285,6 +288,11 @@ namespace GalriRo.MibelioIsWorking
         {
             _bookingDate = bookingDate;
             View.SetBookingDate(bookingDate);
+        }
+
+        private void OnYearChanged(int year)
+        {
+            _harvestYear = year;
         }
 
         /// <summary>
@@ -551,6 +559,7 @@ namespace GalriRo.MibelioIsWorking
                 IstBodenmassnahme = _isGroundAction,
                 IstPflanzenschutz = _isPlantsProtection,
                 Datum = _bookingDate,
+                ErnteJahr = _harvestYear,
                 Zeitstempel = now,
                 IstImportiert = false
             };
