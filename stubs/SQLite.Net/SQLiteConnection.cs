@@ -2,7 +2,7 @@
 // Mono.Data.Sqlite so that the SQLite.Net repositories and the Mono.Data.Sqlite repositories share
 // one database file and store values alike: DateTime through Mono's own DateTime binding (text),
 // bool as 0/1, float as the REAL of its shortest text. Each call opens and closes its own
-// Mono connection. Table<T>() reads the table and filters in memory.
+// Mono connection, except inside RunInTransaction. Table<T>() reads the table and filters in memory.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,6 +20,7 @@ namespace SQLite.Net
     public class SQLiteConnection
     {
         readonly string _databasePath;
+        SqliteTransaction _transaction;
 
         public SQLiteConnection(ISQLitePlatform platform, string databasePath)
         {
@@ -107,8 +108,47 @@ namespace SQLite.Net
             return result;
         }
 
+        /// <summary>
+        /// Runs the action's calls on this connection in one transaction: all of them are
+        /// committed, or, when the action throws, none, and the exception goes on to the caller.
+        /// A call inside an action already in a transaction joins it.
+        /// </summary>
+        public void RunInTransaction(Action action)
+        {
+            if (_transaction != null)
+            {
+                action();
+                return;
+            }
+            using (var connection = new SqliteConnection("Data Source=" + _databasePath))
+            {
+                connection.Open();
+                _transaction = connection.BeginTransaction();
+                try
+                {
+                    action();
+                    _transaction.Commit();
+                }
+                catch
+                {
+                    _transaction.Rollback();
+                    throw;
+                }
+                finally
+                {
+                    _transaction = null;
+                }
+            }
+        }
+
         int Run(Func<SqliteCommand, int> action)
         {
+            if (_transaction != null)
+                using (var command = _transaction.Connection.CreateCommand())
+                {
+                    command.Transaction = _transaction;
+                    return action(command);
+                }
             using (var connection = new SqliteConnection("Data Source=" + _databasePath))
             {
                 connection.Open();

@@ -55,13 +55,16 @@ namespace GalriRo.Tests.App
             Assert.Empty(host.Crashes);
         }
 
-        [Fact]
-        public void IndicationWithoutAmountCannotBeSaved()
+        [Theory]
+        [InlineData("textViewMenge", "\"\"")]
+        [InlineData("textViewMenge", ".")]
+        [InlineData("textView_Inzahlmenge", ".")]
+        public void IndicationWithoutAmountCannotBeSaved(string field, string text)
         {
             var host = SyncedApp();
             Start(host, typeof(PlantsProtectionActivity));
 
-            var screen = Run(host, "click buttonAdd;type textViewMenge \"\";enter textViewMenge");
+            var screen = Run(host, "click buttonAdd;type " + field + " " + text + ";enter " + field);
 
             Assert.Contains("Button templateFooterBtn_Weiter \"Speichern\" [disabled]", screen);
             Assert.Empty(host.Crashes);

@@ -59,6 +59,23 @@ namespace GalriRo.Tests.Data
         }
 
         [Fact]
+        public void FailedResaveKeepsTheStoredBooking()
+        {
+            DataTestDatabase.Create();
+            var repository = new SQLitePCLKomplettBuchungenRepository();
+            repository.KomplettBuchungSpeichern(NewBooking());
+            var edited = repository.KomplettBuchungHolen(-1);
+            edited.BuchungSaetze = null;
+
+            repository.KomplettBuchungSpeichern(edited);
+
+            var loaded = repository.KomplettBuchungHolen(-1);
+            Assert.Equal(2, loaded.BuchungSaetze.Count);
+            Assert.Equal(2, loaded.BuchungMitarbeiter.Count);
+            Assert.Equal(1, DataTestDatabase.Scalar("SELECT COUNT(*) FROM BuchungErnten"));
+        }
+
+        [Fact]
         public void ImportedBookingWithoutHarvestOrGroundActionLoadsItsChildRows()
         {
             DataTestDatabase.Create();

@@ -1,6 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GalriRo.DASServer;
+using GalriRo.DataStructures;
 using GalriRo.Repositories;
 using GalriRo.XML.SerialFormat;
 using Xunit;
@@ -54,6 +57,33 @@ namespace GalriRo.Tests.Data
         }
 
         [Fact]
+        public void EveryRowOfABookingIsImportedIntoEachBookingTable()
+        {
+            var folder = DataTestDatabase.Create();
+            Func<string, string, string> twoRecords = (first, second) => "<Dashttpserver><RECORD><BUCHUNGID>5</BUCHUNGID>" + first + "</RECORD><RECORD><BUCHUNGID>5</BUCHUNGID>" + second + "</RECORD></Dashttpserver>";
+
+            new SpecialImporter<BookingsMachines>(new LocalFile(folder, twoRecords("<MASCHINEID>1</MASCHINEID>", "<MASCHINEID>2</MASCHINEID>")), new SQLiteBookingsMachinesRepository(), "Buchungen_Maschinen").Import();
+            new SpecialImporter<BookingsFertilizers>(new LocalFile(folder, twoRecords("<DUENGEMITTELID>1</DUENGEMITTELID>", "<DUENGEMITTELID>2</DUENGEMITTELID>")), new SQLiteBookingsFertilizersRepository(), "Buchungen_Duengung").Import();
+            new SpecialImporter<BookingsProtectors>(new LocalFile(folder, twoRecords("<PSMID>1</PSMID>", "<PSMID>2</PSMID>")), new SQLiteBookingsProtectorsRepository(), "Buchungen_Pflanzenschutz").Import();
+            new SpecialImporter<BookingsSets>(new LocalFile(folder, twoRecords("<SATZID>1</SATZID>", "<SATZID>2</SATZID>")), new SQLiteBookingsSetsRepository(), "Buchungen_Saetze").Import();
+
+            foreach (var table in new[] { "BuchungMaschinen", "BuchungDuengemittel", "BuchungPflanzenschutzmittel", "BuchungSaetze" })
+                Assert.Equal(2, DataTestDatabase.Scalar("SELECT COUNT(*) FROM " + table + " WHERE BuchungId = 5"));
+        }
+
+        [Fact]
+        public void BookingKeepsItsServerTimestamp()
+        {
+            var folder = DataTestDatabase.Create();
+            var repository = new SQLiteBookingsRepository();
+            var xml = "<Dashttpserver><RECORD><KULTURARTID>3</KULTURARTID><DATUM>2016-05-03T00:00:00</DATUM><ID>5</ID><MODITIME>2016-05-02T08:30:00</MODITIME></RECORD></Dashttpserver>";
+
+            new SpecialImporter<Bookings>(new LocalFile(folder, xml), repository, "Buchungen").Import();
+
+            Assert.Equal(new DateTime(2016, 5, 2, 8, 30, 0), repository.GetById(5).Zeitstempel);
+        }
+
+        [Fact]
         public void GroundActionKeepsFractionalWidthAndDepth()
         {
             var folder = DataTestDatabase.Create();
@@ -65,6 +95,19 @@ namespace GalriRo.Tests.Data
             var groundAction = repository.GetByBookingId(5);
             Assert.Equal(2.5f, groundAction.Arbeitsbreite);
             Assert.Equal(0.2f, groundAction.Arbeitstiefe);
+        }
+
+        [Fact]
+        public void DownloadFromAStoppedServerReportsTheConnectionError()
+        {
+            var folder = DataTestDatabase.Create();
+            var synchronizer = new Synchronizer();
+            var errors = new List<string>();
+            synchronizer.ErrorOccured += (sender, e) => errors.Add(e.ErrorMessage);
+            var settings = new Settings { ServerName = "127.0.0.1", Port = LocalPort.Free(), DeviceNumber = "7", Password = "geheim" };
+
+            Assert.Equal("", new Downloader(settings, folder, synchronizer).DownloadFile("Mitarbeiter"));
+            Assert.Equal(new[] { "Connection Error" }, errors);
         }
 
         const string Staff = @"<Dashttpserver>
@@ -81,6 +124,18 @@ namespace GalriRo.Tests.Data
             new SpecialImporter<Employees>(new LocalFile(folder, Staff), repository, "Mitarbeiter").Import();
 
             Assert.Equal(new[] { "Adam", "Zeller" }, repository.GetAll().Select(e => e.Nachname));
+        }
+
+        [Fact]
+        public void StaffListWithADuplicateIdKeepsTheStoredStaff()
+        {
+            DataTestDatabase.Create();
+            var repository = new SQLitePCLMitarbeiterRepository();
+            repository.Save(new List<IBaseEntity> { new Mitarbeiter { Id = 1, Vorname = "Anna", Nachname = "Zeller" } });
+
+            Assert.ThrowsAny<Exception>(() => repository.Save(new List<IBaseEntity> { new Mitarbeiter { Id = 2, Vorname = "", Nachname = "" }, new Mitarbeiter { Id = 2, Vorname = "", Nachname = "" } }));
+
+            Assert.Equal("Zeller", Assert.Single(repository.GetAll()).Nachname);
         }
 
         [Fact]

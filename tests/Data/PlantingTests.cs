@@ -48,6 +48,21 @@ namespace GalriRo.Tests.Data
         }
 
         [Fact]
+        public void EditWithAMissingVarietyKeepsTheStoredPlanting()
+        {
+            DataTestDatabase.Create();
+            MasterData();
+            var repository = new SQLitePCLPflanzungenRepository();
+            repository.KomplettPflanzungSpeichern(NewPlanting());
+            var edited = repository.KomplettPflanzungHolen(-1);
+            edited.Satz.SorteId = 99;
+
+            Assert.ThrowsAny<Exception>(() => repository.KomplettPflanzungSpeichern(edited));
+
+            Assert.Equal("A1 - Elsanta - Erdbeere", repository.KomplettPflanzungHolen(-1).Satz.Bezeichnung);
+        }
+
+        [Fact]
         public void PlantingWithoutMachinesIsSaved()
         {
             DataTestDatabase.Create();

@@ -23,10 +23,11 @@ namespace GalriRo.DASServer
 		/// </summary>
 		private readonly int _timeOut = 30000;
 
-		public Downloader(Settings settings, string externalStoragePath)
+		public Downloader(Settings settings, string externalStoragePath, Synchronizer parent = null)
 		{
 			_settings = settings;
 			_externalStoragePath = externalStoragePath;
+			_parent = parent;
 		}
 
 		/// <summary>
@@ -85,8 +86,7 @@ namespace GalriRo.DASServer
 					// error event.
 					if (!webEx.Message.Contains("404"))
 					{
-						// _parent is never assigned in this class, so this call throws a
-						// NullReferenceException rather than raising an error.
+						// Raised as the synchronizer's error event.
 						_parent.FireError("Connection Error");
 					}
 				}

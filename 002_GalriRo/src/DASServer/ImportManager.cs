@@ -27,13 +27,16 @@ namespace GalriRo.DASServer
 		public event Action<int> ImportFilesAmountDetermined;
 
 		private Settings _settings;
+		private Synchronizer _parent;
 
 		/// <summary>
-		/// Only stores the settings; nothing is downloaded until StartImport runs.
+		/// Only stores the settings and the synchronizer that reports download errors; nothing is
+		/// downloaded until StartImport runs.
 		/// </summary>
-		internal ImportManager(Settings settings)
+		internal ImportManager(Settings settings, Synchronizer parent)
 		{
 			_settings = settings;
+			_parent = parent;
 			_importDirectory = Path.Combine(GlobalSettings.Instance.ExternalStorage, "Import");
 		}
 
@@ -59,7 +62,7 @@ namespace GalriRo.DASServer
 				List<Importer> afList = new List<Importer>();
 
 				// Create internal classes, they are for internal use only
-				Downloader downloader = new Downloader(_settings, _importDirectory);
+				Downloader downloader = new Downloader(_settings, _importDirectory, _parent);
 
 				// Create class which are becoming the type of the elements, we add here
 				SQLiteBookingsRepository repBookings = new SQLiteBookingsRepository();

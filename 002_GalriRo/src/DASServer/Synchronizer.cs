@@ -45,7 +45,7 @@ namespace GalriRo.DASServer
 				FireError(this, ex, null);
 			};
 
-			_importer = new ImportManager(_settings);
+			_importer = new ImportManager(_settings, this);
 			_importer.ImportFilesAmountDetermined += importFilesAmount =>
 			{
 				// With 22 import files this gives 23 steps; one step is set aside for the export.

@@ -135,7 +135,6 @@ namespace GalriRo.DataStructures
         /// Gets or sets the time when the booking was created on the server.
         /// </summary>
         /// <value>Creation time of the job</value>
-        [XmlIgnore]
 		[XmlElement("MODITIME")]
         public DateTime Zeitstempel { get; set; }
 

@@ -13,12 +13,12 @@ namespace GalriRo.DataStructures
         /// PflanzenschutzmittelID
         /// </summary>
         [XmlElement("ID")]
-        public long PflanzenschutzmittelId;
+        public long PflanzenschutzmittelId { get; set; }
 
         /// <summary>
         /// KulturartID
         /// </summary>
         [XmlElement("KULTURARTID")]
-        public long KulturartId;
+        public long KulturartId { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using GalriRo.DataStructures;
 using GalriRo.Repositories;
@@ -104,9 +105,15 @@ namespace GalriRo.IndicatorsModule
                 return;
             }
 
-            // Parse uses the app's number format and throws on text it cannot read; empty input
-            // leaves the previous values.
-            _totalAmount = float.Parse(totalAmount, _numberFormat);
+            // Parse uses the app's number format; empty input, or text it cannot read such as a
+            // lone ".", leaves the previous values.
+            float parsedTotalAmount;
+            if (!float.TryParse(totalAmount, NumberStyles.Float | NumberStyles.AllowThousands, _numberFormat, out parsedTotalAmount))
+            {
+                return;
+            }
+
+            _totalAmount = parsedTotalAmount;
             // Total 10 on area 4 gives 2.5 per ha; an area of 0 yields infinity or NaN.
             _amount = _totalAmount / _area;
             View.SetAmount(_amount.ToString(_numberFormat));
@@ -121,7 +128,13 @@ namespace GalriRo.IndicatorsModule
                 return;
             }
 
-            _amount = float.Parse(amount, _numberFormat);
+            float parsedAmount;
+            if (!float.TryParse(amount, NumberStyles.Float | NumberStyles.AllowThousands, _numberFormat, out parsedAmount))
+            {
+                return;
+            }
+
+            _amount = parsedAmount;
             _totalAmount = _amount * _area;
             View.SetTotalAmount(_totalAmount.ToString(_numberFormat));
             View.HideSoftInputFromWindow();

@@ -36,8 +36,9 @@ namespace GalriRo.Repositories
                 var deletedBookingIds = new HashSet<int>();
                 foreach(var element in _bookingsEmployees)
                 {
-                    // Parameters are added again on every pass of the loop on the same command, so
-                    // the collection grows by three per element; values are set by name.
+                    // The previous pass's parameters are cleared and the three added anew; values
+                    // are set by name.
+                    command.Parameters.Clear();
                     command.Parameters.Add("@BuchungId", DbType.Int32);
                     command.Parameters.Add("@MitarbeiterId", DbType.Int32);
                     command.Parameters.Add("@Stunden", DbType.Decimal);

@@ -34,8 +34,9 @@ namespace GalriRo.Repositories
                 var deletedBookingIds = new HashSet<int>();
                 foreach (var element in _bookingsFertilizers)
                 {
-                    // The four parameters are added anew on each pass; the DELETE ignores all but
-                    // @BuchungId.
+                    // The four parameters are cleared and added anew on each pass; the DELETE
+                    // ignores all but @BuchungId.
+                    command.Parameters.Clear();
                     command.Parameters.Add("@BuchungId", DbType.Int32);
                     command.Parameters.Add("@DuengemittelId", DbType.Int32);
                     command.Parameters.Add("@Gesamtmenge", DbType.Decimal);

@@ -26,6 +26,8 @@ namespace GalriRo.Repositories
                 // element per booking is the one that remains.
                 foreach(var element in _BuchungBodenmassnahme)
                 {
+                    // The previous entry's parameters are cleared before they are added anew.
+                    command.Parameters.Clear();
                     command.Parameters.Add("@BuchungId", DbType.Int32);
                     // Width and depth are sent as Double, so fractional values survive the round
                     // trip through GetFloat.

@@ -32,6 +32,8 @@ namespace GalriRo.Repositories
                 var deletedBookingIds = new HashSet<int>();
                 foreach(var element in _bookingsMachines)
                 {
+                    // The previous entry's parameters are cleared before they are added anew.
+                    command.Parameters.Clear();
                     command.Parameters.Add("@BuchungId", DbType.Int32);
                     command.Parameters.Add("@MaschineId", DbType.Int32);
                     command.Parameters.Add("@Stunden", DbType.Decimal);

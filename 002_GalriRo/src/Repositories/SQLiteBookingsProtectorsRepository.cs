@@ -34,6 +34,8 @@ namespace GalriRo.Repositories
                 var deletedBookingIds = new HashSet<long>();
                 foreach(var element in _BuchungPflanzenschutzmittel)
                 {
+                    // The previous entry's parameters are cleared before they are added anew.
+                    command.Parameters.Clear();
                     // Saved amounts use DbType.Decimal here, while InsertBookingProtector sends
                     // them as Single.
                     command.Parameters.Add("@BuchungId", DbType.Int32);

@@ -67,6 +67,8 @@ namespace GalriRo.Repositories
                     // the last entry wins.
                     foreach (Buchung booking in this._bookings)
                     {
+                        // The previous booking's parameters are cleared before they are added anew.
+                        command.Parameters.Clear();
                         command.Parameters.Add("@BuchungId", System.Data.DbType.Int32).Value = booking.Id;
                         // Flaeche is written as Decimal but read back with GetFloat, so values
                         // come back with float precision.

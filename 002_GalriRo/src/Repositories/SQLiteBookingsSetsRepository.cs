@@ -27,7 +27,8 @@ namespace GalriRo.Repositories
                 var deletedBookingIds = new HashSet<int>();
                 foreach (BuchungSatz bookingSet in _bookingsSets)
                 {
-                    // Both parameters are added again for every entry on the same command.
+                    // Both parameters are cleared and added again for every entry.
+                    command.Parameters.Clear();
                     command.Parameters.Add("@BuchungId", DbType.Int32);
                     command.Parameters.Add("@SatzId", DbType.Int32);
 

@@ -71,13 +71,16 @@ namespace GalriRo.Repositories
         {
             try
             {
-                VerbindungHerstellen(verbindung =>
+                // One transaction: a failure takes back the whole save, the deletion of the old
+                // booking included, so the stored booking stays as it was.
+                VerbindungHerstellen(verbindung => verbindung.RunInTransaction(() =>
                 {
                     // Buchung inkl. Folge-Buchungsdaten vor dem Import löschen, falls eine Buchung schon im Tablet ist
                     if (komplettBuchung.Buchung.Id != 0)
                     {
                         // Runs before the new id is chosen, so the old rows are gone and their id
-                        // is no longer counted in the minimum.
+                        // is no longer counted in the minimum. It shares this connection's
+                        // transaction.
                         KomplettBuchungLoeschen(komplettBuchung.Buchung.Id);
                     }
                     
@@ -105,8 +108,8 @@ namespace GalriRo.Repositories
                     //BuchungDuengemittel
                     komplettBuchung.BuchungDuengemittel.ForEach(bd => bd.BuchungId = minBuchungId);
                     // Each child list is tagged with the new id before insertion; a null list or a
-                    // null harvest or soil-work object throws and is swallowed by the catch below,
-                    // leaving the rows written so far in place.
+                    // null harvest or soil-work object throws, the transaction takes back the rows
+                    // written so far and the catch below drops the error.
                     verbindung.InsertAll(komplettBuchung.BuchungDuengemittel);
 
                     //BuchungMaschinen
@@ -136,7 +139,7 @@ namespace GalriRo.Repositories
                     //BuchungBenutzerindikation
                     komplettBuchung.BuchungBenutzerindikationen.ForEach(bb => bb.BuchungId = minBuchungId);
                     verbindung.InsertAll(komplettBuchung.BuchungBenutzerindikationen);
-                });
+                }));
             }
             catch (Exception)
             {

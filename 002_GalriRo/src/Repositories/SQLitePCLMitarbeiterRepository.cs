@@ -25,15 +25,15 @@ namespace GalriRo.Repositories
 
             foreach (IBaseEntity item in list) mitarbeiter.Add((Mitarbeiter)item);
             
-            VerbindungHerstellen(verbindung =>
+            VerbindungHerstellen(verbindung => verbindung.RunInTransaction(() =>
             {
                 // Save replaces the whole table rather than merging, so staff missing from the
                 // list are gone afterwards; an empty list clears the table.
                 verbindung.DeleteAll<Mitarbeiter>();
-                // The second argument asks for a transaction around the inserts, so they land
-                // together; the delete above runs outside it.
+                // The delete and the inserts run in one transaction, so a failed insert keeps the
+                // stored staff.
                 verbindung.InsertAll(mitarbeiter, true);
-            });
+            }));
         }
 
         /// <summary>

@@ -60,16 +60,17 @@ namespace GalriRo.Repositories
         /// </summary>
         public void PflanzungMaschinenSpeichern(IList<PflanzungMaschine> pflanzungMaschinen)
         {
-            VerbindungHerstellen(verbindung =>
+            VerbindungHerstellen(verbindung => verbindung.RunInTransaction(() =>
             {
                 // Deleting before inserting removes machines that are no longer listed for the
                 // record.
                 verbindung.Query<PflanzungMaschine>(
                     "delete from PflanzungMaschinen where SatzId = ?", pflanzungMaschinen.FirstOrDefault()?.SatzId);
 
-                // The inserts run inside one transaction.
+                // The delete and the inserts run inside one transaction, so a failed insert keeps
+                // the old rows.
                 verbindung.InsertAll(pflanzungMaschinen, true);
-            });
+            }));
         }
     }
 }

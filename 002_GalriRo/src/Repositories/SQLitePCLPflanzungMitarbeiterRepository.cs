@@ -61,17 +61,17 @@ namespace GalriRo.Repositories
         /// </summary>
         public void PflanzungMitarbeiterSpeichern(IList<PflanzungMitarbeiter> pflanzungMitarbeiter)
         {
-            VerbindungHerstellen(verbindung =>
+            VerbindungHerstellen(verbindung => verbindung.RunInTransaction(() =>
             {
                 // Old rows are removed first so that staff left out of the new list do not remain
                 // attached to the record.
                 verbindung.Query<PflanzungMitarbeiter>(
                     "delete from PflanzungMitarbeiter where SatzId = ?", pflanzungMitarbeiter.FirstOrDefault()?.SatzId);
 
-                // The second argument runs the inserts in one transaction, so either all new rows
-                // are written or none are.
+                // The inserts run in one transaction with the delete above, so either all new rows
+                // are written or the old ones stay.
                 verbindung.InsertAll(pflanzungMitarbeiter, true);
-            });
+            }));
         }
     }
 }

@@ -13,14 +13,24 @@ namespace GalriRo.Repositories
     public class SQLitePCLRepositoryBase
     {
         private ISQLitePlatform platform = new SQLitePlatformAndroid();
+        private SQLiteConnection _verbindung;
 
         /// <summary>
-        /// A new connection is opened for each call and is not disposed here.
+        /// A new connection is opened for each call and is not disposed here. A call made inside
+        /// another call of the same repository shares its connection, and so its transaction.
         /// </summary>
         protected void VerbindungHerstellen(Action<SQLiteConnection> execute)
         {
-            SQLiteConnection verbindung = new SQLiteConnection(platform, GlobalSettings.Instance.DatabasePath);
-            execute(verbindung);
+            SQLiteConnection aeussereVerbindung = _verbindung;
+            SQLiteConnection verbindung = _verbindung = aeussereVerbindung ?? new SQLiteConnection(platform, GlobalSettings.Instance.DatabasePath);
+            try
+            {
+                execute(verbindung);
+            }
+            finally
+            {
+                _verbindung = aeussereVerbindung;
+            }
         }
     }
 }

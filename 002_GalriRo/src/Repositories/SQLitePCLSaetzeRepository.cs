@@ -94,7 +94,7 @@ namespace GalriRo.Repositories
 
         public void SatzSpeichern(Satz satz)
         {
-            VerbindungHerstellen(verbindung =>
+            VerbindungHerstellen(verbindung => verbindung.RunInTransaction(() =>
             {
                 // The old row is removed first, so its own id is not counted when the next
                 // negative id is chosen.
@@ -106,8 +106,8 @@ namespace GalriRo.Repositories
                 // and 4, the new id is -4. An empty table gives 0, so the new id is -1.
                 satz.Id = minID > 0 ? -1 : minID - 1;
 
-                // Get throws if the plot, variety or crop does not exist. In that case the delete
-                // above has already happened on this connection.
+                // Get throws if the plot, variety or crop does not exist. The transaction then
+                // takes back the delete above, so the old row is kept.
                 Parzelle parzelle = verbindung.Get<Parzelle>(p => p.Id.Equals(satz.ParzelleId));
                 Sorte sorte = verbindung.Get<Sorte>(s => s.Id.Equals(satz.SorteId));
                 Kulturart kulturart = verbindung.Get<Kulturart>(k => k.Id.Equals(sorte.KulturartId));
@@ -121,7 +121,7 @@ namespace GalriRo.Repositories
 
                 verbindung.Insert(satz);
             }
-            );
+            ));
         }
     }
 }
