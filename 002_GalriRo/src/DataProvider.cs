@@ -33,7 +33,10 @@ namespace GalriRo
 			_finishedCallback = finishedCallback;
 
 			if(_instance != null)
+			{
 				_finishedCallback (true, string.Empty);
+				return;
+			}
 
 			_instance = new DataProvider();
 			_instance.Initialize();

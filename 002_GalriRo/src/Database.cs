@@ -96,6 +96,10 @@ namespace GalriRo
 		{
 			using (var connection = CreateConnection(out success, out error))
 			{
+				// Without a connection, CreateConnection's error is reported as it is.
+				if (connection == null)
+					return;
+
 				using (var streamReader = new StreamReader (Application.Context.Assets.Open (_assetPath)))
 				{
 					using (var sqliteCommand = connection.CreateCommand())

@@ -41,6 +41,10 @@ namespace Device
 			var launcher = types.FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && (t.GetCustomAttribute<ActivityAttribute>(false)?.MainLauncher ?? false));
 			if (launcher == null)
 				throw new InvalidOperationException("The app " + app.GetName().Name + " has no [Activity(MainLauncher = true)]");
+			// Each start is a new process of the app: its singletons are not made yet.
+			foreach (var field in types.Where(t => !t.ContainsGenericParameters).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+				if (field.FieldType == field.DeclaringType && !field.IsInitOnly && !field.IsLiteral)
+					field.SetValue(null, null);
 			Run(() =>
 			{
 				Env.App = applicationType == null

@@ -60,6 +60,7 @@ namespace GalriRo.Tests.App
         [Theory]
         [InlineData("click buttonNext", "toast: Düngemittel ohne Menge hinzugefügt")]
         [InlineData("item tableLayout 0 1;dialog positive", "TableLayoutEx tableLayout")]
+        [InlineData("item tableLayout 0 2;type #666 .;dialog positive", "TableLayoutEx tableLayout")]
         public void FertilizerWithoutAmount(string commands, string shown)
         {
             var host = SyncedApp();

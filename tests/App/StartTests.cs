@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 using Device;
 using GalriRo;
 using GalriRo.DataStructures;
@@ -56,6 +57,20 @@ namespace GalriRo.Tests.App
             var screen = new Host(folder).Execute("wait");
 
             Assert.Contains("dialog \"Fehler\"", screen);
+            Assert.Contains("Es konnte keine Verbindung zur Datenbank erstellt werden", screen);
+        }
+
+        [Fact]
+        public void SecondStartOfTheLauncherInOneProcessReportsFinishedOnce()
+        {
+            new Host(NewDataFolder()).Execute("wait");
+            var finished = 0;
+
+            DataProvider.InitializeDataprovider((success, error) => { }, (success, error) => Interlocked.Increment(ref finished));
+            for (var tries = 0; tries < 50 && finished < 2; tries++)
+                Thread.Sleep(20);
+
+            Assert.Equal(1, finished);
         }
 
         [Fact]

@@ -53,6 +53,7 @@ namespace GalriRo.Tests.Data
 
             repository.KomplettBuchungLoeschen(-1);
 
+            Assert.ThrowsAny<Exception>(() => repository.KomplettBuchungHolen(-1));
             Assert.Equal(0, DataTestDatabase.Scalar("SELECT COUNT(*) FROM Buchungen"));
             foreach (var table in ChildTables)
                 Assert.Equal(0, DataTestDatabase.Scalar("SELECT COUNT(*) FROM " + table));

@@ -110,6 +110,24 @@ namespace GalriRo.Tests.Data
             Assert.Equal(new[] { "Connection Error" }, errors);
         }
 
+        [Fact]
+        public void ImportThatCannotStoreItsFilesReportsTheErrorAndFails()
+        {
+            DataTestDatabase.Create();
+            // A file where the import folder belongs: the downloads cannot be written.
+            Directory.CreateDirectory(GlobalSettings.Instance.ExternalStorage);
+            File.WriteAllText(Path.Combine(GlobalSettings.Instance.ExternalStorage, "Import"), "");
+            var synchronizer = new Synchronizer();
+            var errors = new List<Exception>();
+            synchronizer.ErrorOccured += (sender, e) => errors.Add(e.InnerException);
+            var manager = new ImportManager(new Settings { ServerName = "127.0.0.1", Port = LocalPort.Free(), DeviceNumber = "7", Password = "geheim" }, synchronizer);
+            manager.ImportFilesAmountDetermined += amount => { };
+            manager.ImportSucceeded += () => { };
+
+            Assert.False(manager.StartImport());
+            Assert.IsAssignableFrom<IOException>(Assert.Single(errors));
+        }
+
         const string Staff = @"<Dashttpserver>
   <RECORD><ID>1</ID><MITARBEITERNR>11</MITARBEITERNR><VORNAME>Anna</VORNAME><NACHNAME>Zeller</NACHNAME></RECORD>
   <RECORD><ID>2</ID><MITARBEITERNR>12</MITARBEITERNR><VORNAME>Bernd</VORNAME><NACHNAME>Adam</NACHNAME></RECORD>
@@ -136,6 +154,51 @@ namespace GalriRo.Tests.Data
             Assert.ThrowsAny<Exception>(() => repository.Save(new List<IBaseEntity> { new Mitarbeiter { Id = 2, Vorname = "", Nachname = "" }, new Mitarbeiter { Id = 2, Vorname = "", Nachname = "" } }));
 
             Assert.Equal("Zeller", Assert.Single(repository.GetAll()).Nachname);
+        }
+
+        /// <summary>
+        /// A second Save on the same repository writes its own list only: the row that only the
+        /// first list held is gone (master data replaced, or a booking's rows replaced).
+        /// </summary>
+        [Fact]
+        public void SecondSaveOnOneRepositoryWritesOnlyItsOwnList()
+        {
+            DataTestDatabase.Create();
+            var cases = new List<Tuple<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>>
+            {
+                Tuple.Create<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>(new SQLiteEmployeesRepository(), new Mitarbeiter { Id = 1, Vorname = "", Nachname = "" }, new Mitarbeiter { Id = 2, Vorname = "", Nachname = "" }, "Mitarbeiter"),
+                Tuple.Create<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>(new SQLiteMachinesRepository(), new Maschine { Id = 1, Bezeichnung = "" }, new Maschine { Id = 2, Bezeichnung = "" }, "Maschinen"),
+                Tuple.Create<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>(new SQLiteCulturesRepository(), new Kulturart { Id = 1, Bezeichnung = "", Einheit = "" }, new Kulturart { Id = 2, Bezeichnung = "", Einheit = "" }, "Kulturarten"),
+                Tuple.Create<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>(new SQLiteIndicatorsRepository(), new Benutzerindikation { Id = 1, Bezeichnung = "", Schadorganismus = "", Einheit = "" }, new Benutzerindikation { Id = 2, Bezeichnung = "", Schadorganismus = "", Einheit = "" }, "Benutzerindikationen"),
+                Tuple.Create<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>(new SQLiteSetsRepository(), new Satz { Id = 1, Bezeichnung = "", Nummer = "" }, new Satz { Id = 2, Bezeichnung = "", Nummer = "" }, "Saetze"),
+                Tuple.Create<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>(new SQLiteWorkProcessesRepository(), new WorkProcess { Id = 1 }, new WorkProcess { Id = 2 }, "Arbeitsverfahren"),
+                Tuple.Create<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>(new SQLiteWorkProcessesMachinesRepository(), new WorkProcessMachine { WorkProcessId = 1, MachineId = 1 }, new WorkProcessMachine { WorkProcessId = 1, MachineId = 2 }, "ArbeitsverfahrenMaschinen"),
+                Tuple.Create<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>(new SQLiteBookingsEmployeesRepository(), new BuchungMitarbeiter { BuchungId = 5, MitarbeiterId = 1 }, new BuchungMitarbeiter { BuchungId = 5, MitarbeiterId = 2 }, "BuchungMitarbeiter"),
+                Tuple.Create<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>(new SQLiteBookingsMachinesRepository(), new BuchungMaschine { BuchungId = 5, MaschineId = 1 }, new BuchungMaschine { BuchungId = 5, MaschineId = 2 }, "BuchungMaschinen"),
+                Tuple.Create<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>(new SQLiteBookingsSetsRepository(), new BuchungSatz { BuchungId = 5, SatzId = 1 }, new BuchungSatz { BuchungId = 5, SatzId = 2 }, "BuchungSaetze"),
+                Tuple.Create<IRepository<IBaseEntity>, IBaseEntity, IBaseEntity, string>(new SQLiteBookingsProtectorsRepository(), new BuchungPflanzenschutzmittel { BuchungId = 5, PflanzenschutzmittelId = 1 }, new BuchungPflanzenschutzmittel { BuchungId = 5, PflanzenschutzmittelId = 2 }, "BuchungPflanzenschutzmittel")
+            };
+
+            foreach (var c in cases)
+            {
+                c.Item1.Save(new List<IBaseEntity> { c.Item2 });
+                c.Item1.Save(new List<IBaseEntity> { c.Item3 });
+
+                Assert.True(DataTestDatabase.Scalar("SELECT COUNT(*) FROM " + c.Item4) == 1, c.Item4);
+            }
+        }
+
+        [Fact]
+        public void PermanentConnectionCommitsSeveralSavesTogether()
+        {
+            DataTestDatabase.Create();
+            var repository = new SQLiteBookingsEmployeesRepository { IsPermanentConnection = true };
+
+            repository.Save(new List<IBaseEntity> { new BuchungMitarbeiter { BuchungId = 5, MitarbeiterId = 1 } });
+            repository.Save(new List<IBaseEntity> { new BuchungMitarbeiter { BuchungId = 6, MitarbeiterId = 1 } });
+            repository.Commit();
+
+            Assert.Equal(2, DataTestDatabase.Scalar("SELECT COUNT(*) FROM BuchungMitarbeiter"));
         }
 
         [Fact]

@@ -63,6 +63,23 @@ namespace GalriRo.Tests.Data
         }
 
         [Fact]
+        public void EditedPlantingWithANewIdLeavesNoRowsUnderItsOldId()
+        {
+            DataTestDatabase.Create();
+            MasterData();
+            var repository = new SQLitePCLPflanzungenRepository();
+            repository.KomplettPflanzungSpeichern(NewPlanting());
+            repository.KomplettPflanzungSpeichern(NewPlanting());
+
+            var edited = repository.KomplettPflanzungHolen(-1);
+            repository.KomplettPflanzungSpeichern(edited);
+
+            Assert.Equal(-3, edited.Satz.Id);
+            Assert.Equal(2, repository.KomplettPflanzungHolen(-3).PflanzungMitarbeiter.Count);
+            Assert.Equal(0, DataTestDatabase.Scalar("SELECT COUNT(*) FROM PflanzungMitarbeiter WHERE SatzId = -1") + DataTestDatabase.Scalar("SELECT COUNT(*) FROM PflanzungMaschinen WHERE SatzId = -1"));
+        }
+
+        [Fact]
         public void PlantingWithoutMachinesIsSaved()
         {
             DataTestDatabase.Create();

@@ -50,8 +50,8 @@ namespace GalriRo.DASServer
 		}
 
 		/// <summary>
-		/// Always returns true, even when an exception stops the loop part-way, so the caller
-		/// cannot tell a partial import from a complete one.
+		/// Returns true when every file was imported; an exception stops the loop, is reported as
+		/// the synchronizer's error and gives false.
 		/// </summary>
 		internal bool StartImport()
 		{
@@ -182,10 +182,12 @@ namespace GalriRo.DASServer
 					ImportSucceeded.Invoke();
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				_parent.FireError(this, ex, null);
+				return false;
 			}
-			// Reached both on success and after any exception caught above.
+			// Reached only when no exception stopped the import.
 			return true;
 		}
 	} // End of class ImportManager

@@ -39,8 +39,8 @@ namespace GalriRo.DASServer
 		}
 
 		/// <summary>
-		/// Stops without saving when the download returns no path or parsing fails; every exception
-		/// is swallowed.
+		/// Stops without saving when the download returns no path or the file cannot be read (a
+		/// file without records included); any exception goes on to the caller, which reports it.
 		/// </summary>
 		public void Import()
 		{
@@ -59,6 +59,7 @@ namespace GalriRo.DASServer
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 

@@ -113,6 +113,12 @@ namespace GalriRo.Fertilization
 
         private void OnTotalAmountEdited(string totalAmount)
         {
+            // An empty or partly typed value (a lone ".") is ignored, as in the selection handlers.
+            if (string.IsNullOrEmpty(totalAmount) || (totalAmount.Length.Equals(1) && totalAmount[0].Equals('.')))
+            {
+                return;
+            }
+
             // Total divided by area, for example 300 over 1.5 ha gives 200 per ha. With an area of
             // zero the result is infinity or NaN.
             var editedAmount = float.Parse(totalAmount, _numberFormat) / _area;
@@ -131,6 +137,11 @@ namespace GalriRo.Fertilization
 
         private void OnAmountEdited(string amount)
         {
+            if (string.IsNullOrEmpty(amount) || (amount.Length.Equals(1) && amount[0].Equals('.')))
+            {
+                return;
+            }
+
             // Per-hectare amount times area, for example 200 × 1.5 ha gives 300.
             var editedTotalAmount = _area * float.Parse(amount, _numberFormat);
 

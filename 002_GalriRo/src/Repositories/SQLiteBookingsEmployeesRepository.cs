@@ -13,8 +13,8 @@ namespace GalriRo.Repositories
     class SQLiteBookingsEmployeesRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, IBuchungMitarbeiterRepository
     {
         /// <summary>
-        /// Items from every Save call are appended here and kept for the life of the instance, so
-        /// each later Save writes them again.
+        /// The items of the current Save call; each Save clears it first, so it writes only its
+        /// own list.
         /// </summary>
         private IList<BuchungMitarbeiter> _bookingsEmployees = new List<BuchungMitarbeiter>();
 
@@ -24,6 +24,7 @@ namespace GalriRo.Repositories
         /// </summary>
         public void Save(IList<IBaseEntity> list)
         {
+            _bookingsEmployees.Clear();
             foreach (var item in list)
             {
                 _bookingsEmployees.Add((BuchungMitarbeiter)item);

@@ -12,8 +12,8 @@ namespace GalriRo.Repositories
     class SQLiteBookingsFertilizersRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, IBookingsFertilizersRepository
     {
         /// <summary>
-        /// Entries from all Save calls collect here and are never cleared, so repeated saves resend
-        /// earlier entries.
+        /// The entries of the current Save call; it is cleared first, so a save sends only its own
+        /// entries.
         /// </summary>
         private IList<BuchungDuengemittel> _bookingsFertilizers = new List<BuchungDuengemittel>();
 
@@ -22,6 +22,7 @@ namespace GalriRo.Repositories
         /// </summary>
         public void Save(IList<IBaseEntity> list)
         {
+            _bookingsFertilizers.Clear();
             foreach (var item in list)
             {
                 _bookingsFertilizers.Add((BuchungDuengemittel)item);

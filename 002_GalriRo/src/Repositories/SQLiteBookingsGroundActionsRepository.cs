@@ -15,6 +15,7 @@ namespace GalriRo.Repositories
 
         public void Save(IList<IBaseEntity> list)
         {
+            _BuchungBodenmassnahme.Clear();
             foreach (var item in list)
             {
                 _BuchungBodenmassnahme.Add((BuchungBodenmassnahme)item);

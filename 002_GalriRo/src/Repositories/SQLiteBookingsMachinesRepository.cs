@@ -13,13 +13,14 @@ namespace GalriRo.Repositories
     class SQLiteBookingsMachinesRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, IBookingsMachinesRepository
     {
         /// <summary>
-        /// Accumulates across Save calls; nothing removes items, so every Save rewrites all earlier
-        /// entries too.
+        /// The entries of the current Save call; each Save clears it first, so earlier entries are
+        /// not written again.
         /// </summary>
         private IList<BuchungMaschine> _bookingsMachines = new List<BuchungMaschine>();
 
         public void Save(IList<IBaseEntity> list)
         {
+            _bookingsMachines.Clear();
             foreach (var item in list)
             {
                 _bookingsMachines.Add((BuchungMaschine)item);

@@ -13,7 +13,8 @@ namespace GalriRo.Repositories
     class SQLiteBookingsProtectorsRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, IBookingsProtectorsRepository
     {
         /// <summary>
-        /// Entries from every Save call are kept here, so later saves write earlier entries again.
+        /// The entries of the current Save call; it is cleared first, so earlier entries are not
+        /// written again.
         /// </summary>
         private IList<BuchungPflanzenschutzmittel> _BuchungPflanzenschutzmittel = new List<BuchungPflanzenschutzmittel>();
 
@@ -22,6 +23,7 @@ namespace GalriRo.Repositories
         /// </summary>
         public void Save(IList<IBaseEntity> list)
         {
+            _BuchungPflanzenschutzmittel.Clear();
             foreach (var item in list)
             {
                 _BuchungPflanzenschutzmittel.Add((BuchungPflanzenschutzmittel)item);

@@ -16,13 +16,13 @@ namespace GalriRo.Repositories
         /// <param name="list">Liste von Buchungen</param>
         public void Save(IList<IBaseEntity> list)
         {
+            this._bookings.Clear();
             // Each item is cast to Buchung, so any other IBaseEntity in the list throws
             // InvalidCastException before anything is written.
             foreach (Buchung item in list)
             {
-                // Items are appended to an instance-level list that is never cleared, so every
-                // booking passed to any earlier Save on this instance is written again on each
-                // later call.
+                // The instance-level list was cleared above, so only this call's bookings are
+                // written.
                 this._bookings.Add(item);
             }
 
@@ -32,8 +32,7 @@ namespace GalriRo.Repositories
                 (command) =>
                 {
                     // INSERT OR REPLACE keys on BuchungId. Writing a booking again therefore
-                    // overwrites the existing row instead of adding a duplicate, which is what
-                    // makes the repeated writes from the accumulated list harmless.
+                    // overwrites the existing row instead of adding a duplicate.
                     command.CommandText =
                         "INSERT OR REPLACE INTO " +
                         "                        Buchungen (" +

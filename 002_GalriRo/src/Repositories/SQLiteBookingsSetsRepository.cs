@@ -6,8 +6,8 @@ using System.Data;
 namespace GalriRo.Repositories
 {
     /// <summary>
-    /// Booking-set repository on a raw command; the field keeps growing because it is never cleared
-    /// between calls.
+    /// Booking-set repository on a raw command; the field holds the entries of the current Save
+    /// call only.
     /// </summary>
     class SQLiteBookingsSetsRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, IBookingsSetsRepository
     {
@@ -15,6 +15,7 @@ namespace GalriRo.Repositories
 
         public void Save(IList<IBaseEntity> list)
         {
+            _bookingsSets.Clear();
             foreach (IBaseEntity entity in list)
             {
                 _bookingsSets.Add((BuchungSatz)entity);
@@ -22,8 +23,7 @@ namespace GalriRo.Repositories
 
             this.CreateConnection(command =>
             {
-                // Every entry accumulated so far, including ones from earlier calls, is written
-                // again on each save.
+                // Only the entries of this call are written; the field was cleared first.
                 var deletedBookingIds = new HashSet<int>();
                 foreach (BuchungSatz bookingSet in _bookingsSets)
                 {

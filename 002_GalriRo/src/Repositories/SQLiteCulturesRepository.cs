@@ -12,8 +12,8 @@ namespace GalriRo.Repositories
     class SQLiteCulturesRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, IKulturartenRepository
     {
         /// <summary>
-        /// The list lives on the instance, and Save only ever adds to it. Every Save writes all
-        /// entities collected so far on this instance, not just the list passed in.
+        /// The list lives on the instance, and each Save clears it first, so a Save writes just
+        /// the list passed in.
         /// </summary>
         private IList<Kulturart> _cultures = new List<Kulturart>();
 
@@ -23,6 +23,7 @@ namespace GalriRo.Repositories
         /// </summary>
         public void Save(IList<IBaseEntity> list)
         {
+            _cultures.Clear();
             foreach (var baseEntitity in list)
             {
                 _cultures.Add((Kulturart)baseEntitity);

@@ -11,8 +11,8 @@ namespace GalriRo.Repositories
     class SQLiteEmployeesRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, IEmployeesRepository
     {
         /// <summary>
-        /// This field is never cleared, so each Save rewrites every employee collected on this
-        /// instance so far.
+        /// This field is cleared at the start of each Save, so a Save writes only the employees it
+        /// is given.
         /// </summary>
         private IList<Mitarbeiter> _employees = new List<Mitarbeiter>();
 
@@ -22,6 +22,7 @@ namespace GalriRo.Repositories
         /// </summary>
         public void Save(IList<IBaseEntity> list)
         {
+            _employees.Clear();
             foreach (var baseEntitity in list)
             {
                 _employees.Add((Mitarbeiter)baseEntitity);

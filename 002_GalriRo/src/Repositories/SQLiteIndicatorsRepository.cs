@@ -13,8 +13,7 @@ namespace GalriRo.Repositories
     class SQLiteIndicatorsRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, IIndicatorsRepository
     {
         /// <summary>
-        /// This list only grows; each Save writes every treatment collected on this instance so
-        /// far.
+        /// Each Save clears this list first and writes only the treatments it is given.
         /// </summary>
         private IList<Benutzerindikation> _indicators = new List<Benutzerindikation>();
 
@@ -26,6 +25,7 @@ namespace GalriRo.Repositories
         /// </summary>
         public void Save(IList<IBaseEntity> list)
         {
+            _indicators.Clear();
             foreach (var baseEntitity in list)
             {
                 _indicators.Add((Benutzerindikation)baseEntitity);

@@ -14,8 +14,7 @@ namespace GalriRo.Repositories
     internal class SQLiteMachinesRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, IMachinesRepository
     {
         /// <summary>
-        /// Items from each Save call are added to this list, and the table is rewritten from the
-        /// whole list.
+        /// Each Save clears this list, adds its items, and the table is rewritten from the list.
         /// </summary>
         IList<Maschine> _machines = new List<Maschine>();
 
@@ -25,6 +24,7 @@ namespace GalriRo.Repositories
         /// </summary>
         public void Save(IList<IBaseEntity> list)
         {
+            _machines.Clear();
             foreach (var item in list)
             {
                 _machines.Add((Maschine)item);

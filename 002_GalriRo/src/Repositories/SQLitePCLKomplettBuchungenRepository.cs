@@ -18,8 +18,8 @@ namespace GalriRo.Repositories
 
             try
             {
-                // Every child list comes back empty and not null only if the query succeeds; a
-                // failed Get leaves the remaining properties unset.
+                // Every child list comes back empty and not null if the query succeeds; a failed
+                // Get, such as for a missing booking, goes on to the caller.
                 VerbindungHerstellen(verbindung =>
                 {
                     komplettBuchung.Buchung = verbindung.Get<Buchung>(b => b.Id.Equals(buchungId));
@@ -36,10 +36,9 @@ namespace GalriRo.Repositories
             }
             catch (Exception)
             {
+                throw;
             }
 
-            // On any error the caller still gets an object and cannot tell a missing booking from
-            // a failed read.
             return komplettBuchung;
         }   
 

@@ -34,7 +34,12 @@ namespace GalriRo.Repositories
         {
             // The Satz is saved first because its Id is only final after saving, and the child
             // rows copy that Id.
+            int alteSatzId = pflanzung.Satz.Id;
             _saetzeRepository.SatzSpeichern(pflanzung.Satz);
+
+            // A saved record that got a new Id leaves no staff or machine rows under its old Id.
+            if (alteSatzId != 0 && alteSatzId != pflanzung.Satz.Id)
+                KomplettPflanzungLoeschen(alteSatzId);
 
             pflanzung.PflanzungMitarbeiter.ForEach(pm => pm.SatzId = pflanzung.Satz.Id);
             pflanzung.PflanzungMaschinen.ForEach(pm => pm.SatzId = pflanzung.Satz.Id);

@@ -33,9 +33,9 @@ namespace GalriRo.Repositories
                 command.Parameters.Add("@id", DbType.Int32).Value = id;
                 using (var reader = command.ExecuteReader())
                 {
-                    // The result of Read is not checked, so the getters below run whether or not a
-                    // row matched the id.
-                    reader.Read();
+                    // Without a matching row the getters are not run and the defaults stay.
+                    if (!reader.Read())
+                        return;
                     // The column ordinals 0 to 2 follow the order of the select list.
                     protector.Id = reader.GetInt32(0);
                     protector.Nummer = reader.GetInt32(1);

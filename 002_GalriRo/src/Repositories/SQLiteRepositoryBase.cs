@@ -58,7 +58,9 @@ namespace GalriRo.Repositories
 
             try
             {
-                _connection.Open();
+                // A permanent or passed-in connection is still open from the call before.
+                if (_connection.State != System.Data.ConnectionState.Open)
+                    _connection.Open();
 
                 // A transaction is only started when none exists, so a transaction passed in
                 // through PassConnectionTo is kept.

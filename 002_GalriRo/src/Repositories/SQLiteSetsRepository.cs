@@ -13,8 +13,8 @@ namespace GalriRo.Repositories
     internal class SQLiteSetsRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>, ISetsRepository
     {
         /// <summary>
-        /// This list is a field, not a local, so it keeps every entity from earlier Save calls on
-        /// this instance and they are all written again on the next save.
+        /// This list is a field, not a local; each Save clears it first, so entities from earlier
+        /// Save calls are not written again.
         /// </summary>
         private IList<Satz> _sets = new List<Satz>();
         /// <summary>
@@ -23,6 +23,7 @@ namespace GalriRo.Repositories
         /// </summary>
         public void Save(IList<IBaseEntity> list)
         {
+            _sets.Clear();
             foreach (var baseEntity in list)
                 _sets.Add((Satz)baseEntity);
 

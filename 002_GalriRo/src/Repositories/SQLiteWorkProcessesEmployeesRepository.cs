@@ -12,8 +12,8 @@ namespace GalriRo.Repositories
     internal class SQLiteWorkProcessesEmployeesRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>
     {
         /// <summary>
-        /// Kept as a field, so entities from earlier Save calls on this instance are written again
-        /// on later saves.
+        /// Kept as a field; each Save clears it first, so entities from earlier Save calls are not
+        /// written again.
         /// </summary>
         private IList<WorkProcessEmployee> _workProcessesEmployees = new List<WorkProcessEmployee>();
 
@@ -21,6 +21,7 @@ namespace GalriRo.Repositories
         {
             // Each item must be a WorkProcessEmployee, or the cast throws before anything is
             // deleted.
+            _workProcessesEmployees.Clear();
             foreach (var baseEntity in list)
                 _workProcessesEmployees.Add((WorkProcessEmployee)baseEntity);
 

@@ -12,8 +12,8 @@ namespace GalriRo.Repositories
     internal class SQLiteWorkProcessesFertilizersRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>
     {
         /// <summary>
-        /// Kept as a field, so entities from earlier Save calls on this instance are written again
-        /// on later saves.
+        /// Kept as a field; each Save clears it first, so entities from earlier Save calls are not
+        /// written again.
         /// </summary>
         private IList<WorkProcessFertilizer> _workProcessesFertilizers = new List<WorkProcessFertilizer>();
         
@@ -21,6 +21,7 @@ namespace GalriRo.Repositories
         {
             // Each item must be a WorkProcessFertilizer, or the cast throws before the table is
             // cleared.
+            _workProcessesFertilizers.Clear();
             foreach (var baseEntity in list)
                 _workProcessesFertilizers.Add((WorkProcessFertilizer)baseEntity);
 

@@ -12,8 +12,8 @@ namespace GalriRo.Repositories
     internal class SQLiteWorkProcessesGroundActionsRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>
     {
         /// <summary>
-        /// Kept as a field, so entities from earlier Save calls on this instance are written again
-        /// on later saves.
+        /// Kept as a field; each Save clears it first, so entities from earlier Save calls are not
+        /// written again.
         /// </summary>
         private IList<WorkProcessGroundAction> _workProcessesGroundActions = new List<WorkProcessGroundAction>();
 
@@ -21,6 +21,7 @@ namespace GalriRo.Repositories
         {
             // Each item must be a WorkProcessGroundAction, or the cast throws before the table is
             // cleared.
+            _workProcessesGroundActions.Clear();
             foreach (var baseEntity in list)
                 _workProcessesGroundActions.Add((WorkProcessGroundAction)baseEntity);
 

@@ -12,8 +12,8 @@ namespace GalriRo.Repositories
     internal class SQLiteWorkProcessesMachinesRepository : SQLiteRepositoryBase, IRepository<IBaseEntity>
     {
         /// <summary>
-        /// Kept as a field, so entities from earlier Save calls on this instance are written again
-        /// on later saves.
+        /// Kept as a field; each Save clears it first, so entities from earlier Save calls are not
+        /// written again.
         /// </summary>
         private IList<WorkProcessMachine> _workProcessesMachines = new List<WorkProcessMachine>();
 
@@ -21,6 +21,7 @@ namespace GalriRo.Repositories
         {
             // Each item must be a WorkProcessMachine, or the cast throws before the table is
             // cleared.
+            _workProcessesMachines.Clear();
             foreach (var baseEntity in list)
                 _workProcessesMachines.Add((WorkProcessMachine)baseEntity);
 

@@ -19,6 +19,7 @@ namespace GalriRo.Repositories
         /// </summary>
         public void Save(IList<IBaseEntity> list)
         {
+            _workProcesses.Clear();
             foreach (var entity in list)
                 _workProcesses.Add((WorkProcess)entity);
             // The delete and all inserts run on the one command handed over by CreateConnection,
