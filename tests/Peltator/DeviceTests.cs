@@ -33,6 +33,13 @@ namespace GalriRo.Tests.Peltator
                 Assert.Equal("German", new CultureInfo(activity).GetCultureName(CultureInfo.Standard.ISO3));
                 Java.Util.Locale.Default = new Java.Util.Locale("xx");
                 Assert.Equal("English/American", new CultureInfo(activity).GetCultureName());
+                // The platform reports the current three-letter (terminology) codes.
+                var names = new[] { "nl", "mk", "hr", "sr", "ga", "gd" }.Select(language =>
+                {
+                    Java.Util.Locale.Default = new Java.Util.Locale(language);
+                    return new CultureInfo(activity).GetCultureName(CultureInfo.Standard.ISO3);
+                }).ToArray();
+                Assert.Equal(new[] { "Dutch", "Macedonian", "Croatian", "Serbian", "Irish", "Gaelic (Scots)" }, names);
             }
             finally
             {
@@ -71,6 +78,21 @@ namespace GalriRo.Tests.Peltator
             var screen = host.Execute("menu Öffnen");
             Assert.Contains("== " + sub + " (InterAppFileSystem) ==", screen);
             Assert.Contains("\"" + Path.Combine(sub, "ddl.sql") + "\"", screen);
+
+            // With no row selected "Löschen" is off; a rename to a name already taken shows the failure
+            // and keeps both files.
+            Assert.StartsWith("! menu item 'Löschen' is disabled", host.Execute("menu Löschen"));
+            File.WriteAllText(Path.Combine(sub, "other.sql"), "");
+            host.Execute("click \"" + Path.Combine(sub, "ddl.sql") + "\"");
+            host.Execute("menu Umbennen");
+            host.Execute("type #666 other");
+            Assert.Matches("  message \".*other\\.sql", host.Execute("dialog positive"));
+            host.Execute("dialog positive");
+            Assert.True(File.Exists(Path.Combine(sub, "ddl.sql")));
+            // "Zurück" at the root stays there.
+            activity.StartActivity(new Intent(activity, typeof(InterAppFileSystem)).PutExtra("Start", "/"));
+            host.Execute("wait");
+            Assert.StartsWith("== / (InterAppFileSystem) ==", host.Execute("menu Zurück"));
             Assert.Empty(host.Crashes);
         }
 

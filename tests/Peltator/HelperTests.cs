@@ -10,6 +10,7 @@ using Peltator.Android.Ftp.FileSystem;
 using Peltator.Android.Ftp.FtpCommands;
 using Peltator.Android.General;
 using Peltator.Android.Network;
+using Peltator.Android.OpenGLES;
 using Peltator.Android.Zip;
 using Peltator.Api.Tools;
 using Xunit;
@@ -93,6 +94,19 @@ namespace GalriRo.Tests.Peltator
             Assert.Null(SocketHelpers.CreateTcpClient("127.0.0.1", LocalPort.Free()));
         }
 
+        [Fact]
+        public void OpenGlLookAtAndRotateAsAndroidsMatrix()
+        {
+            // Android's Matrix.setLookAtM for an eye at (5, 0, 0) looking at the origin with y up.
+            Assert.Equal(new float[] { 0, 0, 1, 0, 0, 1, 0, 0, -1, 0, 0, 0, 0, 0, -5, 1 },
+                Helper.TwoDimensionToOneDimension(Helper.LookAt(new[] { 5f, 0, 0 }, new[] { 0f, 0, 0 }, new[] { 0f, 1, 0 })));
+            foreach (var axis in new[] { Coord.X, Coord.Y, Coord.Z })
+                Assert.Equal(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 }, Helper.TwoDimensionToOneDimension(Helper.Rotate(axis, 0)));
+            // setRotateM by 90 degrees about z.
+            Assert.Equal(new float[] { 0, 1, 0, 0, -1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 },
+                Helper.TwoDimensionToOneDimension(Helper.Rotate(Coord.Z, (float)Math.PI / 2)).Select(v => (float)Math.Round(v, 5)));
+        }
+
         /// <summary>
         /// A local HTTP host with Basic authentication for user "dev", password "pw".
         /// </summary>
@@ -152,6 +166,14 @@ namespace GalriRo.Tests.Peltator
                     new PseudoPing("127.0.0.1") { Port = ((IPEndPoint)silent.LocalEndpoint).Port, TimeOut = 300 }.Send());
             }
             finally { silent.Stop(); }
+
+            var done = new ManualResetEventSlim();
+            var async = PseudoPingResult.Reachalbe;
+            var malformed = new PseudoPing("no such host");
+            malformed.PseudoPingResult += (s, e) => { async = e.Result; done.Set(); };
+            malformed.AsyncSend();
+            Assert.True(done.Wait(10000));
+            Assert.Equal(PseudoPingResult.NotReachalbe, async);
         }
 
         /// <summary>
@@ -184,7 +206,7 @@ namespace GalriRo.Tests.Peltator
             Assert.StartsWith("257 \"/data\"", new XPwdCommandHandler(connection).Process(""));
             Assert.StartsWith("250 ", new XRmdCommandHandler(connection).Process("/data/new"));
             Assert.DoesNotContain("/data/new", fileSystem.Directories);
-            Assert.StartsWith("300 \"/\" CDUP", new CdUpCommandHandler(connection).Process(""));
+            Assert.StartsWith("250 \"/\" CDUP", new CdUpCommandHandler(connection).Process(""));
         }
 
         [Fact]

@@ -53,6 +53,8 @@ namespace GalriRo.Tests.Peltator
             var sown = field.Attributes.Cast<LGeoAttribute>().Single(a => a.Key == "sown");
             Assert.Equal(LGeoDatatypeEnum.lgeoDateTime, sown.DataType);
             Assert.Equal(2024, sown.DateTime.year);
+            field.Attributes.AddRange(field.Attributes);
+            Assert.Equal(4, field.Attributes.Count);
         }
 
         [Fact]
@@ -66,6 +68,8 @@ namespace GalriRo.Tests.Peltator
             Assert.Equal(1, polygons.BoundBox.MaxX);
             polygons.Clear();
             Assert.False(polygons.BoundBox.HasIntersection(polygons.BoundBox));
+            polygons.Add(Ring(2, 2, 2, 3, 3, 3, 2, 2), true);
+            Assert.Equal(3, polygons.BoundBox.MaxX);
 
             var zones = new LGeoTreatmentPolygonCollection();
             zones.Add(new LGeoTreatmentPolygon(new LGeoPolygon(Ring(0, 0, 0, 1, 1, 1, 0, 0)), new LGeoTreatmentZone()));
@@ -113,7 +117,9 @@ namespace GalriRo.Tests.Peltator
             double lat1, lon1, lat2, lon2;
             LGeoGradBerechnungen.SchnittpunktGeraden(0, -10, 0, 10, -10, 20, 10, 20, out lat1, out lon1, out lat2, out lon2);
             Assert.Equal(new[] { 0.0, 0 }, new[] { Math.Round(lat1, 6), Math.Round(lat2, 6) });
-            Assert.Equal(new[] { 20.0, 200 }, new[] { lon1, lon2 }.Select(l => Math.Round((l + 360) % 360, 6)).OrderBy(l => l));
+            Assert.Equal(new[] { -160.0, 20 }, new[] { lon1, lon2 }.Select(l => Math.Round(l, 6)).OrderBy(l => l));
+            LGeoGradBerechnungen.SchnittpunktGeraden(0, 10, 0, -10, -10, 20, 10, 20, out lat1, out lon1, out lat2, out lon2);
+            Assert.Equal(new[] { 20.0, -160 }, new[] { Math.Round(lon1, 6), Math.Round(lon2, 6) });
 
             Assert.Equal(0.00081, LGeoGradBerechnungen.GetToleranceGrad(10, 50, 100), 5);
             var square = new LGeoMultiPolygon();
@@ -214,6 +220,13 @@ namespace GalriRo.Tests.Peltator
 
             Assert.Equal(0, Gpc(0, 0, 0, 1, 1, 1).Clip(GpcOperation.Intersection, Gpc(5, 5, 5, 6, 6, 6)).NofContours);
             Assert.Equal(2, Gpc(0, 0, 0, 1, 1, 1).Clip(GpcOperation.Union, Gpc(5, 5, 5, 6, 6, 6)).NofContours);
+
+            var clip = new LGeoMultiPolygon();
+            clip.Polygons.Add(Ring(0, 0, 0, 1, 1, 1, 0, 0));
+            var empty = new LGeoMultiPolygon();
+            LGeoAlgorithmGPC.ClipPolygons(GpcOperation.Intersection, ref empty, clip);
+            Assert.Equal(0, empty.Polygons.Count);
+            Assert.Equal(1, clip.Polygons.Count);
         }
 
         [Fact]

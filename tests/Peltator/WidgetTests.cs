@@ -83,6 +83,12 @@ namespace GalriRo.Tests.Peltator
             Assert.Same(box, adapter.GetView(2, null, null));
             box.PerformClick();
             Assert.Empty(adapter.GetCheckedValues());
+
+            // The other adapters hand out their items as Java objects too.
+            var hidden = new StringExAdapter<int>(activity, new[] { new Item<string, int> { VisibleValue = "Weizen", InVisibleValue = 7 } });
+            Assert.Equal(7, ((Item<string, int>)hidden.GetItem(0)).InVisibleValue);
+            var views = new ViewAdapter<CheckBox>(activity, new object[] { "Gerste", true }, 100);
+            Assert.Equal(new[] { "Gerste", "true" }, new[] { views.GetItem(0).ToString(), views.GetItem(1).ToString() });
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
 
-// The FTP command handlers are internal; the tests call them directly.
+// The FTP command handlers, the OpenGL helper and the GPC clipping are internal; the tests
+// call them directly.
 [assembly: InternalsVisibleTo("GalriRo.Tests")]

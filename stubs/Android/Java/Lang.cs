@@ -39,6 +39,11 @@ namespace Java.Lang
 		{
 			return value == null ? null : new String(value);
 		}
+
+		public static implicit operator Object(bool value)
+		{
+			return new Boolean(value);
+		}
 	}
 
 	public interface ICharSequence : IEnumerable<char>
@@ -78,6 +83,19 @@ namespace Java.Lang
 		}
 
 		public override int GetHashCode() { return value.GetHashCode(); }
+	}
+
+	/// <summary>A boxed bool, as java.lang.Boolean.</summary>
+	public sealed class Boolean : Object
+	{
+		readonly bool value;
+
+		public Boolean(bool value)
+		{
+			this.value = value;
+		}
+
+		public override string ToString() { return value ? "true" : "false"; }
 	}
 
 	/// <summary>A boxed int, as java.lang.Integer.</summary>

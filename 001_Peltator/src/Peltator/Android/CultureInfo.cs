@@ -484,6 +484,8 @@ namespace Peltator.Android
 			MUS,
 			[StringValue("Creoles and Pidgins")]
 			CRP,
+			[StringValue("Croatian")]
+			HRV,
 			[StringValue("Cushitic")]
 			CUS,
 			[StringValue("Czech")]
@@ -509,7 +511,7 @@ namespace Peltator.Android
 			[StringValue("Dutch")]
 			DUT,
 			[StringValue("Dutch")]
-			NLA,
+			NLD,
 			[StringValue("Dutch")]
 			DUM,
 			[StringValue("Dyula")]
@@ -568,6 +570,8 @@ namespace Peltator.Android
 			GAE,
 			[StringValue("Gaelic (Scots)")]
 			GDH,
+			[StringValue("Gaelic (Scots)")]
+			GLA,
 			[StringValue("Gallegan")]
 			GLG,
 			[StringValue("Ganda")]
@@ -662,6 +666,8 @@ namespace Peltator.Android
 			GAI,
 			[StringValue("Irish")]
 			IRI,
+			[StringValue("Irish")]
+			GLE,
 			[StringValue("Iroquoian languages")]
 			IRO,
 			[StringValue("Italian")]
@@ -765,7 +771,7 @@ namespace Peltator.Android
 			[StringValue("Macedonian")]
 			MAC,
 			[StringValue("Macedonian")]
-			MAK,
+			MKD,
 			[StringValue("Madurese")]
 			MAD,
 			[StringValue("Magahi")]
@@ -960,6 +966,8 @@ namespace Peltator.Android
 			SEL,
 			[StringValue("Semitic")]
 			SEM,
+			[StringValue("Serbian")]
+			SRP,
 			[StringValue("Serbo-Croatian")]
 			SCR,
 			[StringValue("Serer")]

@@ -99,10 +99,11 @@ namespace Peltator.Android.Adapter
             get { return m_Items.Length; }
         }
 
-        // Through this routine, you can get the invisible value.
+        // Through this routine, you can get the invisible value: the item is handed out, which is a
+        // Java object whatever T is, and carries it in InVisibleValue.
         public override Java.Lang.Object GetItem(int position)
         {
-            return m_Items[position].InVisibleValue as Java.Lang.Object;
+            return m_Items[position];
         }
 
 

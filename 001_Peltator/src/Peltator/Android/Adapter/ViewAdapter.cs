@@ -64,7 +64,14 @@ namespace Peltator.Android.Adapter
 
 		public override Java.Lang.Object GetItem (int position)
 		{
-			return GetAt(position) as Java.Lang.Object;
+			// Strings and bools, the values the views show, are handed out as Java strings and
+			// booleans; any other value must be a Java object already.
+			object o = GetAt(position);
+			if (o is string)
+				return (string)o;
+			if (o is bool)
+				return (bool)o;
+			return o as Java.Lang.Object;
 		}
 
 		public override long GetItemId (int position)

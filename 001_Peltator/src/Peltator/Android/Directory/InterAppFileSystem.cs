@@ -67,8 +67,8 @@ namespace Peltator.Android.Directory
 		{
 			if(menu != null)
 			{
-				// Only "Öffnen" (DirID) and "Details" (FileID) are switched. Items in group 0 stay
-				// enabled even with no selection.
+				// "Öffnen" (DirID) and "Details" (FileID) are switched by group; "Umbennen" and
+				// "Löschen" in group 0 need a selection too, "Zurück" does not.
 				if(m_table.SelectedIndex == -1)
 				{
 					menu.SetGroupEnabled (FileID, false);
@@ -85,6 +85,8 @@ namespace Peltator.Android.Directory
 						menu.SetGroupEnabled (FileID, false);
 						menu.SetGroupEnabled (DirID, true);
 					}
+				menu.FindItem (1).SetEnabled (m_table.SelectedIndex != -1);
+				menu.FindItem (2).SetEnabled (m_table.SelectedIndex != -1);
 			}
 			return base.OnMenuOpened (featureId, menu);
 		}
@@ -119,7 +121,8 @@ namespace Peltator.Android.Directory
 				FileDetails (m_table.SelectedValue[0].ToString ());
 				break;
 			case 4:
-				Title = (System.IO.Directory.GetParent (Title)).FullName;
+				// The root has no parent, so it stays shown.
+				Title = (System.IO.Directory.GetParent (Title) ?? new System.IO.DirectoryInfo (Title)).FullName;
 				Refresh ();
 				break;
 			}
@@ -173,26 +176,40 @@ namespace Peltator.Android.Directory
 						{
 							System.IO.FileInfo s = new System.IO.FileInfo(p);
 							// The old extension is kept: renaming "report.txt" to "a" gives
-							// "a.txt". File.Copy fails if the target exists, and the original is
-							// then kept.
+							// "a.txt". File.Copy fails if the target exists; the original is then
+							// kept and the failure shown.
 							string filename = System.IO.Path.Combine(s.Directory.FullName, r.Msg + s.Extension);
 
 							if(string.Compare(filename, p) != 0)
 							{
-								System.IO.File.Copy(p, filename);
-								System.IO.File.Delete(p);
+								try
+								{
+									System.IO.File.Copy(p, filename);
+									System.IO.File.Delete(p);
+								}
+								catch(IOException ex)
+								{
+									new MessageBox (this, ex.Message, MessageBoxButton.OK, ScreenOrientation.Unspecified);
+								}
 							}
 						}
 						else
 						{
 							System.IO.DirectoryInfo d = new System.IO.DirectoryInfo(p);
 							// A directory gets the typed name exactly as entered, within the same
-							// parent.
+							// parent; a name already taken there is shown as the failure.
 							string newpath = System.IO.Path.Combine(d.Parent.FullName, r.Msg);
 
 							if(string.Compare(newpath, p) != 0)
 							{
-								System.IO.Directory.Move(p, newpath);
+								try
+								{
+									System.IO.Directory.Move(p, newpath);
+								}
+								catch(IOException ex)
+								{
+									new MessageBox (this, ex.Message, MessageBoxButton.OK, ScreenOrientation.Unspecified);
+								}
 							}
 						}
 

@@ -78,8 +78,12 @@ namespace Peltator.Android.Network
 
 		private void SendAsyncPing()
 		{
-			long duration;
-			var result = SendPing(out duration);
+			long duration = -1;
+			var result = global::Peltator.Android.Network.PseudoPingResult.NotReachalbe;
+			// A host that makes no valid address throws before any request is sent; nothing could
+			// catch that on this thread, so it is reported as not reachable.
+			try { result = SendPing(out duration); }
+			catch (UriFormatException) { }
 			if (this.PseudoPingResult != null)
 			{
 				this.PseudoPingResult(this, new PseudoPingResultEventArgs(result, duration));

@@ -58,10 +58,12 @@ namespace Peltator.Android.OpenGLES
             float[] normVec2 = Kreuz(normVec3, normVec1);
             Normieren(ref normVec2);
 
+            // The axes are the columns: a row vector times this matrix gives its right, up and back
+            // components, as the flattened array OpenGL reads column by column.
             float[,] rotationMatrix = new float[,]{ 
-                {normVec1[0], normVec1[1], normVec1[2], 0}, 
-                {normVec2[0], normVec2[1], normVec2[2], 0}, 
-                {normVec3[0], normVec3[1], normVec3[2], 0}, 
+                {normVec1[0], normVec2[0], normVec3[0], 0}, 
+                {normVec1[1], normVec2[1], normVec3[1], 0}, 
+                {normVec1[2], normVec2[2], normVec3[2], 0}, 
                 {0, 0, 0, 1.0f}
             };
 
@@ -74,9 +76,9 @@ namespace Peltator.Android.OpenGLES
             {
                 for (int j = 0; j < 4; j++)
                 {
-                    // Only the third row receives the negated eye position; other rows are
-                    // identity.
-                    if (i == 2) // 3nte Zeile
+                    // The fourth row takes the negated eye position; its w stays 1 and the
+                    // other rows are identity.
+                    if (i == 3 && j < 3) // 4te Zeile
                     {
                         translationMatrix[i, j] = -diffrenceVec[j];
                     }
@@ -159,23 +161,23 @@ namespace Peltator.Android.OpenGLES
             float cos = (float)Math.Cos(winkel);
             if (c == Coord.Z)
             {
-                return new float[,]{{sin,cos,0,0},
-                                    {-cos,sin,0,0},
+                return new float[,]{{cos,sin,0,0},
+                                    {-sin,cos,0,0},
                                     {0,0,1,0},
                                     {0,0,0,1}};
             }
             else if (c == Coord.Y)
             {
-                return new float[,]{{sin,0,-cos,0},
+                return new float[,]{{cos,0,-sin,0},
                                     {0,1,0,0},
-                                    {cos,0,sin,0},
+                                    {sin,0,cos,0},
                                     {0,0,0,1}};
             }
             else
             {
                 return new float[,]{{1,0,0,0},
-                                    {0,sin,cos,0},
-                                    {0,-cos,sin,0},
+                                    {0,cos,sin,0},
+                                    {0,-sin,cos,0},
                                     {0,0,0,1}};
             }
         }

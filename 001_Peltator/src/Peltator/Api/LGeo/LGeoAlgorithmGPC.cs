@@ -79,9 +79,9 @@ namespace Peltator.Api.LGeo
         /// <param name="clipPolygon">the clipping polygon</param>
         public static void ClipPolygons(GpcOperation operation, ref LGeoMultiPolygon polygon, LGeoMultiPolygon clipPolygon)
         {
-            // An empty subject takes the clip polygon's Polygons directly and skips GPC, whatever
-            // the operation.
-            if (polygon.Polygons.Count == 0)
+            // For a union or xor an empty subject takes the clip polygon's Polygons directly and
+            // skips GPC; a difference or intersection with it goes through GPC and stays empty.
+            if ((polygon.Polygons.Count == 0) && ((operation == GpcOperation.Union) || (operation == GpcOperation.XOr)))
             {
                 polygon.Polygons = clipPolygon.Polygons;
                 return;

@@ -59,8 +59,9 @@ namespace Peltator.Api.LGeo {
         /// <param name="map">Attributobjekt</param>
         public void AddRange(LGeoAttributeMap map) {
             // The attribute objects are shared with the source map, not copied, so a change to one
-            // attribute is seen through both maps.
-            foreach (LGeoAttribute attribute in map) {
+            // attribute is seen through both maps. The loop walks a copy of the source's list, so a
+            // map given itself adds each of its attributes once.
+            foreach (LGeoAttribute attribute in map.m_Attributes.ToArray()) {
                 m_Attributes.Add(attribute);
             }
         }

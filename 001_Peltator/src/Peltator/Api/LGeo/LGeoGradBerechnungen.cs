@@ -463,10 +463,10 @@ namespace Peltator.Api.LGeo
             LatitudeSchnitt1 = phi5;
             LongitudeSchnitt1 = lam5;
 
-            // The antipode is formed by negating the latitude and turning the longitude by 180;
-            // the longitude is not reduced to -180..180.
+            // The antipode is formed by negating the latitude and turning the longitude by 180,
+            // which stays within -180..180 like the first one.
             LatitudeSchnitt2 = phi5 * -1;
-            LongitudeSchnitt2 = 180 + lam5;
+            LongitudeSchnitt2 = lam5 > 0 ? lam5 - 180 : lam5 + 180;
 
             // Always returns true, even for identical or parallel circles where the cross product
             // is zero and the result is 0,0.

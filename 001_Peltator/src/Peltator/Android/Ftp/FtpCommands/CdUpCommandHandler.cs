@@ -22,7 +22,7 @@ namespace Peltator.Android.Ftp.FtpCommands
 			if(string.IsNullOrEmpty(newpath))
 				newpath = "/";
 			ConnectionObject.CurrentDirectory = newpath;
-			return GetMessage(300, "\"" + ConnectionObject.CurrentDirectory + "\" CDUP Successful.");
+			return GetMessage(250, "\"" + ConnectionObject.CurrentDirectory + "\" CDUP Successful.");
 		}
 	}
 }
