@@ -225,6 +225,11 @@ namespace GalriRo
 			};
 		}
 
+		public void ShowSaveError(string message)
+		{
+			new CustomMessageBox(this, message, Resources.GetString(Resource.String.SimpleError));
+		}
+
 		public void StartCultureSelectionActivity()
 		{
 			var intent = new Intent(this, typeof(CultureSelectionActivity));

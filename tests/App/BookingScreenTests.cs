@@ -73,6 +73,24 @@ namespace GalriRo.Tests.App
         }
 
         [Fact]
+        public void BookingThatCannotBeSavedShowsTheErrorAndIsSavedOnTheNextTry()
+        {
+            var host = BookingFromHub("Switch_Bodenarbeiten");
+            Run(host, "type editText_LEGoerateArbeitsbreite 1.5", "click templateFooterBtn_Weiter");
+            // The database refuses the booking's machine rows, as a full disk would.
+            Data.DataTestDatabase.Scalar("CREATE TRIGGER failing BEFORE INSERT ON BuchungMaschinen BEGIN SELECT RAISE(ABORT, 'disk I/O error'); END");
+
+            var screen = EmployeeAndMachine(host, "8", "2");
+
+            Assert.Contains("(MibelioIsWorkingView)", screen);
+            Assert.Contains("disk I/O error", screen);
+            Assert.Equal(0, Data.DataTestDatabase.Scalar("SELECT COUNT(*) FROM Buchungen WHERE BuchungId < 0"));
+            Data.DataTestDatabase.Scalar("DROP TRIGGER failing");
+            Assert.Contains("(MainActivity)", Run(host, "dialog positive", "click button_out", "click btnNext", "click btnNext"));
+            Assert.Equal(2f, StoredBooking().BuchungMaschinen.Single().Stunden);
+        }
+
+        [Fact]
         public void HarvestExcludesTheOtherWorkAndAnInvalidYieldIsAlerted()
         {
             var host = SyncedApp();

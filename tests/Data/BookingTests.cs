@@ -68,7 +68,7 @@ namespace GalriRo.Tests.Data
             var edited = repository.KomplettBuchungHolen(-1);
             edited.BuchungSaetze = null;
 
-            repository.KomplettBuchungSpeichern(edited);
+            Assert.Throws<NullReferenceException>(() => repository.KomplettBuchungSpeichern(edited));
 
             var loaded = repository.KomplettBuchungHolen(-1);
             Assert.Equal(2, loaded.BuchungSaetze.Count);

@@ -98,15 +98,17 @@ namespace GalriRo.Tests.Data
         }
 
         [Fact]
-        public void DownloadFromAStoppedServerReportsTheConnectionError()
+        public void DownloadFromAStoppedServerReportsTheConnectionErrorAndFailsTheImport()
         {
-            var folder = DataTestDatabase.Create();
+            DataTestDatabase.Create();
             var synchronizer = new Synchronizer();
             var errors = new List<string>();
             synchronizer.ErrorOccured += (sender, e) => errors.Add(e.ErrorMessage);
-            var settings = new Settings { ServerName = "127.0.0.1", Port = LocalPort.Free(), DeviceNumber = "7", Password = "geheim" };
+            var manager = new ImportManager(new Settings { ServerName = "127.0.0.1", Port = LocalPort.Free(), DeviceNumber = "7", Password = "geheim" }, synchronizer);
+            manager.ImportFilesAmountDetermined += amount => { };
+            manager.ImportSucceeded += () => { };
 
-            Assert.Equal("", new Downloader(settings, folder, synchronizer).DownloadFile("Mitarbeiter"));
+            Assert.False(manager.StartImport());
             Assert.Equal(new[] { "Connection Error" }, errors);
         }
 
@@ -202,13 +204,15 @@ namespace GalriRo.Tests.Data
         }
 
         [Fact]
-        public void FileWithoutRecordsKeepsTheTable()
+        public void FileWithoutRecordsKeepsTheTableAndAnUnreadableFileFails()
         {
             var folder = DataTestDatabase.Create();
             new SpecialImporter<Employees>(new LocalFile(folder, Staff), new SQLiteEmployeesRepository(), "Mitarbeiter").Import();
 
             new SpecialImporter<Employees>(new LocalFile(folder, "<Dashttpserver VERSION=\"1\"/>"), new SQLiteEmployeesRepository(), "Mitarbeiter").Import();
+            var unreadable = new SpecialImporter<Employees>(new LocalFile(folder, "<Dashttpserver><RECORD><ID>x</ID></RECORD></Dashttpserver>"), new SQLiteEmployeesRepository(), "Mitarbeiter");
 
+            Assert.Throws<InvalidDataException>(() => unreadable.Import());
             Assert.Equal(2, DataTestDatabase.Scalar("SELECT COUNT(*) FROM Mitarbeiter"));
         }
     }

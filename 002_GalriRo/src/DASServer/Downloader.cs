@@ -31,8 +31,8 @@ namespace GalriRo.DASServer
 		}
 
 		/// <summary>
-		/// Returns the local path, or an empty string on a WebException; any other exception goes
-		/// to the caller.
+		/// Returns the local path, or an empty string for a file missing on the server; a
+		/// connection error is reported and passed on, as is any other exception.
 		/// </summary>
 		public string DownloadFile(string fileName)
 		{
@@ -86,8 +86,9 @@ namespace GalriRo.DASServer
 					// error event.
 					if (!webEx.Message.Contains("404"))
 					{
-						// Raised as the synchronizer's error event.
+						// Raised as the synchronizer's error event; the import stops with it.
 						_parent.FireError("Connection Error");
+						throw;
 					}
 				}
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Net;
 using GalriRo.DataStructures;
 using GalriRo.Repositories;
 using GalriRo.XML.SerialFormat;
@@ -181,6 +182,11 @@ namespace GalriRo.DASServer
 					// Invoke the progress bar action
 					ImportSucceeded.Invoke();
 				}
+			}
+			catch (WebException)
+			{
+				// The downloader has reported the connection error already.
+				return false;
 			}
 			catch (Exception ex)
 			{

@@ -39,8 +39,9 @@ namespace GalriRo.DASServer
 		}
 
 		/// <summary>
-		/// Stops without saving when the download returns no path or the file cannot be read (a
-		/// file without records included); any exception goes on to the caller, which reports it.
+		/// Stops without saving when the download returns no path or the file holds no records; a
+		/// file that cannot be read throws with the reason, and any exception goes on to the
+		/// caller, which reports it.
 		/// </summary>
 		public void Import()
 		{
@@ -53,7 +54,12 @@ namespace GalriRo.DASServer
 
 				string errorMessage;
 				if (!ReadFile(downloadFileName, out errorMessage))
+				{
+					// Only a file without records comes back without a message.
+					if (errorMessage.Length > 0)
+						throw new InvalidDataException(errorMessage);
 					return;
+				}
 
 				ImportToDatabase();
 			}
@@ -105,9 +111,13 @@ namespace GalriRo.DASServer
 						errorMessage = string.Format("Object is null after Deserialization");
 						return false;
 					}
-					// A null result from the subclass leads to a NullReferenceException in the
-					// loop, which the catch turns into a false result.
+					// A null result from the subclass leads to a NullReferenceException below,
+					// which the catch turns into a false result with its message.
 					IEntitiesFetcher serializedObjectCasted = CastSerializedObject(serializedObject);
+
+					// A file without RECORD elements has no entities: false without a message.
+					if (serializedObjectCasted.Entities == null)
+						return false;
 
 					foreach (BaseEntity serializedType in serializedObjectCasted.Entities)
 					{

@@ -119,6 +119,8 @@ namespace GalriRo.MibelioIsWorking
 
         void ShowDeletePlantsProtectionData();
 
+        void ShowSaveError(string message);
+
         void StartCultureSelectionActivity();
 
         void StartEmployeesActivity(int workProcessId, List<Mitarbeiter> selectedEmployees, List<string> selectedEmployeesHours);

@@ -579,9 +579,19 @@ namespace GalriRo.MibelioIsWorking
             }
 
             var repo = new SQLitePCLKomplettBuchungenRepository();
-            repo.KomplettBuchungSpeichern(completeBooking);
+            try
+            {
+                repo.KomplettBuchungSpeichern(completeBooking);
+            }
+            catch (Exception ex)
+            {
+                // The stored data is as before the save; the wizard stays open, and Next leads
+                // through employees and machines to the save again.
+                View.ShowSaveError(ex.Message);
+                return;
+            }
 
-            // Closes the wizard once the save has run.
+            // Closes the wizard once the save has succeeded.
             View.FinishMibelioIsWorkingActivity();
         }
 

@@ -64,7 +64,7 @@ namespace GalriRo.Repositories
 
         /// <summary>
         /// Stores a booking under a fresh negative id so that local records never collide with
-        /// positive ids that come from elsewhere.
+        /// positive ids that come from elsewhere. A failed save goes on to the caller.
         /// </summary>
         public void KomplettBuchungSpeichern(KomplettBuchung komplettBuchung)
         {
@@ -108,7 +108,7 @@ namespace GalriRo.Repositories
                     komplettBuchung.BuchungDuengemittel.ForEach(bd => bd.BuchungId = minBuchungId);
                     // Each child list is tagged with the new id before insertion; a null list or a
                     // null harvest or soil-work object throws, the transaction takes back the rows
-                    // written so far and the catch below drops the error.
+                    // written so far and the catch below passes the error on.
                     verbindung.InsertAll(komplettBuchung.BuchungDuengemittel);
 
                     //BuchungMaschinen
@@ -142,6 +142,7 @@ namespace GalriRo.Repositories
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
