@@ -10,7 +10,7 @@ using static GalriRo.Tests.App.BookingDetailScreens;
 namespace GalriRo.Tests.App
 {
     /// <summary>
-    /// Jobs A4, A7, A8 and A9: a booking recorded from the hub on the device's host, after a sync
+    /// A booking recorded from the hub on the device's host, after a sync
     /// with the DAS server stand-in has brought the master data.
     /// </summary>
     public class BookingScreenTests

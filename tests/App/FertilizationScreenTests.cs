@@ -5,7 +5,7 @@ using static GalriRo.Tests.App.BookingDetailScreens;
 namespace GalriRo.Tests.App
 {
     /// <summary>
-    /// Job A5: a booking with fertilization entered from the hub. On the screen, amounts per ha and
+    /// A booking with fertilization entered from the hub. On the screen, amounts per ha and
     /// in total follow each other over the area (1.5 ha) in the amount dialog and in the table's
     /// cells; a fertilizer without an amount.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace GalriRo.Tests.App
 {
     /// <summary>
-    /// Job A11: the hub's "Hat gearbeitet" list of the device's bookings and plantings, grouped by
+    /// The hub's "Hat gearbeitet" list of the device's bookings and plantings, grouped by
     /// day, with its context menu to delete an entry or a whole day.
     /// </summary>
     [Collection("App")]

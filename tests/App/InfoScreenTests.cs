@@ -5,7 +5,7 @@ using Xunit;
 namespace GalriRo.Tests.App
 {
     /// <summary>
-    /// Jobs A13 and A14: the info screen from the hub's menu and the licence activation it starts;
+    /// The info screen from the hub's menu and the licence activation it starts;
     /// the licence stand-in refuses every key.
     /// </summary>
     public class InfoScreenTests

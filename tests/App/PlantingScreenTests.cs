@@ -11,7 +11,7 @@ using Xunit;
 namespace GalriRo.Tests.App
 {
     /// <summary>
-    /// Job A10 from the hub: the planting screen with its plot list and calculator, on the device's host.
+    /// The planting screen from the hub, with its plot list and calculator, on the device's host.
     /// </summary>
     public class PlantingScreenTests
     {

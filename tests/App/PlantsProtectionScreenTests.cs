@@ -5,7 +5,7 @@ using static GalriRo.Tests.App.BookingDetailScreens;
 namespace GalriRo.Tests.App
 {
     /// <summary>
-    /// Job A6: a booking with plant protection entered from the hub. On the screens, amounts per ha
+    /// A booking with plant protection entered from the hub. On the screens, amounts per ha
     /// and in total follow each other over the area (1.5 ha) on the indication screen and in the
     /// cells of both tables; an indication without an amount.
     /// </summary>

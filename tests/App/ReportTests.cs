@@ -5,7 +5,7 @@ using Xunit;
 namespace GalriRo.Tests.App
 {
     /// <summary>
-    /// Job A12: the reports, opened from the hub's Berichte button and downloaded from the DAS
+    /// The reports, opened from the hub's Berichte button and downloaded from the DAS
     /// server stand-in running in this process.
     /// </summary>
     public class ReportTests

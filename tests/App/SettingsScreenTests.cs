@@ -7,7 +7,7 @@ using Xunit;
 namespace GalriRo.Tests.App
 {
     /// <summary>
-    /// Job A2: the server settings from the hub's menu, tested against the DAS server stand-in.
+    /// The server settings from the hub's menu, tested against the DAS server stand-in.
     /// </summary>
     public class SettingsScreenTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace GalriRo.Tests.App
 {
     /// <summary>
-    /// Job A1: the launcher, run on the device's host, prepares the database and shows the hub.
+    /// The launcher, run on the device's host, prepares the database and shows the hub.
     /// </summary>
     [Collection("App")]
     public class StartTests

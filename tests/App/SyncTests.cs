@@ -12,7 +12,7 @@ using Xunit;
 namespace GalriRo.Tests.App
 {
     /// <summary>
-    /// Job A3 from the hub's menu, against the DAS server stand-in running in this process.
+    /// The synchronisation from the hub's menu, against the DAS server stand-in running in this process.
     /// </summary>
     public class SyncTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace GalriRo.Tests.Data
 {
     /// <summary>
-    /// A complete booking (job A4/A11) through SQLitePCLKomplettBuchungenRepository, as the booking
+    /// A complete booking through SQLitePCLKomplettBuchungenRepository, as the booking
     /// screens use it.
     /// </summary>
     public class BookingTests

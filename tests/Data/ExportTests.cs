@@ -14,7 +14,7 @@ using Xunit;
 namespace GalriRo.Tests.Data
 {
     /// <summary>
-    /// The export of job A3: the device's bookings and sets go to the server as ExportData.xml and
+    /// The export of a synchronisation: the device's bookings and sets go to the server as ExportData.xml and
     /// are cleared locally only after the server took them.
     /// </summary>
     public class ExportTests

@@ -12,7 +12,7 @@ namespace GalriRo.Tests.Data
 {
     /// <summary>
     /// Import files in the DAS server's format (root Dashttpserver, one RECORD per row) read by the
-    /// importer into their tables, as ImportManager joins them (job A3).
+    /// importer into their tables, as ImportManager joins them.
     /// </summary>
     public class ImportTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace GalriRo.Tests.Data
 {
     /// <summary>
-    /// A complete planting (job A10) through SQLitePCLPflanzungenRepository, as the planting
+    /// A complete planting through SQLitePCLPflanzungenRepository, as the planting
     /// presenter saves and resumes it.
     /// </summary>
     public class PlantingTests

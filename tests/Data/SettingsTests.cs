@@ -5,7 +5,7 @@ using Xunit;
 namespace GalriRo.Tests.Data
 {
     /// <summary>
-    /// The settings row (job A2) keeps its password through Crypt and SQLite.
+    /// The settings row keeps its password through Crypt and SQLite.
     /// </summary>
     public class SettingsTests
     {

@@ -13,7 +13,7 @@ using Xunit;
 namespace GalriRo.Tests.Peltator
 {
     /// <summary>
-    /// Jobs L15–L18: app and device information, Wi-Fi, files and the file browser, zip, on the stand-in device.
+    /// App and device information, Wi-Fi, files and the file browser, zip, on the stand-in device.
     /// </summary>
     public class DeviceTests
     {

@@ -18,7 +18,7 @@ using Xunit;
 namespace GalriRo.Tests.Peltator
 {
     /// <summary>
-    /// Jobs L7–L11: enum metadata, singleton base, array/socket/IP helpers, PseudoPing, FTP commands.
+    /// Enum metadata, singleton base, array/socket/IP helpers, PseudoPing, FTP commands.
     /// </summary>
     public class HelperTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace GalriRo.Tests.Peltator
 {
     /// <summary>
-    /// Jobs L1–L6: geometry, treatment maps, geodesy, polygon algorithms, line clipping, WKB.
+    /// Geometry, treatment maps, geodesy, polygon algorithms, line clipping, WKB.
     /// </summary>
     public class LGeoTests
     {

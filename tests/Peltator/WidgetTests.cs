@@ -17,7 +17,7 @@ using Xunit;
 namespace GalriRo.Tests.Peltator
 {
     /// <summary>
-    /// Jobs L12–L14: the library's dialogs, adapters and tables, on the stand-in device.
+    /// The library's dialogs, adapters and tables, on the stand-in device.
     /// </summary>
     public class WidgetTests
     {
