@@ -7,7 +7,7 @@ namespace System
     /// Each lookup reads the first attribute of the requested type on the enum member. Without one
     /// it returns a default: an empty string, a pair with null key and value, 0, or false.
     /// </summary>
-    public static class ExtentedEnumMethods
+    public static class ExtendedEnumMethods
     {
         public static string GetStringValue(this Enum value)
         {
