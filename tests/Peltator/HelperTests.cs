@@ -140,7 +140,7 @@ namespace GalriRo.Tests.Peltator
             try
             {
                 var ping = new PseudoPing("127.0.0.1") { Port = port, User = "dev", Password = "pw", TimeOut = 30000 };
-                Assert.Equal(PseudoPingResult.Reachalbe, ping.Send());
+                Assert.Equal(PseudoPingResult.Reachable, ping.Send());
             }
             finally { host.Close(); }
         }
@@ -156,7 +156,7 @@ namespace GalriRo.Tests.Peltator
                     new PseudoPing("127.0.0.1") { Port = port, User = "dev", Password = "wrong", TimeOut = 30000 }.Send());
             }
             finally { host.Close(); }
-            Assert.Equal(PseudoPingResult.NotReachalbe, new PseudoPing("127.0.0.1") { Port = LocalPort.Free() }.Send());
+            Assert.Equal(PseudoPingResult.NotReachable, new PseudoPing("127.0.0.1") { Port = LocalPort.Free() }.Send());
 
             var silent = new TcpListener(IPAddress.Loopback, 0);
             silent.Start();
@@ -168,12 +168,12 @@ namespace GalriRo.Tests.Peltator
             finally { silent.Stop(); }
 
             var done = new ManualResetEventSlim();
-            var async = PseudoPingResult.Reachalbe;
+            var async = PseudoPingResult.Reachable;
             var malformed = new PseudoPing("no such host");
             malformed.PseudoPingResult += (s, e) => { async = e.Result; done.Set(); };
             malformed.AsyncSend();
             Assert.True(done.Wait(10000));
-            Assert.Equal(PseudoPingResult.NotReachalbe, async);
+            Assert.Equal(PseudoPingResult.NotReachable, async);
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace Peltator.Android.Network
 		private void SendAsyncPing()
 		{
 			long duration = -1;
-			var result = global::Peltator.Android.Network.PseudoPingResult.NotReachalbe;
+			var result = global::Peltator.Android.Network.PseudoPingResult.NotReachable;
 			// A host that makes no valid address throws before any request is sent; nothing could
 			// catch that on this thread, so it is reported as not reachable.
 			try { result = SendPing(out duration); }
@@ -92,9 +92,9 @@ namespace Peltator.Android.Network
 
 		private PseudoPingResult SendPing(out long duration)
 		{
-			// Stays NotReachalbe for any exception that is not a WebException, which propagates
+			// Stays NotReachable for any exception that is not a WebException, which propagates
 			// after the finally.
-			var result = global::Peltator.Android.Network.PseudoPingResult.NotReachalbe;
+			var result = global::Peltator.Android.Network.PseudoPingResult.NotReachable;
 			WebResponse response = null;
 			duration = -1;
 			try
@@ -122,12 +122,12 @@ namespace Peltator.Android.Network
 
 				if (stream != null)
 				{
-					result = global::Peltator.Android.Network.PseudoPingResult.Reachalbe;
+					result = global::Peltator.Android.Network.PseudoPingResult.Reachable;
 					stream.Close();
 				}
 				else
 				{
-					result = global::Peltator.Android.Network.PseudoPingResult.NotReachalbe;
+					result = global::Peltator.Android.Network.PseudoPingResult.NotReachable;
 				}
 			}
 			catch (WebException ex)
@@ -143,7 +143,7 @@ namespace Peltator.Android.Network
 				}
 				else
 				{
-					result = global::Peltator.Android.Network.PseudoPingResult.NotReachalbe;
+					result = global::Peltator.Android.Network.PseudoPingResult.NotReachable;
 				}
 			}
 			finally

@@ -1,13 +1,9 @@
 namespace Peltator.Android.Network
 {
-	/// <summary>
-	/// Member names are spelled as they stand and are used by name elsewhere; renaming changes
-	/// callers.
-	/// </summary>
 	public enum PseudoPingResult
 	{
-		NotReachalbe,
-		Reachalbe,
+		NotReachable,
+		Reachable,
 		Timeout,
 		WrongCredentials
 	}
