@@ -54,7 +54,7 @@ namespace Peltator.Android.Network
         {
             // The raw packed value is returned unchanged, lowest byte first, so it must not be
             // read as a network-order integer.
-            return (int) this.m_WifiManager.ConnectionInfo.IpAddress;
+            return this.m_WifiManager.ConnectionInfo.IpAddress;
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Peltator.Android.Network
         {
             // Widening keeps the sign, so an address whose last octet is 128 or more comes out
             // negative here as well.
-            return (long) this.m_WifiManager.ConnectionInfo.IpAddress;
+            return this.m_WifiManager.ConnectionInfo.IpAddress;
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace Peltator.Android.Network
         /// <returns>The IP address as an integer received via DHCP</returns>
         public int GetWiFiDhcpIpInteger()
         {
-            return (int) this.m_WifiManager.DhcpInfo.IpAddress;
+            return this.m_WifiManager.DhcpInfo.IpAddress;
         }
 
         /// <summary>
