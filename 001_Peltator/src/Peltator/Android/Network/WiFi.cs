@@ -42,8 +42,7 @@ namespace Peltator.Android.Network
         {
             // ConnectionInfo.IpAddress packs the first octet in the lowest byte, so
             // ConvertIpToBytes is needed to get network order for IPAddress.
-            int ip = this.m_WifiManager.ConnectionInfo.IpAddress;
-            return new IPAddress(this.ConvertIpToBytes(ip));
+            return new IPAddress(this.ConvertIpToBytes(this.m_WifiManager.ConnectionInfo.IpAddress));
         }
 
         /// <summary>
@@ -63,8 +62,7 @@ namespace Peltator.Android.Network
         /// <returns>The IP address for the current WiFi network as string</returns>
         public string GetWiFiIpString()
         {
-            int ip = this.m_WifiManager.ConnectionInfo.IpAddress;
-            return this.ConvertIpToString(ip);
+            return this.ConvertIpToString(this.m_WifiManager.ConnectionInfo.IpAddress);
         }
 
         /// <summary>
@@ -73,8 +71,7 @@ namespace Peltator.Android.Network
         /// <returns>The IP address for the current WiFi network as bytes</returns>
         public byte[] GetWiFiIpByte()
         {
-            int ip = this.m_WifiManager.ConnectionInfo.IpAddress;
-            return this.ConvertIpToBytes(ip);
+            return this.ConvertIpToBytes(this.m_WifiManager.ConnectionInfo.IpAddress);
         }
 
         /// <summary>
@@ -157,8 +154,7 @@ namespace Peltator.Android.Network
         /// <returns>The first DNS byte address of the current WiFi Netwrok</returns>
         public byte[] GetWiFiDnsBytes1()
         {
-            int ip = this.m_WifiManager.DhcpInfo.Dns1;
-            return this.ConvertIpToBytes(ip);
+            return this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.Dns1);
         }
 
         /// <summary>
@@ -167,8 +163,7 @@ namespace Peltator.Android.Network
         /// <returns>The first DNS address of the current WiFi Netwrok</returns>
         public IPAddress GetWiFiDns1()
         {
-            int ip = this.m_WifiManager.DhcpInfo.Dns1;
-            return new IPAddress(this.ConvertIpToBytes(ip));
+            return new IPAddress(this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.Dns1));
         }
 
         /// <summary>
@@ -195,8 +190,7 @@ namespace Peltator.Android.Network
         /// <returns>The second DNS byte address of the current WiFi Netwrok</returns>
         public byte[] GetWiFiDnsBytes2()
         {
-            int ip = this.m_WifiManager.DhcpInfo.Dns2;
-            return this.ConvertIpToBytes(ip);
+            return this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.Dns2);
         }
 
         /// <summary>
@@ -205,8 +199,7 @@ namespace Peltator.Android.Network
         /// <returns>The second DNS address of the current WiFi Netwrok</returns>
         public IPAddress GetWiFiDns2()
         {
-            int ip = this.m_WifiManager.DhcpInfo.Dns2;
-            return new IPAddress(this.ConvertIpToBytes(ip));
+            return new IPAddress(this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.Dns2));
         }
 
         /// <summary>
@@ -233,8 +226,7 @@ namespace Peltator.Android.Network
         /// <returns>The Gateway byte address of the current WiFi Netwrok</returns>
         public byte[] GetWiFiGatewayBytes()
         {
-            int ip = this.m_WifiManager.DhcpInfo.Gateway;
-            return this.ConvertIpToBytes(ip);
+            return this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.Gateway);
         }
 
         /// <summary>
@@ -243,8 +235,7 @@ namespace Peltator.Android.Network
         /// <returns>The Gateway address of the current WiFi Netwrok</returns>
         public IPAddress GetWiFiGateway()
         {
-            int ip = this.m_WifiManager.DhcpInfo.Gateway;
-            return new IPAddress(this.ConvertIpToBytes(ip));
+            return new IPAddress(this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.Gateway));
         }
 
         /// <summary>
@@ -273,8 +264,7 @@ namespace Peltator.Android.Network
         /// <returns>The IP address for the current WiFi network as bytes received via DHCP</returns>
         public byte[] GetWiFiDhcpIpBytes()
         {
-            int ip = this.m_WifiManager.DhcpInfo.IpAddress;
-            return this.ConvertIpToBytes(ip);
+            return this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.IpAddress);
         }
 
         /// <summary>
@@ -283,8 +273,7 @@ namespace Peltator.Android.Network
         /// <returns>The IP address for the current WiFi network as IPAddress received via DHCP</returns>
         public IPAddress GetWiFiDhcpIpAddress()
         {
-            int ip = this.m_WifiManager.DhcpInfo.IpAddress;
-            return new IPAddress(this.ConvertIpToBytes(ip));
+            return new IPAddress(this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.IpAddress));
         }
 
         /// <summary>
@@ -311,8 +300,7 @@ namespace Peltator.Android.Network
         /// <returns>The Netmask byte address of the current WiFi Netwrok</returns>
         public byte[] GetWiFiNetmaskBytes()
         {
-            int ip = this.m_WifiManager.DhcpInfo.Netmask;
-            return this.ConvertIpToBytes(ip);
+            return this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.Netmask);
         }
 
         /// <summary>
@@ -321,8 +309,7 @@ namespace Peltator.Android.Network
         /// <returns>The Netmask address of the current WiFi Netwrok</returns>
         public IPAddress GetWiFiNetmaskAddress()
         {
-            int ip = this.m_WifiManager.DhcpInfo.Netmask;
-            return new IPAddress(this.ConvertIpToBytes(ip));
+            return new IPAddress(this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.Netmask));
         }
 
         /// <summary>
@@ -349,8 +336,7 @@ namespace Peltator.Android.Network
         /// <returns>The IP address for the current WiFi network of the DHCP Server as bytes</returns>
         public byte[] GetWiFiDhcpServerBytes()
         {
-            int ip = this.m_WifiManager.DhcpInfo.ServerAddress;
-            return this.ConvertIpToBytes(ip);
+            return this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.ServerAddress);
         }
 
         /// <summary>
@@ -359,8 +345,7 @@ namespace Peltator.Android.Network
         /// <returns>The IP address for the current WiFi network of the DHCP Server as IPAddress</returns>
         public IPAddress GetWiFiDhcpServerAddress()
         {
-            int ip = this.m_WifiManager.DhcpInfo.ServerAddress;
-            return new IPAddress(this.ConvertIpToBytes(ip));
+            return new IPAddress(this.ConvertIpToBytes(this.m_WifiManager.DhcpInfo.ServerAddress));
         }
 
         #endregion
