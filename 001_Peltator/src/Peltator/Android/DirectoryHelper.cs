@@ -45,9 +45,9 @@ namespace Peltator.Android
 		/// </summary>
 		public static bool CopyFileFromAssets(string dest, Stream input)
 		{
-			bool sucess = false;
+			bool success = false;
 			if(input == null)
-				return sucess;
+				return success;
 			int puffer = 1024;
 
 			try
@@ -77,13 +77,13 @@ namespace Peltator.Android
 						input.Close ();
 					}
 				}
-				sucess = true;
+				success = true;
 			}
 			catch (UnauthorizedAccessException ex)
 			{
 				throw new UnauthorizedAccessException(string.Format("Keine Rechte im Verzeichnis: {0}", dest), ex);
 			}
-			return sucess;
+			return success;
 		}
 
 		/// <summary>
