@@ -112,12 +112,12 @@ namespace Peltator.Android
 		/// </summary>
 		/// <returns>The dirs and files.</returns>
 		/// <param name="startdir">Startdir.</param>
-		/// <param name="rekusive">If set to <c>true</c> rekusive.</param>
-		public static IEnumerable<string> GetDirsAndFiles (string startdir, bool rekusive)
+		/// <param name="rekursiv">If set to <c>true</c> rekursiv.</param>
+		public static IEnumerable<string> GetDirsAndFiles (string startdir, bool rekursiv)
 		{
 			try 
 			{
-				if(rekusive)
+				if(rekursiv)
 				{
 					// The recursive form lists the files of startdir and all its subdirectories,
 					// then the directories themselves, including startdir.
