@@ -1213,7 +1213,7 @@ namespace Peltator.Android
             // responsibility.
             if (colors == null)
             {
-                colors = new int[]{(int)Color.DarkKhaki,(int)Color.Khaki,(int)Color.OrangeRed};
+                colors = new int[]{Color.DarkKhaki,Color.Khaki,Color.OrangeRed};
             }
 
             // The colours are spread evenly from left to right across the bar in array order.

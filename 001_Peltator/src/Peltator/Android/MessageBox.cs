@@ -237,7 +237,7 @@ namespace Peltator.Android
 			lowerDiv.SetScaleType(ImageView.ScaleType.FitXy);
 			if (colors == null)
 			{
-				colors = new int[] { (int)Color.DarkKhaki, (int)Color.Khaki, (int)Color.OrangeRed };
+				colors = new int[] { Color.DarkKhaki, Color.Khaki, Color.OrangeRed };
 			}
 
 			var layered_gradient = new GradientDrawable(GradientDrawable.Orientation.LeftRight, colors);
