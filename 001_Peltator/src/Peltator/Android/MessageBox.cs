@@ -107,8 +107,7 @@ namespace Peltator.Android
 			// unlock is owed.
 			if (context.WindowManager != null)
 			{
-				var dialog1 = new AlertDialog.Builder(context);
-				var dialog = dialog1.Create();
+				var dialog = new AlertDialog.Builder(context).Create();
 
 				// IsNullOrWhiteSpace already covers null and empty; a blank title leaves the
 				// dialog untitled.
