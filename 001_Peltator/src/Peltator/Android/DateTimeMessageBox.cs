@@ -991,14 +991,14 @@ namespace Peltator.Android
                                     // this id must stay equal to the one assigned in
                                     // GetDialogMessage. If the two drift apart, FindViewById
                                     // returns null and DateTimeResult is built from a null picker.
-                                    DatePicker positionPicker = customMessage.FindViewById<DatePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    DatePicker datePicker = customMessage.FindViewById<DatePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(datePicker,
                                                                     MessageBoxResult.OK));
                                 }
                                 else
                                 {
-                                    TimePicker positionPicker = customMessage.FindViewById<TimePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    TimePicker timePicker = customMessage.FindViewById<TimePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(timePicker,
                                                                     MessageBoxResult.OK));
                                 }
                             });
@@ -1009,14 +1009,14 @@ namespace Peltator.Android
                             {
                                 if (format == DateTimeFormat.Date)
                                 {
-                                    DatePicker positionPicker = customMessage.FindViewById<DatePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    DatePicker datePicker = customMessage.FindViewById<DatePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(datePicker,
                                                                     MessageBoxResult.OK));
                                 }
                                 else
                                 {
-                                    TimePicker positionPicker = customMessage.FindViewById<TimePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    TimePicker timePicker = customMessage.FindViewById<TimePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(timePicker,
                                                                     MessageBoxResult.OK));
                                 }
                             });
@@ -1029,17 +1029,17 @@ namespace Peltator.Android
                             {
                                 if (format == DateTimeFormat.Date)
                                 {
-                                    DatePicker positionPicker = customMessage.FindViewById<DatePicker>(666);
+                                    DatePicker datePicker = customMessage.FindViewById<DatePicker>(666);
                                     // The negative button reports the same picker value as the
                                     // positive one; only the MessageBoxResult differs. Callers
                                     // decide by the result kind alone.
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    RaiseEvent(context, new DateTimeResult(datePicker,
                                                                     MessageBoxResult.Cancel));
                                 }
                                 else
                                 {
-                                    TimePicker positionPicker = customMessage.FindViewById<TimePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    TimePicker timePicker = customMessage.FindViewById<TimePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(timePicker,
                                                                     MessageBoxResult.Cancel));
                                 }
                             });
@@ -1050,14 +1050,14 @@ namespace Peltator.Android
                             {
                                 if (format == DateTimeFormat.Date)
                                 {
-                                    DatePicker positionPicker = customMessage.FindViewById<DatePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    DatePicker datePicker = customMessage.FindViewById<DatePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(datePicker,
                                                                     MessageBoxResult.Yes));
                                 }
                                 else
                                 {
-                                    TimePicker positionPicker = customMessage.FindViewById<TimePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    TimePicker timePicker = customMessage.FindViewById<TimePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(timePicker,
                                                                     MessageBoxResult.Yes));
                                 }
                             });
@@ -1066,14 +1066,14 @@ namespace Peltator.Android
                             {
                                 if (format == DateTimeFormat.Date)
                                 {
-                                    DatePicker positionPicker = customMessage.FindViewById<DatePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    DatePicker datePicker = customMessage.FindViewById<DatePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(datePicker,
                                                                     MessageBoxResult.No));
                                 }
                                 else
                                 {
-                                    TimePicker positionPicker = customMessage.FindViewById<TimePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    TimePicker timePicker = customMessage.FindViewById<TimePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(timePicker,
                                                                     MessageBoxResult.No));
                                 }
                             });
@@ -1087,14 +1087,14 @@ namespace Peltator.Android
                             {
                                 if (format == DateTimeFormat.Date)
                                 {
-                                    DatePicker positionPicker = customMessage.FindViewById<DatePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    DatePicker datePicker = customMessage.FindViewById<DatePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(datePicker,
                                                                     MessageBoxResult.Yes));
                                 }
                                 else
                                 {
-                                    TimePicker positionPicker = customMessage.FindViewById<TimePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    TimePicker timePicker = customMessage.FindViewById<TimePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(timePicker,
                                                                     MessageBoxResult.Yes));
                                 }
                             });
@@ -1103,14 +1103,14 @@ namespace Peltator.Android
                             {
                                 if (format == DateTimeFormat.Date)
                                 {
-                                    DatePicker positionPicker = customMessage.FindViewById<DatePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    DatePicker datePicker = customMessage.FindViewById<DatePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(datePicker,
                                                                     MessageBoxResult.No));
                                 }
                                 else
                                 {
-                                    TimePicker positionPicker = customMessage.FindViewById<TimePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    TimePicker timePicker = customMessage.FindViewById<TimePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(timePicker,
                                                                     MessageBoxResult.No));
                                 }
                             });
@@ -1121,14 +1121,14 @@ namespace Peltator.Android
                             {
                                 if (format == DateTimeFormat.Date)
                                 {
-                                    DatePicker positionPicker = customMessage.FindViewById<DatePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    DatePicker datePicker = customMessage.FindViewById<DatePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(datePicker,
                                                                     MessageBoxResult.Cancel));
                                 }
                                 else
                                 {
-                                    TimePicker positionPicker = customMessage.FindViewById<TimePicker>(666);
-                                    RaiseEvent(context, new DateTimeResult(positionPicker,
+                                    TimePicker timePicker = customMessage.FindViewById<TimePicker>(666);
+                                    RaiseEvent(context, new DateTimeResult(timePicker,
                                                                     MessageBoxResult.Cancel));
                                 }
                             });
@@ -1247,37 +1247,37 @@ namespace Peltator.Android
                 // built.
                 m_Listener = new OnDateChangedListener();
 
-                DatePicker positionPicker = new DatePicker(context);
+                DatePicker datePicker = new DatePicker(context);
                 // Android's DatePicker counts months from zero (January = 0) while DateTime.Month
                 // runs 1 to 12, so one is subtracted; for 15 March 2024 the picker is initialised
                 // with (2024, 2, 15). Dropping the "-1" would open the dialog one month late, and
                 // for a 31st it would land on a day the next month may not have.
-                positionPicker.Init(defaultValue.Year, defaultValue.Month-1, defaultValue.Day, m_Listener);
-                positionPicker.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
-                positionPicker.SetPadding(5, 5, 5, 5);
+                datePicker.Init(defaultValue.Year, defaultValue.Month-1, defaultValue.Day, m_Listener);
+                datePicker.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+                datePicker.SetPadding(5, 5, 5, 5);
                 // This id is the only link between the picker built here and the button handlers
                 // in the constructor, which look it up with FindViewById<DatePicker>(666). It must
                 // not be changed without changing every lookup, and no other view inside
                 // customLayout may carry the same id.
-                positionPicker.Id = 666;
+                datePicker.Id = 666;
 
-                customLayout.AddView(positionPicker);
+                customLayout.AddView(datePicker);
             }
             else
             {
-                TimePicker positionPicker = new TimePicker(context);
+                TimePicker timePicker = new TimePicker(context);
                 // Only hour and minute are taken from defaultValue; seconds and the date part are
                 // dropped in time mode.
-                positionPicker.CurrentHour = new Java.Lang.Integer(defaultValue.Hour);
-                positionPicker.CurrentMinute = new Java.Lang.Integer(defaultValue.Minute);
-                positionPicker.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
-                positionPicker.SetPadding(5, 5, 5, 5);
+                timePicker.CurrentHour = new Java.Lang.Integer(defaultValue.Hour);
+                timePicker.CurrentMinute = new Java.Lang.Integer(defaultValue.Minute);
+                timePicker.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+                timePicker.SetPadding(5, 5, 5, 5);
                 // The time picker shares id 666 with the date picker. Only one of the two is ever
                 // created per dialog, so the handlers tell them apart by the requested format, not
                 // by id.
-                positionPicker.Id = 666;
+                timePicker.Id = 666;
 
-                customLayout.AddView(positionPicker);
+                customLayout.AddView(timePicker);
             }
 
             return customLayout;
