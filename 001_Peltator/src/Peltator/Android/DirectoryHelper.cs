@@ -45,9 +45,9 @@ namespace Peltator.Android
 		/// </summary>
 		public static bool CopyFileFromAssets(string dest, Stream input)
 		{
-			bool sucess = false;
+			bool success = false;
 			if(input == null)
-				return sucess;
+				return success;
 			int puffer = 1024;
 
 			try
@@ -77,13 +77,13 @@ namespace Peltator.Android
 						input.Close ();
 					}
 				}
-				sucess = true;
+				success = true;
 			}
 			catch (UnauthorizedAccessException ex)
 			{
 				throw new UnauthorizedAccessException(string.Format("Keine Rechte im Verzeichnis: {0}", dest), ex);
 			}
-			return sucess;
+			return success;
 		}
 
 		/// <summary>
@@ -112,12 +112,12 @@ namespace Peltator.Android
 		/// </summary>
 		/// <returns>The dirs and files.</returns>
 		/// <param name="startdir">Startdir.</param>
-		/// <param name="rekusive">If set to <c>true</c> rekusive.</param>
-		public static IEnumerable<string> GetDirsAndFiles (string startdir, bool rekusive)
+		/// <param name="rekursiv">If set to <c>true</c> rekursiv.</param>
+		public static IEnumerable<string> GetDirsAndFiles (string startdir, bool rekursiv)
 		{
 			try 
 			{
-				if(rekusive)
+				if(rekursiv)
 				{
 					// The recursive form lists the files of startdir and all its subdirectories,
 					// then the directories themselves, including startdir.

@@ -107,8 +107,7 @@ namespace Peltator.Android
 			// unlock is owed.
 			if (context.WindowManager != null)
 			{
-				var dialog1 = new AlertDialog.Builder(context);
-				var dialog = dialog1.Create();
+				var dialog = new AlertDialog.Builder(context).Create();
 
 				// IsNullOrWhiteSpace already covers null and empty; a blank title leaves the
 				// dialog untitled.
@@ -237,7 +236,7 @@ namespace Peltator.Android
 			lowerDiv.SetScaleType(ImageView.ScaleType.FitXy);
 			if (colors == null)
 			{
-				colors = new int[] { (int)Color.DarkKhaki, (int)Color.Khaki, (int)Color.OrangeRed };
+				colors = new int[] { Color.DarkKhaki, Color.Khaki, Color.OrangeRed };
 			}
 
 			var layered_gradient = new GradientDrawable(GradientDrawable.Orientation.LeftRight, colors);
