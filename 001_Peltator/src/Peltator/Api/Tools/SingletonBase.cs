@@ -10,7 +10,7 @@ namespace Peltator.Api.Tools
 	{
 		#region Singleton
 
-		private static T m_Instace = null;
+		private static T m_Instance = null;
 		protected static readonly object m_LockObject = new Object();
 
 		[DebuggerNonUserCode()]
@@ -20,7 +20,7 @@ namespace Peltator.Api.Tools
 				// The lock makes concurrent first calls create only one instance.
 				lock (m_LockObject)
 				{
-					if (m_Instace == null)
+					if (m_Instance == null)
 					{
 						Type t = typeof (T);
 						var constructors = t.GetConstructors();
@@ -33,11 +33,11 @@ namespace Peltator.Api.Tools
 						}
 
 						// Passing true allows the non-public parameterless constructor to be used.
-						m_Instace = (T)Activator.CreateInstance(t, true);
+						m_Instance = (T)Activator.CreateInstance(t, true);
 					}
 				}
 				
-				return m_Instace;
+				return m_Instance;
 			}
 		}
 		
