@@ -67,9 +67,9 @@ namespace Peltator.Android.OpenGLES
                 {0, 0, 0, 1.0f}
             };
 
-            float[] diffrenceVec = new float[] { 0, 0, 0, 1.0f };
+            float[] differenceVec = new float[] { 0, 0, 0, 1.0f };
             // The eye position fills the first three slots; the fourth stays 1.
-            from.CopyTo(diffrenceVec, 0);
+            from.CopyTo(differenceVec, 0);
 
             float[,] translationMatrix = new float[4, 4];
             for (int i = 0; i < 4; i++)
@@ -80,7 +80,7 @@ namespace Peltator.Android.OpenGLES
                     // other rows are identity.
                     if (i == 3 && j < 3) // 4te Zeile
                     {
-                        translationMatrix[i, j] = -diffrenceVec[j];
+                        translationMatrix[i, j] = -differenceVec[j];
                     }
                     else if (i == j)
                     {
