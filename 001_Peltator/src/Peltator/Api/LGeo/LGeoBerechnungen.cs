@@ -345,10 +345,10 @@ namespace Peltator.Api.LGeo {
                         polygonLine.Add(new GpcWrapper.Vertex(srcPolygon.Coordinates[nIndex2].X, srcPolygon.Coordinates[nIndex2].Y));
                         // A turn toward the convex side leaves a wedge between the strips; it is
                         // filled with arc points around the corner vertex, at most
-                        // StartFacettAngle degrees apart. Example: a 40 degree turn gives faces =
+                        // StartFacetAngle degrees apart. Example: a 40 degree turn gives faces =
                         // 2 and steps of 40 / 3, about 13.3 degrees.
-                        if ((StartFacettAngle > 0) && (Math.Abs(diffAngle) > StartFacettAngle)) {
-                            int faces = (int)(Math.Abs(diffAngle) / StartFacettAngle);
+                        if ((StartFacetAngle > 0) && (Math.Abs(diffAngle) > StartFacetAngle)) {
+                            int faces = (int)(Math.Abs(diffAngle) / StartFacetAngle);
                             double diff = Math.Abs(diffAngle) / (faces + 1);
                             dAngle = NormWinkel(oldDirAngle + dDirectionAdder);
                             for (int j = 0; j < faces; j++) {
@@ -365,8 +365,8 @@ namespace Peltator.Api.LGeo {
                     } else if ((bufferDirection == LGeoExtensions.LGeoBufferDirection.bufferRight) &&
                                (diffAngle > NOCLIP_ANGLE_DEVIATION)) {   // auf der Clipseite ist Winkeldifferenz immer positiv
                         polygonLine.Add(new GpcWrapper.Vertex(srcPolygon.Coordinates[nIndex2].X, srcPolygon.Coordinates[nIndex2].Y));
-                        if ((StartFacettAngle > 0) && (Math.Abs(diffAngle) > StartFacettAngle)) {
-                            int faces = (int)(Math.Abs(diffAngle) / StartFacettAngle);
+                        if ((StartFacetAngle > 0) && (Math.Abs(diffAngle) > StartFacetAngle)) {
+                            int faces = (int)(Math.Abs(diffAngle) / StartFacetAngle);
                             double diff = Math.Abs(diffAngle) / (faces + 1);
                             dAngle = NormWinkel(oldDirAngle + dDirectionAdder);
                             for (int j = 0; j < faces; j++) {
@@ -600,8 +600,8 @@ namespace Peltator.Api.LGeo {
                     } else if ((direction == LGeoExtensions.LGeoBufferDirection.bufferLeft) &&
                                (diffAngle < -NOCLIP_ANGLE_DEVIATION)) {   // auf der Clipseite ist Winkeldifferenz immer negativ
                         polygonLine.Add(new GpcWrapper.Vertex(coordinates[nIndex2].X, coordinates[nIndex2].Y));
-                        if ((StartFacettAngle > 0) && (Math.Abs(diffAngle) > StartFacettAngle)) {
-                            int faces = (int)(Math.Abs(diffAngle) / StartFacettAngle);
+                        if ((StartFacetAngle > 0) && (Math.Abs(diffAngle) > StartFacetAngle)) {
+                            int faces = (int)(Math.Abs(diffAngle) / StartFacetAngle);
                             double diff = Math.Abs(diffAngle) / (faces + 1);
                             dAngle = NormWinkel(oldDirAngle + dDirectionAdder);
                             for (int j = 0; j < faces; j++) {
@@ -632,8 +632,8 @@ namespace Peltator.Api.LGeo {
                     } else if ((direction == LGeoExtensions.LGeoBufferDirection.bufferRight) &&
                                (diffAngle > NOCLIP_ANGLE_DEVIATION)) {   // auf der Clipseite ist Winkeldifferenz immer positiv
                         polygonLine.Add(new GpcWrapper.Vertex(coordinates[nIndex2].X, coordinates[nIndex2].Y));
-                        if ((StartFacettAngle > 0) && (Math.Abs(diffAngle) > StartFacettAngle)) {
-                            int faces = (int)(Math.Abs(diffAngle) / StartFacettAngle);
+                        if ((StartFacetAngle > 0) && (Math.Abs(diffAngle) > StartFacetAngle)) {
+                            int faces = (int)(Math.Abs(diffAngle) / StartFacetAngle);
                             double diff = Math.Abs(diffAngle) / (faces + 1);
                             dAngle = NormWinkel(oldDirAngle + dDirectionAdder);
                             for (int j = 0; j < faces; j++) {
@@ -697,6 +697,6 @@ namespace Peltator.Api.LGeo {
         /// Maximum arc step in degrees used to fill convex corners; zero or less turns the filling
         /// off.
         /// </summary>
-        static double StartFacettAngle = 15;
+        static double StartFacetAngle = 15;
     }
 }
