@@ -24,8 +24,8 @@ namespace Peltator.Api.LGeo {
         /// Konstruktor. Erzeugt ein neues Objekt der Klasse und fügt dann ein Array
         /// aus Attributen
         /// </summary>
-        /// <param name="attries">Array aus Attributen</param>
-        public LGeoAttributeMap(LGeoAttribute[] attries) : this() { this.AddRange(attries); }
+        /// <param name="attributes">Array aus Attributen</param>
+        public LGeoAttributeMap(LGeoAttribute[] attributes) : this() { this.AddRange(attributes); }
 
         /// <summary>
         /// Konstruktor. Erzeugt ein neues Objekt der Klasse und fügt eine Liste

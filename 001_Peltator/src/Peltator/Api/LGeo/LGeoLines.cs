@@ -137,9 +137,9 @@ namespace Peltator.Api.LGeo
 
         public IEnumerator GetEnumerator()
         {
-            foreach (LGeoLine Point in m_Lines)
+            foreach (LGeoLine Line in m_Lines)
             {
-                yield return Point;
+                yield return Line;
             }
         }
 

@@ -20,9 +20,9 @@ namespace Peltator.Api.LGeo
 
         public LGeoMultiPoint(LGeoMultiPoint point)
         {
-            foreach (LGeoCoordinate vector in point)
+            foreach (LGeoCoordinate coord in point)
             {
-                m_Coordinates.Add(vector);
+                m_Coordinates.Add(coord);
             }
         }
 
