@@ -252,7 +252,7 @@ namespace Peltator.Api.LGeo {
             List<LGeoMultiPolygon> newPolygons = new List<LGeoMultiPolygon>();
 
             // Get the Offset Operator (Inset/Outset)
-            if ((int)offsetDirection == (int)LGeoExtensions.LGeoPolygonOffsetDirection.offsetInset) {
+            if (offsetDirection == LGeoExtensions.LGeoPolygonOffsetDirection.offsetInset) {
                 gpcOperation = GpcWrapper.GpcOperation.Difference;
                 // The perpendicular side depends on ring orientation: inset is the right-hand side
                 // of a clockwise ring, so the edge direction is turned +90 there and -90 for a

@@ -43,7 +43,7 @@ namespace Peltator.Api.LGeo
             if( y == 0.0 )
                 return Double.NaN;
             count = (int)( x / y );
-            result = x - (double)count * y;
+            result = x - count * y;
             return result;
         }
         #endregion
@@ -210,7 +210,7 @@ namespace Peltator.Api.LGeo
             int idx = (int)( grad * 10.0 );
             // The table holds metres per tenth of a degree of latitude, so multiplying by 10 gives
             // metres per degree, about 111319.49 at the equator.
-            return (double)AbstandMassstabTabelle[Math.Min( Math.Abs( idx ), AbstandMassstabTabelle.Length - 1 )] * 10.0;
+            return AbstandMassstabTabelle[Math.Min( Math.Abs( idx ), AbstandMassstabTabelle.Length - 1 )] * 10.0;
         }
 
         /// <summary>

@@ -249,7 +249,7 @@ namespace Peltator.Api.LGeo.LGeoWKBParser
             {
                 // Math.Max keeps remaining from going negative if the position is past the end.
                 var remaining = Math.Max(0L, stream.Length - stream.Position);
-                if ((long)numPoints > remaining / bytesPerPoint)
+                if (numPoints > remaining / bytesPerPoint)
                     throw new EndOfStreamException("Point count exceeds available data");
             }
             return numPoints;
