@@ -76,18 +76,15 @@ namespace Peltator.Api.LGeo
             double sinlam1 = 0;
             // Despite the names, sinlam1 and coslam1 hold the sine and cosine of latitude phi1,
             // not of a longitude.
-            sincos( phi1, out sinlam1, out double temp );
-            double coslam1 = temp;
+            sincos( phi1, out sinlam1, out double coslam1 );
 
             double cosphi2 = 0;
-            sincos( phi2, out double temp2, out cosphi2 );
-            double sinphi2 = temp2;
+            sincos( phi2, out double sinphi2, out cosphi2 );
 
             double sindlam2 = 0;
             // The difference is taken as lam1 - lam2, point one minus point two, and the mapping
             // below relies on this sign.
-            sincos( lam1 - lam2, out sindlam2, out double temp3 );
-            double cosdlam2 = temp3;
+            sincos( lam1 - lam2, out sindlam2, out double cosdlam2 );
 
             double teta1 = ( Math.Atan2( sindlam2 * cosphi2, coslam1 * sinphi2 - sinlam1 * cosphi2 * cosdlam2 ) );
             // fmod truncates toward zero, so the remainder keeps the sign of teta1; with |teta1|
@@ -221,7 +218,6 @@ namespace Peltator.Api.LGeo
         {
             double dltlon = Longitude1 - Longitude2;
             double dltlat = Latitude1 - Latitude2;
-            double dist = 0;
             // The mean latitude is taken as an absolute value so that southern latitudes use the
             // same table as northern ones.
             double mittlereLatitude = Math.Abs( Latitude1 + Latitude2 ) * 0.5;
@@ -231,8 +227,7 @@ namespace Peltator.Api.LGeo
             double m2 = m * Math.Cos( mittlereLatitude * dBogenmass );
             dltlat *= m;
             dltlon *= m2;
-            dist = Math.Sqrt( dltlon * dltlon + dltlat * dltlat );
-            return dist;
+            return Math.Sqrt( dltlon * dltlon + dltlat * dltlat );
 
         }
 

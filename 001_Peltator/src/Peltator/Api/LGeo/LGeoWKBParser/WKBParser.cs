@@ -42,8 +42,7 @@ namespace Peltator.Api.LGeo.LGeoWKBParser
             var numRings = ReadUInt32(reader, byteOrder);
             for (var i = 0; i < numRings; i++)
             {
-                var lineCoords = readFunc(reader, byteOrder);
-                poly.Polygons.Add(lineCoords, i != 0);
+                poly.Polygons.Add(readFunc(reader, byteOrder), i != 0);
             }
 
             poly.Polygons.RecalcBoundbox();
@@ -142,8 +141,7 @@ namespace Peltator.Api.LGeo.LGeoWKBParser
             else if (geomType >= 3000 && geomType <= 3007)
                 readFunc = ReadCoordinatesZM;
 
-            var type = ((WkbGeometryType)geomType);
-            switch (type)
+            switch ((WkbGeometryType)geomType)
             {
                 case WkbGeometryType.WkbPoint:
                 case WkbGeometryType.WkbPoint_Z:
