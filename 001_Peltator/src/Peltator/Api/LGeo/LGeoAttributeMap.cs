@@ -78,8 +78,7 @@ namespace Peltator.Api.LGeo {
         /// <param name="key">Schlüssel des Attributs</param>
         /// <param name="value">Wert des Attributs</param>
         public void Add(string key, string value) {
-            LGeoAttribute attribute = new LGeoAttribute(key, value);
-            m_Attributes.Add(attribute);
+            m_Attributes.Add(new LGeoAttribute(key, value));
         }
 
         /// <summary>
@@ -88,8 +87,7 @@ namespace Peltator.Api.LGeo {
         /// <param name="key">Schlüssel des Attributs</param>
         /// <param name="value">Wert des Attributs</param>
         public void Add(string key, double value) {
-            LGeoAttribute attribute = new LGeoAttribute(key, value);
-            m_Attributes.Add(attribute);
+            m_Attributes.Add(new LGeoAttribute(key, value));
         }
 
         /// <summary>
@@ -98,8 +96,7 @@ namespace Peltator.Api.LGeo {
         /// <param name="key">Schlüssel des Attributs</param>
         /// <param name="value">Wert des Attributs</param>
         public void Add(string key, int value) {
-            LGeoAttribute attribute = new LGeoAttribute(key, value);
-            m_Attributes.Add(attribute);
+            m_Attributes.Add(new LGeoAttribute(key, value));
         }
 
         /// <summary>
@@ -108,8 +105,7 @@ namespace Peltator.Api.LGeo {
         /// <param name="key">Schlüssel des Attributs</param>
         /// <param name="value">Wert des Attributs</param>
         public void Add(string key, long value) {
-            LGeoAttribute attribute = new LGeoAttribute(key, value);
-            m_Attributes.Add(attribute);
+            m_Attributes.Add(new LGeoAttribute(key, value));
         }
 
         /// <summary>
@@ -118,8 +114,7 @@ namespace Peltator.Api.LGeo {
         /// <param name="key">Schlüssel des Attributs</param>
         /// <param name="value">Wert des Attributs</param>
         public void Add(string key, bool value) {
-            LGeoAttribute attribute = new LGeoAttribute(key, value);
-            m_Attributes.Add(attribute);
+            m_Attributes.Add(new LGeoAttribute(key, value));
         }
 
         /// <summary>
@@ -128,8 +123,7 @@ namespace Peltator.Api.LGeo {
         /// <param name="key">Schlüssel des Attributs</param>
         /// <param name="datetime">Wert des Attributs</param>
         public void Add(string key, LGeoDateTime datetime) {
-            LGeoAttribute attribute = new LGeoAttribute(key, datetime);
-            m_Attributes.Add(attribute);
+            m_Attributes.Add(new LGeoAttribute(key, datetime));
         }
 
         /// <summary>

@@ -42,15 +42,13 @@ namespace Peltator.Api.LGeo
 
         public void Add(LGeoCoordinateVector vector)
         {
-            LGeoLine line = new LGeoLine(vector);
-            m_Lines.Add(line);
+            m_Lines.Add(new LGeoLine(vector));
             if (m_UpdateBoundbox) RecalcBoundbox();
         }
 
         public void Add(LGeoCoordinate[] coords)
         {
-            LGeoLine line = new LGeoLine(coords);
-            m_Lines.Add(line);
+            m_Lines.Add(new LGeoLine(coords));
             if (m_UpdateBoundbox) RecalcBoundbox();
         }
 

@@ -128,26 +128,22 @@ namespace Peltator.Api.LGeo
 
         public void Add(LGeoCoordinateVector vector, bool isHole)
         {
-            LGeoPolygon polygon = new LGeoPolygon(vector, isHole);
-            Add(polygon);
+            Add(new LGeoPolygon(vector, isHole));
         }
 
         public void Add(LGeoCoordinateVector vector)
         {
-            LGeoPolygon polygon = new LGeoPolygon(vector, false);
-            Add(polygon);
+            Add(new LGeoPolygon(vector, false));
         }
 
         public void Add(LGeoCoordinate[] coordinates, bool isHole)
         {
-            LGeoPolygon polygon = new LGeoPolygon(coordinates, isHole);
-            Add(polygon);
+            Add(new LGeoPolygon(coordinates, isHole));
         }
 
         public void Add(LGeoCoordinate[] coordinates)
         {
-            LGeoPolygon polygon = new LGeoPolygon(coordinates, false);
-            Add(polygon);
+            Add(new LGeoPolygon(coordinates, false));
         }
 
         public void Clear()
