@@ -162,7 +162,7 @@ namespace Peltator.Api.LGeo
             richtungGrad = -richtungGrad * dBogenmass;
 
             double lat, lon;
-            // conv is only a unit factor here; from line 162 on it is reused as a scratch
+            // conv is only a unit factor here; further down it is reused as a scratch
             // variable.
             double conv = 180 * 60 / Math.PI;
             // Metres become nautical miles (1852 m) and then, dividing by 180*60/Pi arc minutes
