@@ -73,10 +73,8 @@ namespace Peltator.Api.LGeo
             double phi2 = Latitude2 * dBogenmass;
             double lam2 = Longitude2 * dBogenmass;
 
-            double sinlam1 = 0;
-            // Despite the names, sinlam1 and coslam1 hold the sine and cosine of latitude phi1,
-            // not of a longitude.
-            sincos( phi1, out sinlam1, out double coslam1 );
+            double sinphi1 = 0;
+            sincos( phi1, out sinphi1, out double cosphi1 );
 
             double cosphi2 = 0;
             sincos( phi2, out double sinphi2, out cosphi2 );
@@ -86,7 +84,7 @@ namespace Peltator.Api.LGeo
             // below relies on this sign.
             sincos( lam1 - lam2, out sindlam2, out double cosdlam2 );
 
-            double teta1 = ( Math.Atan2( sindlam2 * cosphi2, coslam1 * sinphi2 - sinlam1 * cosphi2 * cosdlam2 ) );
+            double teta1 = ( Math.Atan2( sindlam2 * cosphi2, cosphi1 * sinphi2 - sinphi1 * cosphi2 * cosdlam2 ) );
             // fmod truncates toward zero, so the remainder keeps the sign of teta1; with |teta1|
             // at most Pi the value passes through unchanged and only a NaN is caught below.
             double teta2 = fmod( teta1, 2 * Pi );
