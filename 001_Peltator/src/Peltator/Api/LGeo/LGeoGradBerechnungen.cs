@@ -43,7 +43,7 @@ namespace Peltator.Api.LGeo
             if( y == 0.0 )
                 return Double.NaN;
             count = (int)( x / y );
-            result = x - (double)count * y;
+            result = x - count * y;
             return result;
         }
         #endregion
@@ -73,23 +73,18 @@ namespace Peltator.Api.LGeo
             double phi2 = Latitude2 * dBogenmass;
             double lam2 = Longitude2 * dBogenmass;
 
-            double sinlam1 = 0;
-            // Despite the names, sinlam1 and coslam1 hold the sine and cosine of latitude phi1,
-            // not of a longitude.
-            sincos( phi1, out sinlam1, out double temp );
-            double coslam1 = temp;
+            double sinphi1 = 0;
+            sincos( phi1, out sinphi1, out double cosphi1 );
 
             double cosphi2 = 0;
-            sincos( phi2, out double temp2, out cosphi2 );
-            double sinphi2 = temp2;
+            sincos( phi2, out double sinphi2, out cosphi2 );
 
             double sindlam2 = 0;
             // The difference is taken as lam1 - lam2, point one minus point two, and the mapping
             // below relies on this sign.
-            sincos( lam1 - lam2, out sindlam2, out double temp3 );
-            double cosdlam2 = temp3;
+            sincos( lam1 - lam2, out sindlam2, out double cosdlam2 );
 
-            double teta1 = ( Math.Atan2( sindlam2 * cosphi2, coslam1 * sinphi2 - sinlam1 * cosphi2 * cosdlam2 ) );
+            double teta1 = ( Math.Atan2( sindlam2 * cosphi2, cosphi1 * sinphi2 - sinphi1 * cosphi2 * cosdlam2 ) );
             // fmod truncates toward zero, so the remainder keeps the sign of teta1; with |teta1|
             // at most Pi the value passes through unchanged and only a NaN is caught below.
             double teta2 = fmod( teta1, 2 * Pi );
@@ -165,7 +160,7 @@ namespace Peltator.Api.LGeo
             richtungGrad = -richtungGrad * dBogenmass;
 
             double lat, lon;
-            // conv is only a unit factor here; from line 162 on it is reused as a scratch
+            // conv is only a unit factor here; further down it is reused as a scratch
             // variable.
             double conv = 180 * 60 / Math.PI;
             // Metres become nautical miles (1852 m) and then, dividing by 180*60/Pi arc minutes
@@ -210,7 +205,7 @@ namespace Peltator.Api.LGeo
             int idx = (int)( grad * 10.0 );
             // The table holds metres per tenth of a degree of latitude, so multiplying by 10 gives
             // metres per degree, about 111319.49 at the equator.
-            return (double)AbstandMassstabTabelle[Math.Min( Math.Abs( idx ), AbstandMassstabTabelle.Length - 1 )] * 10.0;
+            return AbstandMassstabTabelle[Math.Min( Math.Abs( idx ), AbstandMassstabTabelle.Length - 1 )] * 10.0;
         }
 
         /// <summary>
@@ -221,7 +216,6 @@ namespace Peltator.Api.LGeo
         {
             double dltlon = Longitude1 - Longitude2;
             double dltlat = Latitude1 - Latitude2;
-            double dist = 0;
             // The mean latitude is taken as an absolute value so that southern latitudes use the
             // same table as northern ones.
             double mittlereLatitude = Math.Abs( Latitude1 + Latitude2 ) * 0.5;
@@ -231,8 +225,7 @@ namespace Peltator.Api.LGeo
             double m2 = m * Math.Cos( mittlereLatitude * dBogenmass );
             dltlat *= m;
             dltlon *= m2;
-            dist = Math.Sqrt( dltlon * dltlon + dltlat * dltlat );
-            return dist;
+            return Math.Sqrt( dltlon * dltlon + dltlat * dltlat );
 
         }
 
