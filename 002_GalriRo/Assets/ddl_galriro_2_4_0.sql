@@ -42,7 +42,7 @@ CREATE TABLE IF NOT EXISTS Kulturarten (
     Einheit     TEXT    NOT NULL DEFAULT '<E>'
 );
 
--- SQLiteIlksRepository / SQLiteIPCLSortenRepository, class Sorte [Table("Sorten")], Id->SorteId
+-- SQLiteIlksRepository / SQLitePCLSortenRepository, class Sorte [Table("Sorten")], Id->SorteId
 CREATE TABLE IF NOT EXISTS Sorten (
     SorteId     INTEGER PRIMARY KEY,
     Nummer      INTEGER NOT NULL DEFAULT 0,

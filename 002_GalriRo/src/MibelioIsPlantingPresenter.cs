@@ -63,7 +63,7 @@ namespace GalriRo
 		private readonly IEmployeesRepository _employeesRepository = new SQLitePCLMitarbeiterRepository();
 		private readonly IPlotsRepository _plotsRepository = new SQLitePCLParzellenRepository();
 		private readonly IKulturartenRepository _culturesRepository = new SQLitePCLKulturartenRepository();
-		private readonly ISortenRepository _ilksRepository = new SQLiteIPCLSortenRepository();
+		private readonly ISortenRepository _ilksRepository = new SQLitePCLSortenRepository();
 
 		public MibelioIsPlantingPresenter(IMibelioIsPlantingView view)
 		{

@@ -25,7 +25,7 @@ namespace GalriRo.Tests.App
             var host = new Host(Path.Combine(Path.GetTempPath(), "galriro-" + Path.GetRandomFileName()));
             host.Execute("wait");
             new SQLitePCLParzellenRepository().Save(new List<IBaseEntity> { new Parzelle { Id = 1, Nummer = 1, Bezeichnung = "A1", Flaeche = 2 } });
-            new SQLiteIPCLSortenRepository().Save(new List<IBaseEntity> { new Sorte { Id = 1, KulturartId = 3, Nummer = 1, Bezeichnung = "Korona" }, new Sorte { Id = 2, KulturartId = 3, Nummer = 2, Bezeichnung = "Elsanta" } });
+            new SQLitePCLSortenRepository().Save(new List<IBaseEntity> { new Sorte { Id = 1, KulturartId = 3, Nummer = 1, Bezeichnung = "Korona" }, new Sorte { Id = 2, KulturartId = 3, Nummer = 2, Bezeichnung = "Elsanta" } });
             new SQLitePCLKulturartenRepository().Save(new List<IBaseEntity> { new Kulturart { Id = 3, Nummer = 3, Bezeichnung = "Erdbeere" } });
             new SQLitePCLMitarbeiterRepository().Save(new List<IBaseEntity> { new Mitarbeiter { Id = 5, Nummer = 5, Nachname = "Berger", Vorname = "Anna" } });
             new SQLitePCLMaschinenRepository().Save(new List<IBaseEntity> { new Maschine { Id = 6, Nummer = 6, Bezeichnung = "Traktor" } });

@@ -26,7 +26,7 @@ namespace GalriRo.Tests.Data
         static void DeviceData()
         {
             new SQLitePCLParzellenRepository().Save(new List<IBaseEntity> { new Parzelle { Id = 1, Bezeichnung = "A1" } });
-            new SQLiteIPCLSortenRepository().Save(new List<IBaseEntity> { new Sorte { Id = 2, KulturartId = 3, Bezeichnung = "Elsanta" } });
+            new SQLitePCLSortenRepository().Save(new List<IBaseEntity> { new Sorte { Id = 2, KulturartId = 3, Bezeichnung = "Elsanta" } });
             new SQLitePCLKulturartenRepository().Save(new List<IBaseEntity> { new Kulturart { Id = 3, Bezeichnung = "Erdbeere" } });
             new SQLitePCLPflanzungenRepository().KomplettPflanzungSpeichern(new KomplettPflanzung(new Satz { ParzelleId = 1, SorteId = 2, GueltigVon = new DateTime(2016, 4, 1), Nummer = "1" }));
             new SQLitePCLKomplettBuchungenRepository().KomplettBuchungSpeichern(new KomplettBuchung

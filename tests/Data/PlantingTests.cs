@@ -15,7 +15,7 @@ namespace GalriRo.Tests.Data
         internal static void MasterData()
         {
             new SQLitePCLParzellenRepository().Save(new List<IBaseEntity> { new Parzelle { Id = 1, Nummer = 1, Bezeichnung = "A1", Flaeche = 2 } });
-            new SQLiteIPCLSortenRepository().Save(new List<IBaseEntity> { new Sorte { Id = 2, KulturartId = 3, Nummer = 2, Bezeichnung = "Elsanta" } });
+            new SQLitePCLSortenRepository().Save(new List<IBaseEntity> { new Sorte { Id = 2, KulturartId = 3, Nummer = 2, Bezeichnung = "Elsanta" } });
             new SQLitePCLKulturartenRepository().Save(new List<IBaseEntity> { new Kulturart { Id = 3, Nummer = 3, Bezeichnung = "Erdbeere" } });
         }
 

@@ -9,7 +9,7 @@ namespace GalriRo.Repositories
     /// <summary>
     /// Repositoryklasse zur Verwaltung von Sorten-Objekten in einer SQLCipher-DB mit SQLite.NET-PCL.
     /// </summary>
-    class SQLiteIPCLSortenRepository : SQLitePCLRepositoryBase, IRepository<IBaseEntity>, ISortenRepository
+    class SQLitePCLSortenRepository : SQLitePCLRepositoryBase, IRepository<IBaseEntity>, ISortenRepository
     {
         #region Interface-Implementierung
 
