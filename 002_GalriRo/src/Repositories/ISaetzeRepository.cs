@@ -9,7 +9,7 @@ namespace GalriRo.Repositories
     interface ISaetzeRepository
     {
         Satz SatzAnhandSatzIdHolen(int satzId);
-        IList<Satz> AlleSatzeHolen();
+        IList<Satz> AlleSaetzeHolen();
         List<Satz> SatzAnhandKulturIdHolen(int kulturId);
         List<Satz> SaetzeMitMindestensEinerBuchungHolen(int kulturId);
         /// <summary>

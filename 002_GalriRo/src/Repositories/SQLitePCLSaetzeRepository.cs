@@ -7,7 +7,7 @@ namespace GalriRo.Repositories
 {
     internal class SQLitePCLSaetzeRepository : SQLitePCLRepositoryBase, ISaetzeRepository
     {
-        public IList<Satz> AlleSatzeHolen()
+        public IList<Satz> AlleSaetzeHolen()
         {
             List<Satz> saetze = new List<Satz>();
 
