@@ -24,9 +24,9 @@ namespace GalriRo.Repositories
         public void Save(IList<IBaseEntity> list)
         {
             _cultures.Clear();
-            foreach (var baseEntitity in list)
+            foreach (var baseEntity in list)
             {
-                _cultures.Add((Kulturart)baseEntitity);
+                _cultures.Add((Kulturart)baseEntity);
             }
 
             CreateConnection(command =>

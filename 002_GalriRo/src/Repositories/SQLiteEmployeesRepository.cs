@@ -23,9 +23,9 @@ namespace GalriRo.Repositories
         public void Save(IList<IBaseEntity> list)
         {
             _employees.Clear();
-            foreach (var baseEntitity in list)
+            foreach (var baseEntity in list)
             {
-                _employees.Add((Mitarbeiter)baseEntitity);
+                _employees.Add((Mitarbeiter)baseEntity);
             }
 
             CreateConnection(command =>

@@ -17,7 +17,7 @@ namespace GalriRo.Repositories
         /// </summary>
         private IList<Benutzerindikation> _indicators = new List<Benutzerindikation>();
 
-        #region IRepository Inmplementation
+        #region IRepository Implementation
 
         /// <summary>
         /// Replaces the whole Benutzerindikationen table. The cast throws if an entity is not a
@@ -26,9 +26,9 @@ namespace GalriRo.Repositories
         public void Save(IList<IBaseEntity> list)
         {
             _indicators.Clear();
-            foreach (var baseEntitity in list)
+            foreach (var baseEntity in list)
             {
-                _indicators.Add((Benutzerindikation)baseEntitity);
+                _indicators.Add((Benutzerindikation)baseEntity);
             }
 
             CreateConnection(command =>

@@ -37,11 +37,11 @@ namespace GalriRo.Repositories
                 command.Parameters.Add("@Arbeitsbreite", DbType.Double);
                 command.Parameters.Add("@Arbeitstiefe", DbType.Double);
 
-                foreach (var workProcessGroumdAction in _workProcessesGroundActions)
+                foreach (var workProcessGroundAction in _workProcessesGroundActions)
                 {
-                    command.Parameters["@ArbeitsverfahrenId"].Value = workProcessGroumdAction.WorkProcessId;
-                    command.Parameters["@Arbeitsbreite"].Value = workProcessGroumdAction.GroundActionWidth;
-                    command.Parameters["@Arbeitstiefe"].Value = workProcessGroumdAction.GroundActionDepth;
+                    command.Parameters["@ArbeitsverfahrenId"].Value = workProcessGroundAction.WorkProcessId;
+                    command.Parameters["@Arbeitsbreite"].Value = workProcessGroundAction.GroundActionWidth;
+                    command.Parameters["@Arbeitstiefe"].Value = workProcessGroundAction.GroundActionDepth;
 
                     command.ExecuteNonQuery();
                 }
