@@ -84,7 +84,7 @@ namespace GalriRo.Repositories
         /// </summary>
         public List<BuchungPflanzenschutzmittel> GetBookingProtectorsByBookingId(long id)
         {
-            var BuchungPflanzenschutzmittel = new List<BuchungPflanzenschutzmittel>();
+            var bookingProtectors = new List<BuchungPflanzenschutzmittel>();
 
             CreateConnection(command =>
             {
@@ -114,7 +114,7 @@ namespace GalriRo.Repositories
                             rec.PflanzenschutzmittelId = reader.GetInt32(1);
                             rec.MengeProHa = reader.GetFloat(2);
                             rec.Gesamtmenge = reader.GetFloat(3);
-                            BuchungPflanzenschutzmittel.Add(rec);
+                            bookingProtectors.Add(rec);
                         }
                         catch (InvalidCastException cast_ex)
                         {
@@ -127,7 +127,7 @@ namespace GalriRo.Repositories
                     }
                 }
             });
-            return BuchungPflanzenschutzmittel;
+            return bookingProtectors;
         }
 
         /// <summary>
@@ -195,13 +195,13 @@ namespace GalriRo.Repositories
         /// <summary>
         /// Delete booking protector
         /// </summary>
-        public void DeleteBookingProtector(long BuchungId)
+        public void DeleteBookingProtector(long bookingId)
         {
             CreateConnection(command =>
             {
                 command.CommandText = "delete from [BuchungPflanzenschutzmittel] where [BuchungId] = @BuchungId;";
 
-                command.Parameters.Add("@BuchungId", DbType.Int32).Value = BuchungId;
+                command.Parameters.Add("@BuchungId", DbType.Int32).Value = bookingId;
 
                 command.ExecuteNonQuery();
             });

@@ -22,10 +22,10 @@ namespace GalriRo.Repositories
         {
             List<BuchungBenutzerindikation> buchungBenutzerindikation = new List<BuchungBenutzerindikation>();
 
-            this.VerbindungHerstellen(command =>
+            this.VerbindungHerstellen(verbindung =>
             {
                 // The query result replaces the empty list only when the connection callback runs.
-                buchungBenutzerindikation = command.Table<BuchungBenutzerindikation>().ToList();
+                buchungBenutzerindikation = verbindung.Table<BuchungBenutzerindikation>().ToList();
             });
 
             return buchungBenutzerindikation;

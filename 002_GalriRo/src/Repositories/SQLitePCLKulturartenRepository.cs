@@ -18,10 +18,10 @@ namespace GalriRo.Repositories
         {
             // Each entry is cast to Kulturart; any other entity type throws before the database is
             // touched.
-            List<Kulturart> _cultures = new List<Kulturart>();
+            List<Kulturart> kulturarten = new List<Kulturart>();
             foreach (IBaseEntity item in list)
             {
-                _cultures.Add((Kulturart)item);
+                kulturarten.Add((Kulturart)item);
             }
 
             // The table is replaced wholesale: delete everything, then insert the given list. An
@@ -32,7 +32,7 @@ namespace GalriRo.Repositories
                     // The delete must come before the insert, or rows with reused Ids would
                     // collide with the previous contents.
                     verbindung.DeleteAll<Kulturart>();
-                    verbindung.InsertAll(_cultures);
+                    verbindung.InsertAll(kulturarten);
                 });
         }
 

@@ -36,7 +36,7 @@ namespace GalriRo.Repositories
             });
         }
 
-        public void Insert(PflanzungMitarbeiter plantingMachine)
+        public void Insert(PflanzungMitarbeiter plantingEmployee)
         {
             throw new NotImplementedException();
         }

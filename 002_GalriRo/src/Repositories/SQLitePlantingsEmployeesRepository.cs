@@ -62,7 +62,7 @@ namespace GalriRo.Repositories
             });
         }
 
-        public void Insert(PflanzungMitarbeiter plantingMachine)
+        public void Insert(PflanzungMitarbeiter plantingEmployee)
         {
             throw new NotImplementedException();
         }
