@@ -156,8 +156,7 @@ namespace GalriRo.Repositories
                     [Mitarbeiter].[MitarbeiterId] = @id
 		                ";
 
-                var parameterId = command.Parameters.Add("@id", System.Data.DbType.Int32);
-                parameterId.Value = id;
+                command.Parameters.Add("@id", System.Data.DbType.Int32).Value = id;
 
                 // The column order here differs from the other queries: Vorname and Nachname come
                 // before Nummer, and the ordinals below follow it.

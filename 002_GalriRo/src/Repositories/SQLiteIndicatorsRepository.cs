@@ -96,8 +96,7 @@ namespace GalriRo.Repositories
                         [Benutzerindikationen].[Bezeichnung]
                     ";
 
-                var parameterCultureId = command.Parameters.Add("@cultureId", System.Data.DbType.Int32);
-                parameterCultureId.Value = cultureId;
+                command.Parameters.Add("@cultureId", System.Data.DbType.Int32).Value = cultureId;
 
                 using (var reader = command.ExecuteReader())
                 {
@@ -152,8 +151,7 @@ namespace GalriRo.Repositories
                         [Benutzerindikationen].[Bezeichnung]
                     ";
 
-                var parameterIndicatorId = command.Parameters.Add("@indicatorId", System.Data.DbType.Int32);
-                parameterIndicatorId.Value = indicatorId;
+                command.Parameters.Add("@indicatorId", System.Data.DbType.Int32).Value = indicatorId;
 
                 using (var reader = command.ExecuteReader())
                 {

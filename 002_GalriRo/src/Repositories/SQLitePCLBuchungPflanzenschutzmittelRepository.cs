@@ -88,7 +88,7 @@ namespace GalriRo.Repositories
                 var query = @"delete from [BuchungPflanzenschutzmittel] where [BuchungId] = @bookingId;";
                 // The delete runs through Query, so its returned list is empty and only the side
                 // effect matters.
-                var result = verbindung.Query<BuchungPflanzenschutzmittel>(query, bookingId);
+                verbindung.Query<BuchungPflanzenschutzmittel>(query, bookingId);
             });
         }
     }

@@ -96,9 +96,8 @@ namespace GalriRo.Repositories
 
             this.VerbindungHerstellen(verbindung =>
             {
-                var bs = verbindung.Table<Buchung>();
                 // Bookings not flagged as imported are the ones entered on this device.
-                buchungen = bs.Where(b => !b.IstImportiert).ToList();
+                buchungen = verbindung.Table<Buchung>().Where(b => !b.IstImportiert).ToList();
             });
 
             return buchungen;

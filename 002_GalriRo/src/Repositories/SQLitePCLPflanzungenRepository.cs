@@ -20,14 +20,12 @@ namespace GalriRo.Repositories
         /// </summary>
         public KomplettPflanzung KomplettPflanzungHolen(int satzId)
         {
-            KomplettPflanzung pflanzung = new KomplettPflanzung()
+            return new KomplettPflanzung()
             {
                 Satz = _saetzeRepository.SatzAnhandSatzIdHolen(satzId),
                 PflanzungMitarbeiter = _pflanzungMitarbeiterRepository.PflanzungMitarbeiterAnhandSatzIdHolen(satzId).ToList(),
                 PflanzungMaschinen = _pflanzungMaschinenRepository.PflanzungMaschineAnhandSatzIdHolen(satzId).ToList()
             };
-
-            return pflanzung;
         }
 
         public void KomplettPflanzungSpeichern(KomplettPflanzung pflanzung)

@@ -30,8 +30,7 @@ namespace GalriRo.Repositories
                 {
                     while (reader.Read())
                     {
-                        int PSMID = reader.GetInt32(0);
-                        protectorsIds.Add(PSMID);
+                        protectorsIds.Add(reader.GetInt32(0));
                     }
                 }
             }
