@@ -23,9 +23,9 @@ namespace GalriRo.Repositories
         public void Save(IList<IBaseEntity> list)
         {
             _employees.Clear();
-            foreach (var baseEntitity in list)
+            foreach (var baseEntity in list)
             {
-                _employees.Add((Mitarbeiter)baseEntitity);
+                _employees.Add((Mitarbeiter)baseEntity);
             }
 
             CreateConnection(command =>
@@ -156,8 +156,7 @@ namespace GalriRo.Repositories
                     [Mitarbeiter].[MitarbeiterId] = @id
 		                ";
 
-                var parameterId = command.Parameters.Add("@id", System.Data.DbType.Int32);
-                parameterId.Value = id;
+                command.Parameters.Add("@id", System.Data.DbType.Int32).Value = id;
 
                 // The column order here differs from the other queries: Vorname and Nachname come
                 // before Nummer, and the ordinals below follow it.
