@@ -114,7 +114,7 @@ namespace GalriRo
             });
         }
 
-        public void ShowAllFertilizatersSelectedMessage()
+        public void ShowAllFertilizersSelectedMessage()
         {
             var builder = new AlertDialog.Builder(this);
 
@@ -357,7 +357,7 @@ namespace GalriRo
 
         public event Action<List<int>> FertilizersDeleted;
 
-        public void ClearFertiliersTable(List<int> selectedPositions)
+        public void ClearFertilizersTable(List<int> selectedPositions)
         {
             _tableLayout.DeleteRow(selectedPositions.ToArray());
         }

@@ -108,7 +108,7 @@ namespace GalriRo.Fertilization
                 _selectedFertilizers.Remove(_selectedFertilizers.ElementAt(position));
                 _selectedBookingFertilizers.Remove(_selectedBookingFertilizers.ElementAt(position));
             }
-            View.ClearFertiliersTable(selectedPositions);
+            View.ClearFertilizersTable(selectedPositions);
         }
 
         private void OnTotalAmountEdited(string totalAmount)
@@ -193,7 +193,7 @@ namespace GalriRo.Fertilization
             // approval.
             _preSelectedFertilizers = new List<Duengemittel>();
             // All rows are cleared and the whole table is redrawn from both lists.
-            View.ClearFertiliersTable(Enumerable.Range(0, _selectedFertilizers.Count).ToList());
+            View.ClearFertilizersTable(Enumerable.Range(0, _selectedFertilizers.Count).ToList());
             View.FillFertilizersTable(_selectedFertilizers, _selectedBookingFertilizers);
         }
 
@@ -263,7 +263,7 @@ namespace GalriRo.Fertilization
             }
             if (!availableFertilizers.Any())
             {
-                View.ShowAllFertilizatersSelectedMessage();
+                View.ShowAllFertilizersSelectedMessage();
                 return;
             }
             View.ShowFertilizersForSelection(availableFertilizers.ToList());

@@ -48,7 +48,7 @@ namespace GalriRo.Fertilization
 
         void ShowNoAvailableFertilizersMessage();
 
-        void ShowAllFertilizatersSelectedMessage();
+        void ShowAllFertilizersSelectedMessage();
 
         /// <summary>
         /// Shown when a fertilizer was chosen without an amount.
@@ -70,7 +70,7 @@ namespace GalriRo.Fertilization
         /// </summary>
         void FillFertilizersTable(List<Duengemittel> selectedFertilizers, List<BuchungDuengemittel> bookingFertilizers);
 
-        void ClearFertiliersTable(List<int> selectedPositions);
+        void ClearFertilizersTable(List<int> selectedPositions);
 
         void ShowEditAmountMessage();
 
