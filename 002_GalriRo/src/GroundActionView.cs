@@ -111,7 +111,7 @@ namespace GalriRo
             _groundActionPresenter.WorkDepth = workDepth;
             _groundActionPresenter.WorkWidth = workWidth;
             _groundActionPresenter.Area = area;
-            _groundActionPresenter.Initilalize();
+            _groundActionPresenter.Initialize();
         }
 
         #endregion protected methods

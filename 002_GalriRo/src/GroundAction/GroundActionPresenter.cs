@@ -46,7 +46,7 @@ namespace GalriRo.GroundAction
         /// Values set through the properties before this call are written into the view. Zero width
         /// or depth leaves its field empty.
         /// </summary>
-        public void Initilalize()
+        public void Initialize()
         {
             if (_workDepth > 0)
                 View.SetWorkDepth(_workDepth.ToString(_numberFormat));
