@@ -54,7 +54,7 @@ namespace GalriRo
 			Finish();
 		}
 
-		public void InitialzeSets(string[] setNames)
+		public void InitializeSets(string[] setNames)
 		{
 			ListAdapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItemChecked, setNames);
 		}

@@ -50,7 +50,7 @@ namespace GalriRo
             Finish();
         }
 
-        public void InitialzeSets(string[] setNames)
+        public void InitializeSets(string[] setNames)
         {
             _setNames = setNames;
             // The list and the autocomplete share setNames, so a name from the autocomplete can be

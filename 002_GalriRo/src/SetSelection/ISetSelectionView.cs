@@ -31,7 +31,7 @@ namespace GalriRo.SetSelection
 
         void CancelSetSelectionActivity();
 
-        void InitialzeSets(string[] setNames);
+        void InitializeSets(string[] setNames);
 
         /// <summary>
         /// Names and ids are paired by index; area is returned with them.

@@ -39,7 +39,7 @@ namespace GalriRo.SetSelection
 
             public void CancelSetSelectionActivity() { _view.CancelSetSelectionActivity(); }
 
-            public void InitialzeSets(string[] setNames) { _view.InitialzeSets(setNames); }
+            public void InitializeSets(string[] setNames) { _view.InitializeSets(setNames); }
 
             public void FinishSetSelectionActivity(List<string> selectedSets, List<int> selectedSetsIds, float area) { _view.FinishSetSelectionActivity(selectedSets, selectedSetsIds, area); }
 

@@ -28,7 +28,7 @@ namespace GalriRo.SetsSelection
 
         void CancelSetSelectionActivity();
 
-        void InitialzeSets(string[] setNames);
+        void InitializeSets(string[] setNames);
 
         /// <summary>
         /// Names and ids are paired by index; area is returned with them.

@@ -60,7 +60,7 @@ namespace GalriRo.SetsSelection
                 : set => set.Bezeichnung + " | " + set.Nummer;
             _sets = _sets.OrderBy(format).ToList();
             _selectedSetIds.Clear();
-            _view.InitialzeSets(_sets.Select(format).ToArray());
+            _view.InitializeSets(_sets.Select(format).ToArray());
             _view.SetArea(SelectedArea().ToString(GlobalSettings.Instance.NumberFormat));
         }
 
