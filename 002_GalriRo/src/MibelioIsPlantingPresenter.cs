@@ -529,7 +529,7 @@ namespace GalriRo
 					return false;
 				}
 
-				_plantingCalculatorState.SetCalcualtionResult(formattedCalculationResult);
+				_plantingCalculatorState.SetCalculationResult(formattedCalculationResult);
 
 				return true;
 			}

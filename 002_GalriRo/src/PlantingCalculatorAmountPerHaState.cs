@@ -32,7 +32,7 @@ namespace GalriRo
 			return (float)Math.Floor(amount/area);
 		}
 
-		public override void SetCalcualtionResult(string amountPerHa)
+		public override void SetCalculationResult(string amountPerHa)
 		{
 			MibelioIsPlantingPresenter.SetAmountPerHa(amountPerHa);
 		}

@@ -28,7 +28,7 @@ namespace GalriRo
 			return (float)Math.Floor(amountPerHa*area);
 		}
 
-		public override void SetCalcualtionResult(string amount)
+		public override void SetCalculationResult(string amount)
 		{
 			MibelioIsPlantingPresenter.SetAmount(amount);
 		}

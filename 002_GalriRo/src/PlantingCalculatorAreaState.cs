@@ -35,7 +35,7 @@ namespace GalriRo
 			return _area;
 		}
 
-		public override void SetCalcualtionResult(string area)
+		public override void SetCalculationResult(string area)
 		{
 			MibelioIsPlantingPresenter.SetArea(area);
 		}

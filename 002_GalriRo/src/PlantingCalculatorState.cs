@@ -44,7 +44,7 @@ namespace GalriRo
 		}
 
 		public abstract float Calculate();
-		public abstract void SetCalcualtionResult(string calculationResult);
+		public abstract void SetCalculationResult(string calculationResult);
 		public abstract bool CheckViolationsAfterCalculation();
 		public abstract void ShowViolationsMessage();
 		public abstract bool CheckViolationsBeforeCalculation();
