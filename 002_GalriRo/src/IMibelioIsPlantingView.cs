@@ -136,7 +136,7 @@ namespace GalriRo
         /// <summary>
         /// Shown when the entered area is larger than the view accepts.
         /// </summary>
-        void ShowToBigAreaMessage();
+        void ShowTooBigAreaMessage();
 
         /// <summary>
         /// Shown when a calculation would divide by a zero area or zero amount per ha.

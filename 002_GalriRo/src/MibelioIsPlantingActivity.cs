@@ -275,7 +275,7 @@ namespace GalriRo
             RunOnUiThread(() => builder.Show());
         }
 
-        public void ShowToBigAreaMessage()
+        public void ShowTooBigAreaMessage()
         {
             var builder = new AlertDialog.Builder(this);
             builder.SetMessage(GetString(Resource.String.toBigAmountMessage));

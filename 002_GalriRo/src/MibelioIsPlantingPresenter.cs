@@ -498,9 +498,9 @@ namespace GalriRo
 			View.FinishMibelioIsPlantingActivity();
 		}
 
-		public void ShowToBigAreaMessage()
+		public void ShowTooBigAreaMessage()
 		{
-			View.ShowToBigAreaMessage();
+			View.ShowTooBigAreaMessage();
 		}
 
 		/// <summary>

@@ -40,7 +40,7 @@ namespace GalriRo
 
 		public override void ShowViolationsMessage()
 		{
-			MibelioIsPlantingPresenter.ShowToBigAreaMessage();
+			MibelioIsPlantingPresenter.ShowTooBigAreaMessage();
 		}
 
 		public override bool CheckViolationsBeforeCalculation()

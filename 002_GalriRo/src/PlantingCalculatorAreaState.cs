@@ -48,7 +48,7 @@ namespace GalriRo
 
 		public override void ShowViolationsMessage()
 		{
-			MibelioIsPlantingPresenter.ShowToBigAreaMessage();
+			MibelioIsPlantingPresenter.ShowTooBigAreaMessage();
 		}
 
 		public override bool CheckViolationsBeforeCalculation()
