@@ -105,8 +105,8 @@ namespace GalriRo.PlantsProtection
             // CultureId and Area must be assigned before this call. The available protectors are
             // filtered by _cultureId here, and the area is shown as it stands. Until then the
             // culture is -1 and the area is 0.
-            InitializePlatsProtectorsView();
-            InitializePlatsIndicatorsView();
+            InitializePlantsProtectorsView();
+            InitializePlantsIndicatorsView();
             _plantsProtectionControlView.SetArea(_area.ToString(_numberFormat));
             // Subscriptions are added on every call, so calling this method twice would run each
             // handler twice.
@@ -117,7 +117,7 @@ namespace GalriRo.PlantsProtection
         /// <summary>
         /// Función para controlar la vista de los protectores.
         /// </summary>
-        public void InitializePlatsProtectorsView()
+        public void InitializePlantsProtectorsView()
         {
             // Each call adds another set of handlers, so run this only once per view.
             ProtectorsView.ButtonAddProtectorClicked += OnButtonAddProtectorClicked;
@@ -304,7 +304,7 @@ namespace GalriRo.PlantsProtection
         /// <summary>
         /// Función para controlar la vista de los indicadores.
         /// </summary>
-        public void InitializePlatsIndicatorsView()
+        public void InitializePlantsIndicatorsView()
         {
             // Each call adds another set of handlers, so run this only once per view.
             IndicatorsView.ButtonAddIndicatorClicked += OnButtonAddClicked;
