@@ -107,9 +107,9 @@ namespace GalriRo
         void DisableCalculateButton();
 
         /// <summary>
-        /// Despite the parameter name, this sets the amount per ha value.
+        /// Sets the amount per ha value.
         /// </summary>
-        void SetAmountPerHa(string area);
+        void SetAmountPerHa(string amountPerHa);
 
         void EnableAmountPerHa();
 

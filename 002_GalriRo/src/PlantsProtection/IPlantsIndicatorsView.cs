@@ -31,7 +31,7 @@ namespace GalriRo.PlantsProtection
 
         event Action<string> IndicatorTotalAmountChanged;
 
-        void AddIndicator(string indicatorTitle, string amount, string totalAmout);
+        void AddIndicator(string indicatorTitle, string amount, string totalAmount);
 
         void ShowCancelMessage();
 

@@ -20,7 +20,7 @@ namespace GalriRo.PlantsProtection
         /// </summary>
         void FinishPlantsProtectionActivity(List<string> selectedIndicators, List<string> selectedBookingIndicators, List<string> selectedProtectors, List<string> selectedBookingProtectors);
 
-        void SetArea(string _area);
+        void SetArea(string area);
 
         void ShowCancelMessage();
 
