@@ -46,8 +46,8 @@ namespace GalriRo
 		private Satz _selectedSet;
 		private bool _isSetSelected;
 
-		private WorkProcess _selectedWorkPocesses;
-		private bool _isWorkProceddSelected;
+		private WorkProcess _selectedWorkProcess;
+		private bool _isWorkProcessSelected;
 
 		/// <summary>
 		/// Defaults to now so a new planting has a valid-since date even if the user never picks
@@ -136,11 +136,11 @@ namespace GalriRo
 
 		public WorkProcess SelectedWorkProcess
 		{
-			get { return _selectedWorkPocesses; }
+			get { return _selectedWorkProcess; }
 			set
 			{
-				_selectedWorkPocesses = value;
-				_isWorkProceddSelected = value != null;
+				_selectedWorkProcess = value;
+				_isWorkProcessSelected = value != null;
 			}
 		}
 

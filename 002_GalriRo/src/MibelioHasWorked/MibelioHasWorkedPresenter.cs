@@ -145,7 +145,7 @@ namespace GalriRo.MibelioHasWorked
                 parent.Title = groupList.Key.ToShortDateString();
 
                 // The view only gets display wrappers; ids and the booking flag stay in _items.
-                List<object> it = groupList.Value.Select(bookingPlanting => new BookingPlantingDiplayName
+                List<object> it = groupList.Value.Select(bookingPlanting => new BookingPlantingDisplayName
                 {
                     DisplayName = bookingPlanting.DisplayName
                 }).Cast<object>().ToList();
@@ -271,7 +271,7 @@ namespace GalriRo.MibelioHasWorked
         /// Derives from Java.Lang.Object so the Android adapter can hold it; ToString supplies the
         /// row text.
         /// </summary>
-        private class BookingPlantingDiplayName : Java.Lang.Object
+        private class BookingPlantingDisplayName : Java.Lang.Object
         {
             public string DisplayName;
 
