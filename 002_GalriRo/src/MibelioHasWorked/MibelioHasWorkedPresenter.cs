@@ -65,7 +65,7 @@ namespace GalriRo.MibelioHasWorked
         private void CreateList()
         {
             List<Kulturart> cultures = _culturesRepository.GetAll();
-            IEnumerable<BookingPlanting> bb = _bookings.Select(booking =>
+            IEnumerable<BookingPlanting> bookingItems = _bookings.Select(booking =>
             {
                 // First() throws if an entry's KulturartId has no matching culture, which aborts
                 // building the whole list.
@@ -109,7 +109,7 @@ namespace GalriRo.MibelioHasWorked
                 };
             });
 
-            IEnumerable<BookingPlanting> b = _sets.Select(set =>
+            IEnumerable<BookingPlanting> setItems = _sets.Select(set =>
             {
                 string setString = set.Bezeichnung + " - " + set.Zeitstempel.ToShortTimeString() + " | S";
                 return new BookingPlanting
@@ -125,7 +125,7 @@ namespace GalriRo.MibelioHasWorked
             var dict = new Dictionary<DateTime, List<BookingPlanting>>();
 
             // GroupBy already yields unique keys, so the ContainsKey branch is only a guard.
-            foreach (IGrouping<DateTime, BookingPlanting> dayGroup in bb.Concat(b).GroupBy(item => item.Date))
+            foreach (IGrouping<DateTime, BookingPlanting> dayGroup in bookingItems.Concat(setItems).GroupBy(item => item.Date))
             {
                 if (dict.ContainsKey(dayGroup.Key))
                 {
@@ -145,12 +145,12 @@ namespace GalriRo.MibelioHasWorked
                 parent.Title = groupList.Key.ToShortDateString();
 
                 // The view only gets display wrappers; ids and the booking flag stay in _items.
-                List<object> it = groupList.Value.Select(bookingPlanting => new BookingPlantingDisplayName
+                List<object> children = groupList.Value.Select(bookingPlanting => new BookingPlantingDisplayName
                 {
                     DisplayName = bookingPlanting.DisplayName
                 }).Cast<object>().ToList();
 
-                parent.ListChildren.AddRange(it);
+                parent.ListChildren.AddRange(children);
 
                 _list.Add(parent);
                 _items.Add(groupList.Value);
