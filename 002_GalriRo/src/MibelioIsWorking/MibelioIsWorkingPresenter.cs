@@ -136,14 +136,14 @@ namespace GalriRo.MibelioIsWorking
             }
 
             var repo = new SQLitePCLKomplettBuchungenRepository();
-            var bookingByIdList = repo.KomplettBuchungHolen(bookingId);
+            var completeBooking = repo.KomplettBuchungHolen(bookingId);
 
             // Setting SelectedBooking also marks the presenter as editing. SaveCompleteBooking
             // uses that mark to keep the stored booking's Id.
-            SelectedBooking = bookingByIdList.Buchung;
-            _cultureId = bookingByIdList.Buchung.KulturartId;
+            SelectedBooking = completeBooking.Buchung;
+            _cultureId = completeBooking.Buchung.KulturartId;
             
-            _selectedBookingEmployees = bookingByIdList.BuchungMitarbeiter;
+            _selectedBookingEmployees = completeBooking.BuchungMitarbeiter;
 
             // The booking rows hold only ids, so each referenced employee is looked up to rebuild
             // the selection shown on screen. The same pattern follows for machines, sets,
@@ -154,7 +154,7 @@ namespace GalriRo.MibelioIsWorking
                 _selectedEmployees.Add(employee);
             });
 
-            _selectedBookingMachines = bookingByIdList.BuchungMaschinen;
+            _selectedBookingMachines = completeBooking.BuchungMaschinen;
 
             _selectedBookingMachines.ForEach(bookingMachine =>
             {
@@ -162,7 +162,7 @@ namespace GalriRo.MibelioIsWorking
                 _selectedMachines.Add(machine);
             });
 
-            bookingByIdList.BuchungSaetze.ForEach(bookingSet =>
+            completeBooking.BuchungSaetze.ForEach(bookingSet =>
             {
                 var set = _saetzeRepository.SatzAnhandSatzIdHolen(bookingSet.SatzId);
                 _selectedSets.Add(set);
@@ -175,28 +175,28 @@ namespace GalriRo.MibelioIsWorking
             View.FillSetsTableFrom(setList);
             CheckNext();
 
-            _area = bookingByIdList.Buchung.Flaeche;
+            _area = completeBooking.Buchung.Flaeche;
             View.SetArea(_area.ToString(_numberFormat));
 
-            _isHarvest = bookingByIdList.Buchung.IstErnte;
+            _isHarvest = completeBooking.Buchung.IstErnte;
             if (_isHarvest)
             {
                 View.ActivateHarvest();
             }
 
-            _isFertilization = bookingByIdList.Buchung.IstDuengung;
+            _isFertilization = completeBooking.Buchung.IstDuengung;
             if (_isFertilization)
             {
                 View.ActivateFertilization();
             }
 
-            _isGroundAction = bookingByIdList.Buchung.IstBodenmassnahme;
+            _isGroundAction = completeBooking.Buchung.IstBodenmassnahme;
             if (_isGroundAction)
             {
                 View.ActivateGroundAction();
             }
 
-            _isPlantsProtection = bookingByIdList.Buchung.IstPflanzenschutz;
+            _isPlantsProtection = completeBooking.Buchung.IstPflanzenschutz;
             if (_isPlantsProtection)
             {
                 View.ActivatePlantsProtection();
@@ -204,21 +204,21 @@ namespace GalriRo.MibelioIsWorking
 
             CheckNext();
 
-            _bookingDate = bookingByIdList.Buchung.Datum;
+            _bookingDate = completeBooking.Buchung.Datum;
             View.SetBookingDate(_bookingDate);
 
-            _arbeitstiefe = bookingByIdList.BuchungBodenmassnahme.Arbeitstiefe;
-            _arbeitsbreite = bookingByIdList.BuchungBodenmassnahme.Arbeitsbreite;
-            _profitPerHa = (float)bookingByIdList.BuchungErnte.ErtragProHa;
+            _arbeitstiefe = completeBooking.BuchungBodenmassnahme.Arbeitstiefe;
+            _arbeitsbreite = completeBooking.BuchungBodenmassnahme.Arbeitsbreite;
+            _profitPerHa = (float)completeBooking.BuchungErnte.ErtragProHa;
 
-            _selectedBookingFertilizers = bookingByIdList.BuchungDuengemittel;
+            _selectedBookingFertilizers = completeBooking.BuchungDuengemittel;
             _selectedBookingFertilizers.ForEach(bookingFertilizer =>
             {
                 var fertilizer = _fertilizersRepository.GetById(bookingFertilizer.DuengemittelId);
                 _selectedFertilizers.Add(fertilizer);
             });
 
-            _selectedBookingIndicators = bookingByIdList.BuchungBenutzerindikationen;
+            _selectedBookingIndicators = completeBooking.BuchungBenutzerindikationen;
             _selectedBookingIndicators.ForEach(bookingIndicator =>
             {
                 var indicator = _indicatorsRepository.GetById(bookingIndicator.BenutzerindikationId);
@@ -227,7 +227,7 @@ namespace GalriRo.MibelioIsWorking
 
             // Protector rows are fetched by booking id from their own repository, not taken from
             // the loaded complete booking.
-            _selectedBookingProtectors = _bookingProtectorsRepository.GetBookingProtectorsByBookingId(bookingByIdList.Buchung.Id);
+            _selectedBookingProtectors = _bookingProtectorsRepository.GetBookingProtectorsByBookingId(completeBooking.Buchung.Id);
             _selectedBookingProtectors.ForEach(bookingProtector =>
             {
                 var protector = _protectorsRepository.GetProtectorById(bookingProtector.PflanzenschutzmittelId);
