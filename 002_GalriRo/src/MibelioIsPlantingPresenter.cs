@@ -320,8 +320,7 @@ namespace GalriRo
 			// and length.
 			_selectedEmployees = selectedEmployees.Select(employee => Mitarbeiter.FromString(employee)).ToList();
 
-			var outputFormattedEmployees = $"{_selectedEmployees.Count} employees are selected...";
-			_logger.Info(outputFormattedEmployees);
+			_logger.Info($"{_selectedEmployees.Count} employees are selected...");
 
 			_selectedPlantingEmployees =
 				selectedEmployeesHours.Select((hours, index) => new PflanzungMitarbeiter
@@ -393,8 +392,7 @@ namespace GalriRo
 			SelectedPlot = selectedPlot;
 			View.SetPlotTitle(SelectedPlot.Bezeichnung);
 
-			var formattetPlotArea = SelectedPlot.Flaeche.ToString(_numberFormat);
-			View.SetPlotArea(formattetPlotArea);
+			View.SetPlotArea(SelectedPlot.Flaeche.ToString(_numberFormat));
 
 			// Only cultures that have at least one ilk are offered, so an ilk can always be picked
 			// after a culture.

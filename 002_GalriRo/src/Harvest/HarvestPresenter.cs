@@ -79,9 +79,7 @@ namespace GalriRo.Harvest
             // "12.5" or ".5". A comma is never accepted, nor a second dot ("1..5" would not convert).
             var regex = new Regex(@"^\d*([.]\d+|\d*)$");
 
-            var match = regex.Match(number);
-
-            return match.Success;
+            return regex.Match(number).Success;
         }
     }
 }
