@@ -107,9 +107,9 @@ namespace GalriRo
         void DisableCalculateButton();
 
         /// <summary>
-        /// Despite the parameter name, this sets the amount per ha value.
+        /// Sets the amount per ha value.
         /// </summary>
-        void SetAmountPerHa(string area);
+        void SetAmountPerHa(string amountPerHa);
 
         void EnableAmountPerHa();
 
@@ -136,7 +136,7 @@ namespace GalriRo
         /// <summary>
         /// Shown when the entered area is larger than the view accepts.
         /// </summary>
-        void ShowToBigAreaMessage();
+        void ShowTooBigAreaMessage();
 
         /// <summary>
         /// Shown when a calculation would divide by a zero area or zero amount per ha.

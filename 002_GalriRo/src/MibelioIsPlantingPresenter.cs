@@ -46,8 +46,8 @@ namespace GalriRo
 		private Satz _selectedSet;
 		private bool _isSetSelected;
 
-		private WorkProcess _selectedWorkPocesses;
-		private bool _isWorkProceddSelected;
+		private WorkProcess _selectedWorkProcess;
+		private bool _isWorkProcessSelected;
 
 		/// <summary>
 		/// Defaults to now so a new planting has a valid-since date even if the user never picks
@@ -136,11 +136,11 @@ namespace GalriRo
 
 		public WorkProcess SelectedWorkProcess
 		{
-			get { return _selectedWorkPocesses; }
+			get { return _selectedWorkProcess; }
 			set
 			{
-				_selectedWorkPocesses = value;
-				_isWorkProceddSelected = value != null;
+				_selectedWorkProcess = value;
+				_isWorkProcessSelected = value != null;
 			}
 		}
 
@@ -320,8 +320,7 @@ namespace GalriRo
 			// and length.
 			_selectedEmployees = selectedEmployees.Select(employee => Mitarbeiter.FromString(employee)).ToList();
 
-			var outputFormattedEmployees = $"{_selectedEmployees.Count} employees are selected...";
-			_logger.Info(outputFormattedEmployees);
+			_logger.Info($"{_selectedEmployees.Count} employees are selected...");
 
 			_selectedPlantingEmployees =
 				selectedEmployeesHours.Select((hours, index) => new PflanzungMitarbeiter
@@ -393,8 +392,7 @@ namespace GalriRo
 			SelectedPlot = selectedPlot;
 			View.SetPlotTitle(SelectedPlot.Bezeichnung);
 
-			var formattetPlotArea = SelectedPlot.Flaeche.ToString(_numberFormat);
-			View.SetPlotArea(formattetPlotArea);
+			View.SetPlotArea(SelectedPlot.Flaeche.ToString(_numberFormat));
 
 			// Only cultures that have at least one ilk are offered, so an ilk can always be picked
 			// after a culture.
@@ -498,9 +496,9 @@ namespace GalriRo
 			View.FinishMibelioIsPlantingActivity();
 		}
 
-		public void ShowToBigAreaMessage()
+		public void ShowTooBigAreaMessage()
 		{
-			View.ShowToBigAreaMessage();
+			View.ShowTooBigAreaMessage();
 		}
 
 		/// <summary>
@@ -529,7 +527,7 @@ namespace GalriRo
 					return false;
 				}
 
-				_plantingCalculatorState.SetCalcualtionResult(formattedCalculationResult);
+				_plantingCalculatorState.SetCalculationResult(formattedCalculationResult);
 
 				return true;
 			}

@@ -28,7 +28,7 @@ namespace GalriRo
 			return (float)Math.Floor(amountPerHa*area);
 		}
 
-		public override void SetCalcualtionResult(string amount)
+		public override void SetCalculationResult(string amount)
 		{
 			MibelioIsPlantingPresenter.SetAmount(amount);
 		}
@@ -40,7 +40,7 @@ namespace GalriRo
 
 		public override void ShowViolationsMessage()
 		{
-			MibelioIsPlantingPresenter.ShowToBigAreaMessage();
+			MibelioIsPlantingPresenter.ShowTooBigAreaMessage();
 		}
 
 		public override bool CheckViolationsBeforeCalculation()

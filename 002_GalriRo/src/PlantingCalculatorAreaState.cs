@@ -35,7 +35,7 @@ namespace GalriRo
 			return _area;
 		}
 
-		public override void SetCalcualtionResult(string area)
+		public override void SetCalculationResult(string area)
 		{
 			MibelioIsPlantingPresenter.SetArea(area);
 		}
@@ -48,7 +48,7 @@ namespace GalriRo
 
 		public override void ShowViolationsMessage()
 		{
-			MibelioIsPlantingPresenter.ShowToBigAreaMessage();
+			MibelioIsPlantingPresenter.ShowTooBigAreaMessage();
 		}
 
 		public override bool CheckViolationsBeforeCalculation()
