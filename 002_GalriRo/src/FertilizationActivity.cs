@@ -194,7 +194,7 @@ namespace GalriRo
             _editTextAmount = view.FindViewById<EditText>(Resource.Id.editTextAmountPerHa);
 
             _editTextAmount.ImeOptions = ImeAction.Done;
-            _editTextAmount.EditorAction += OnEditTexAmountEditorAction;
+            _editTextAmount.EditorAction += OnEditTextAmountEditorAction;
             _editTextAmount.TextChanged += OnEditTextAmountTextChanged;
             _editTextAmount.SetFilters(inputFilters);
 
@@ -430,7 +430,7 @@ namespace GalriRo
             NextRequested();
         }
 
-        private void OnEditTexAmountEditorAction(object sender, TextView.EditorActionEventArgs e)
+        private void OnEditTextAmountEditorAction(object sender, TextView.EditorActionEventArgs e)
         {
             if (e.ActionId != ImeAction.Done)
             {

@@ -157,7 +157,7 @@ namespace GalriRo
             // Done is set explicitly because the editor-action handlers below react only to
             // ImeAction.Done.
             _editTextAmount.ImeOptions = ImeAction.Done;
-            _editTextAmount.EditorAction += OnEditTexAmountEditorAction;
+            _editTextAmount.EditorAction += OnEditTextAmountEditorAction;
             _editTextAmount.TextChanged += OnEditTextAmountTextChanged;
             _editTextAmount.SetFilters(filters);
 
@@ -207,7 +207,7 @@ namespace GalriRo
             NextRequested();
         }
 
-        private void OnEditTexAmountEditorAction(object sender, TextView.EditorActionEventArgs e)
+        private void OnEditTextAmountEditorAction(object sender, TextView.EditorActionEventArgs e)
         {
             // Other IME actions are ignored. The typed value is only committed on Done, separately
             // from the per-keystroke AmountChanged.

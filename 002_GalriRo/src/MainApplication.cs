@@ -13,7 +13,7 @@ namespace GalriRo
 	[Application(Name="galriro.GalriRoApp")]
 	public class MainApplication : Application, Application.IActivityLifecycleCallbacks
 	{
-		public MainApplication (IntPtr handle, JniHandleOwnership transer) : base (handle, transer)
+		public MainApplication (IntPtr handle, JniHandleOwnership transfer) : base (handle, transfer)
 		{
 		}
 

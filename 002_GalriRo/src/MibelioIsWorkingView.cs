@@ -432,7 +432,7 @@ namespace GalriRo
 			_switchFertilization.SetPadding(0, 5, 0, 5);
 			_switchPlantsProtection = FindViewById<Switch>(Resource.Id.switch_plants_protection);
 			_switchPlantsProtection.SetPadding(0, 5, 0, 5);
-			_switchPlantsProtection.CheckedChange += OnSwitchPlansProtectionCheckedChanged;
+			_switchPlantsProtection.CheckedChange += OnSwitchPlantsProtectionCheckedChanged;
 			_switchHarvest = FindViewById<Switch>(Resource.Id.switch_harvest);
 			 _switchHarvest.CheckedChange += OnSwitchHarvestCheckedChanged;
 			_switchHarvest.SetPadding(0, 5, 0, 5);
@@ -528,7 +528,7 @@ namespace GalriRo
 			}
 		}
 
-		private void OnSwitchPlansProtectionCheckedChanged(object sender, CompoundButton.CheckedChangeEventArgs e)
+		private void OnSwitchPlantsProtectionCheckedChanged(object sender, CompoundButton.CheckedChangeEventArgs e)
 		{
 			if (e.IsChecked)
 			{

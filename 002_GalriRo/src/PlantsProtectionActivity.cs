@@ -66,7 +66,7 @@ namespace GalriRo
             _tableIndicators.AddRow(new []{name, amount, totalAmount}, null, new []{false, true, true});
         }
 
-        public void FillIndicatorsTable(List<BuchungBenutzerindikation> bookingInidicators, string amount, string totalAmount)
+        public void FillIndicatorsTable(List<BuchungBenutzerindikation> bookingIndicators, string amount, string totalAmount)
         {
         }
 
