@@ -407,8 +407,8 @@ namespace GalriRo
 
             // The area field takes at most 8 characters and is further limited by the digits
             // filter.
-            IInputFilter[] fieldSize = {new DigitsPrecisionInputFilter(), new InputFilterLengthFilter(8)};
-            _editTextArea.SetFilters(fieldSize);
+            IInputFilter[] filters = {new DigitsPrecisionInputFilter(), new InputFilterLengthFilter(8)};
+            _editTextArea.SetFilters(filters);
 
             // A missing SetId extra yields 0 and is passed to the presenter as is.
             var id = Intent.GetIntExtra("SetId", 0);

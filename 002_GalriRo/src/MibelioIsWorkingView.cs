@@ -354,24 +354,24 @@ namespace GalriRo
 						var selectedSets = intent.GetStringArrayExtra("selectedSets");
 						SetsSelected(selectedSets.ToList());
 						// Fläche bestimmen
-						var areas = intent.GetFloatExtra("area", (float)0);
-						AreaSelected(areas);
+						var area = intent.GetFloatExtra("area", (float)0);
+						AreaSelected(area);
 						break;
 					case MibelioIsWorkingWorkflow.FertilizationSelection:
 						// Düngung TL
 						var selectedFertilizers = intent.GetStringArrayListExtra("selectedFertilizers");
-						var selectedFertilizerChargeNumbers = intent.GetStringArrayListExtra("selectedBookingFertilizers");
+						var selectedBookingFertilizers = intent.GetStringArrayListExtra("selectedBookingFertilizers");
 
-						FertilizationDataGathered(selectedFertilizers.ToList(), selectedFertilizerChargeNumbers.ToList());
+						FertilizationDataGathered(selectedFertilizers.ToList(), selectedBookingFertilizers.ToList());
 						break;
 					case MibelioIsWorkingWorkflow.PlantsProtectionSelection:
 						// Pflanzenschutz
 						var selectedIndicators = intent.GetStringArrayListExtra("selectedIndicators").ToList();
-						var selectedIndicatorChargeNumbers = intent.GetStringArrayListExtra("selectedBookingIndicators").ToList();
+						var selectedBookingIndicators = intent.GetStringArrayListExtra("selectedBookingIndicators").ToList();
 						var selectedProtectors = intent.GetStringArrayListExtra("selectedProtectors").ToList();
-						var selectedProtectorChargeNumbers = intent.GetStringArrayListExtra("selectedBookingProtectors").ToList();
-						PlantsProtectionDataGathered(selectedIndicators, selectedIndicatorChargeNumbers, selectedProtectors,
-								selectedProtectorChargeNumbers);
+						var selectedBookingProtectors = intent.GetStringArrayListExtra("selectedBookingProtectors").ToList();
+						PlantsProtectionDataGathered(selectedIndicators, selectedBookingIndicators, selectedProtectors,
+								selectedBookingProtectors);
 						break;
 					case MibelioIsWorkingWorkflow.GroundActionSelection:
 						// Bodenmaßnahmen

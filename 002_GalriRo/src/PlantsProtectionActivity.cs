@@ -282,8 +282,8 @@ namespace GalriRo
 
         public void ShowProtectors(List<Pflanzenschutzmittel> protectors)
         {
-            var downloadAlert = new AlertDialog.Builder(this);
-            downloadAlert.SetTitle(Resource.String.PflSchutz_ausfueht_PSM_auswaehlen);
+            var builder = new AlertDialog.Builder(this);
+            builder.SetTitle(Resource.String.PflSchutz_ausfueht_PSM_auswaehlen);
 
             // Names keep the order of the list, so a checked position i maps straight back to
             // protectors[i].
@@ -291,8 +291,8 @@ namespace GalriRo
 
             // The checked state is not kept in the listener; it is read back from the ListView
             // when OK is pressed.
-            downloadAlert.SetMultiChoiceItems(names.ToArray(), null, (_, __) => { });
-            downloadAlert.SetPositiveButton(Resource.String.OK, (sender, e) =>
+            builder.SetMultiChoiceItems(names.ToArray(), null, (_, __) => { });
+            builder.SetPositiveButton(Resource.String.OK, (sender, e) =>
             {
                 // If the sender is not an AlertDialog, the handler returns at once and nothing is
                 // selected.
@@ -310,9 +310,9 @@ namespace GalriRo
                     }
                 }
             });
-            downloadAlert.SetNegativeButton(Resource.String.Abbrechen, (_, __) => { });
-            downloadAlert.SetCancelable(false);
-            downloadAlert.Show();
+            builder.SetNegativeButton(Resource.String.Abbrechen, (_, __) => { });
+            builder.SetCancelable(false);
+            builder.Show();
         }
 
         public void ShowProtectorAmountDialog()

@@ -93,13 +93,13 @@ namespace GalriRo
 
         public void ShowThereAreNoSetForSelectedCultureMessage()
         {
-            var downloadAlert = new AlertDialog.Builder(this);
-            downloadAlert.SetTitle("Für ausgewählte Kulturart sind keine Sätze vorhanden.");
+            var alert = new AlertDialog.Builder(this);
+            alert.SetTitle("Für ausgewählte Kulturart sind keine Sätze vorhanden.");
             // OK raises CancelRequested, so when the culture has no sets the screen is left
             // through the cancel path.
-            downloadAlert.SetPositiveButton(Resource.String.OK, (s, args) => { CancelRequested(); });
-            downloadAlert.SetCancelable(false);
-            downloadAlert.Show();
+            alert.SetPositiveButton(Resource.String.OK, (s, args) => { CancelRequested(); });
+            alert.SetCancelable(false);
+            alert.Show();
         }
 
         protected override void OnCreate(Bundle bundle)

@@ -147,13 +147,13 @@ namespace GalriRo
         public void ShowFailedTestDialog()
         {
             _progressDialog.Dismiss();
-            var builder = new AlertDialog.Builder(this).Create();
-            builder.SetButton((int)DialogButtonType.Positive, GetString(Android.Resource.String.Ok), (s, a) => {
+            var dialog = new AlertDialog.Builder(this).Create();
+            dialog.SetButton((int)DialogButtonType.Positive, GetString(Android.Resource.String.Ok), (s, a) => {
                 //close this message box
             });
-            builder.SetTitle(Resource.String.TestNegativ_Titel);
-            builder.SetMessage(GetString(Resource.String.TestNegativ_Text));
-            builder.Show();
+            dialog.SetTitle(Resource.String.TestNegativ_Titel);
+            dialog.SetMessage(GetString(Resource.String.TestNegativ_Text));
+            dialog.Show();
         }
 
         /// <summary>
@@ -183,13 +183,13 @@ namespace GalriRo
         public void ShowSucceededTestDialog()
         {
             _progressDialog.Dismiss();
-            var builder = new AlertDialog.Builder(this).Create();
-            builder.SetButton((int)DialogButtonType.Positive, GetString(Android.Resource.String.Ok), (s, a) => {
+            var dialog = new AlertDialog.Builder(this).Create();
+            dialog.SetButton((int)DialogButtonType.Positive, GetString(Android.Resource.String.Ok), (s, a) => {
                 //close this message box
             });
-            builder.SetTitle(Resource.String.Core_Title_Test);
-            builder.SetMessage(GetString(Resource.String.Core_Message_Test));
-            builder.Show();
+            dialog.SetTitle(Resource.String.Core_Title_Test);
+            dialog.SetMessage(GetString(Resource.String.Core_Message_Test));
+            dialog.Show();
         }
 
         /// <summary>
