@@ -71,8 +71,7 @@ namespace GalriRo
 
 		void ListCulturesViewOnItemClick (object sender, AdapterView.ItemClickEventArgs e)
 		{
-			var position = e.Position;
-            CultureSelected(position);
+            CultureSelected(e.Position);
 		}
 
 		#endregion

@@ -437,8 +437,7 @@ namespace GalriRo
                 return;
             }
 
-            var text = _editTextAmount.Text;
-            AmountSelected(text);
+            AmountSelected(_editTextAmount.Text);
         }
 
         private void OnEditTextAmountSumEditorAction(object sender, TextView.EditorActionEventArgs e)
@@ -448,8 +447,7 @@ namespace GalriRo
                 return;
             }
 
-            var text = _editTextTotalAmount.Text;
-            TotalAmountSelected(text);
+            TotalAmountSelected(_editTextTotalAmount.Text);
         }
 
         

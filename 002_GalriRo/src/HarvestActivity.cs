@@ -111,8 +111,7 @@ namespace GalriRo
 		{
             if (e.ActionId == Android.Views.InputMethods.ImeAction.Done)
             {
-                var profitProHa = _editTextHarvestProfitPerHa.Text;
-                ProfitProHaChanged(profitProHa);
+                ProfitProHaChanged(_editTextHarvestProfitPerHa.Text);
             }
 		}
 

@@ -213,16 +213,14 @@ namespace GalriRo
             // from the per-keystroke AmountChanged.
             if (e.ActionId != ImeAction.Done) return;
 
-            var valueAsString = _editTextAmount.Text;
-            AmountSelected(valueAsString);
+            AmountSelected(_editTextAmount.Text);
         }
 
         private void OnEditTextTotalAmountEditorAction(object sender, TextView.EditorActionEventArgs e)
         {
             if (e.ActionId != ImeAction.Done) return;
 
-            var valueAsString = _editTextTotalAmount.Text;
-            TotalAmountSelected(valueAsString);
+            TotalAmountSelected(_editTextTotalAmount.Text);
         }
 
         private void OnIndicatorsItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)

@@ -52,8 +52,7 @@ namespace GalriRo
         /// </summary>
         private void OnItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var message = string.Format("Plot with index {0} is selected...", e.Position);
-            Log.Info("PM", message);
+            Log.Info("PM", string.Format("Plot with index {0} is selected...", e.Position));
             PlotSelected(e.Position);
         }
     }

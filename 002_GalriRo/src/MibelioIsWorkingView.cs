@@ -496,8 +496,7 @@ namespace GalriRo
 				// example, March (3) is passed as 2.
 				var month = bookingDate.Month - 1;
 				var day = bookingDate.Day;
-				var dialog = new DatePickerDialog(this, ReceiveDatePickerResult, year, month, day);
-				dialog.Show();
+				new DatePickerDialog(this, ReceiveDatePickerResult, year, month, day).Show();
 			}
 		}
 
@@ -541,8 +540,7 @@ namespace GalriRo
 		}
 		private void ReceiveDatePickerResult(object sender, DatePickerDialog.DateSetEventArgs args)
 		{
-			var bookingDate = args.Date;
-			BookingDateSelected(bookingDate);
+			BookingDateSelected(args.Date);
 		}
 
 		private void SwitchFertilizationOnCheckedChanged(object sender, CompoundButton.CheckedChangeEventArgs compoundButtonCheckedChangeEventArgs)

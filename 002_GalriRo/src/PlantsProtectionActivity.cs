@@ -106,8 +106,7 @@ namespace GalriRo
                     return;
                 // The text is passed on unparsed; the decimal input type limits the keyboard, but
                 // turning it into a number is left to the subscriber.
-                String indicatorAmount = editResult.Msg;
-                IndicatorAmountChanged(indicatorAmount);
+                IndicatorAmountChanged(editResult.Msg);
             };
         }
 
@@ -122,8 +121,7 @@ namespace GalriRo
                     return;
                 if (string.IsNullOrEmpty(editResult.Msg))
                     return;
-                String indicatorTotalAmount = editResult.Msg;
-                IndicatorTotalAmountChanged(indicatorTotalAmount);
+                IndicatorTotalAmountChanged(editResult.Msg);
             };
         }
 
@@ -259,8 +257,7 @@ namespace GalriRo
                     return;
                 if (string.IsNullOrEmpty(editResult.Msg))
                     return;
-                String protectorAmount = editResult.Msg;
-                ProtectorAmountChanged(protectorAmount);
+                ProtectorAmountChanged(editResult.Msg);
             };
         }
 
@@ -275,8 +272,7 @@ namespace GalriRo
                     return;
                 if (string.IsNullOrEmpty(editResult.Msg))
                     return;
-                String protectorTotalAmount = editResult.Msg;
-                ProtectorTotalAmountChanged(protectorTotalAmount);
+                ProtectorTotalAmountChanged(editResult.Msg);
             };
         }
 

@@ -81,9 +81,7 @@ namespace GalriRo
 
 		public override bool OnOptionsItemSelected(IMenuItem item)
 		{
-			int id = item.ItemId;
-
-			switch(id)
+			switch(item.ItemId)
 			{
 				case 0:
 					SortRulesRequested();

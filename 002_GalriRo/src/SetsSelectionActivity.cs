@@ -57,8 +57,7 @@ namespace GalriRo
             // mapped back to its row in the list.
             ListAdapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItemChecked, setNames);
 
-            var autoCompleteAdapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleDropDownItem1Line, setNames);
-            _autoCompleteSets.Adapter = autoCompleteAdapter;
+            _autoCompleteSets.Adapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleDropDownItem1Line, setNames);
         }
 
         public void InitializeSortRules(string[] sortRules)
@@ -76,8 +75,7 @@ namespace GalriRo
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
-            int id = item.ItemId;
-            switch (id)
+            switch (item.ItemId)
             {
                 case 0:
                     SortRulesRequested();
