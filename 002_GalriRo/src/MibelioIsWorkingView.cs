@@ -354,7 +354,7 @@ namespace GalriRo
 						var selectedSets = intent.GetStringArrayExtra("selectedSets");
 						SetsSelected(selectedSets.ToList());
 						// Fläche bestimmen
-						var area = intent.GetFloatExtra("area", (float)0);
+						var area = intent.GetFloatExtra("area", 0);
 						AreaSelected(area);
 						break;
 					case MibelioIsWorkingWorkflow.FertilizationSelection:
@@ -375,13 +375,13 @@ namespace GalriRo
 						break;
 					case MibelioIsWorkingWorkflow.GroundActionSelection:
 						// Bodenmaßnahmen
-						var workWidth = intent.GetFloatExtra("workWidth", (float)0);
-						var workDepth = intent.GetFloatExtra("workDepth", (float)0);
+						var workWidth = intent.GetFloatExtra("workWidth", 0);
+						var workDepth = intent.GetFloatExtra("workDepth", 0);
 						GroundActionDataGathered(workWidth, workDepth);
 						break;
 					case MibelioIsWorkingWorkflow.HarvestSelection:
 						//Ernte erfassen
-						var profitPerHa = intent.GetFloatExtra("profitPerHa", (float)0);
+						var profitPerHa = intent.GetFloatExtra("profitPerHa", 0);
 						HarvestDataGathered(profitPerHa);
 						break;
 					case MibelioIsWorkingWorkflow.EmployeesSelection:
