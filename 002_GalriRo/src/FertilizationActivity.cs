@@ -194,7 +194,7 @@ namespace GalriRo
             _editTextAmount = view.FindViewById<EditText>(Resource.Id.editTextAmountPerHa);
 
             _editTextAmount.ImeOptions = ImeAction.Done;
-            _editTextAmount.EditorAction += OnEditTexAmountEditorAction;
+            _editTextAmount.EditorAction += OnEditTextAmountEditorAction;
             _editTextAmount.TextChanged += OnEditTextAmountTextChanged;
             _editTextAmount.SetFilters(inputFilters);
 
@@ -430,15 +430,14 @@ namespace GalriRo
             NextRequested();
         }
 
-        private void OnEditTexAmountEditorAction(object sender, TextView.EditorActionEventArgs e)
+        private void OnEditTextAmountEditorAction(object sender, TextView.EditorActionEventArgs e)
         {
             if (e.ActionId != ImeAction.Done)
             {
                 return;
             }
 
-            var text = _editTextAmount.Text;
-            AmountSelected(text);
+            AmountSelected(_editTextAmount.Text);
         }
 
         private void OnEditTextAmountSumEditorAction(object sender, TextView.EditorActionEventArgs e)
@@ -448,8 +447,7 @@ namespace GalriRo
                 return;
             }
 
-            var text = _editTextTotalAmount.Text;
-            TotalAmountSelected(text);
+            TotalAmountSelected(_editTextTotalAmount.Text);
         }
 
         

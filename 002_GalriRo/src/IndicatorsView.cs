@@ -157,7 +157,7 @@ namespace GalriRo
             // Done is set explicitly because the editor-action handlers below react only to
             // ImeAction.Done.
             _editTextAmount.ImeOptions = ImeAction.Done;
-            _editTextAmount.EditorAction += OnEditTexAmountEditorAction;
+            _editTextAmount.EditorAction += OnEditTextAmountEditorAction;
             _editTextAmount.TextChanged += OnEditTextAmountTextChanged;
             _editTextAmount.SetFilters(filters);
 
@@ -207,22 +207,20 @@ namespace GalriRo
             NextRequested();
         }
 
-        private void OnEditTexAmountEditorAction(object sender, TextView.EditorActionEventArgs e)
+        private void OnEditTextAmountEditorAction(object sender, TextView.EditorActionEventArgs e)
         {
             // Other IME actions are ignored. The typed value is only committed on Done, separately
             // from the per-keystroke AmountChanged.
             if (e.ActionId != ImeAction.Done) return;
 
-            var valueAsString = _editTextAmount.Text;
-            AmountSelected(valueAsString);
+            AmountSelected(_editTextAmount.Text);
         }
 
         private void OnEditTextTotalAmountEditorAction(object sender, TextView.EditorActionEventArgs e)
         {
             if (e.ActionId != ImeAction.Done) return;
 
-            var valueAsString = _editTextTotalAmount.Text;
-            TotalAmountSelected(valueAsString);
+            TotalAmountSelected(_editTextTotalAmount.Text);
         }
 
         private void OnIndicatorsItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)

@@ -354,34 +354,34 @@ namespace GalriRo
 						var selectedSets = intent.GetStringArrayExtra("selectedSets");
 						SetsSelected(selectedSets.ToList());
 						// Fläche bestimmen
-						var areas = intent.GetFloatExtra("area", (float)0);
-						AreaSelected(areas);
+						var area = intent.GetFloatExtra("area", 0);
+						AreaSelected(area);
 						break;
 					case MibelioIsWorkingWorkflow.FertilizationSelection:
 						// Düngung TL
 						var selectedFertilizers = intent.GetStringArrayListExtra("selectedFertilizers");
-						var selectedFertilizerChargeNumbers = intent.GetStringArrayListExtra("selectedBookingFertilizers");
+						var selectedBookingFertilizers = intent.GetStringArrayListExtra("selectedBookingFertilizers");
 
-						FertilizationDataGathered(selectedFertilizers.ToList(), selectedFertilizerChargeNumbers.ToList());
+						FertilizationDataGathered(selectedFertilizers.ToList(), selectedBookingFertilizers.ToList());
 						break;
 					case MibelioIsWorkingWorkflow.PlantsProtectionSelection:
 						// Pflanzenschutz
 						var selectedIndicators = intent.GetStringArrayListExtra("selectedIndicators").ToList();
-						var selectedIndicatorChargeNumbers = intent.GetStringArrayListExtra("selectedBookingIndicators").ToList();
+						var selectedBookingIndicators = intent.GetStringArrayListExtra("selectedBookingIndicators").ToList();
 						var selectedProtectors = intent.GetStringArrayListExtra("selectedProtectors").ToList();
-						var selectedProtectorChargeNumbers = intent.GetStringArrayListExtra("selectedBookingProtectors").ToList();
-						PlantsProtectionDataGathered(selectedIndicators, selectedIndicatorChargeNumbers, selectedProtectors,
-								selectedProtectorChargeNumbers);
+						var selectedBookingProtectors = intent.GetStringArrayListExtra("selectedBookingProtectors").ToList();
+						PlantsProtectionDataGathered(selectedIndicators, selectedBookingIndicators, selectedProtectors,
+								selectedBookingProtectors);
 						break;
 					case MibelioIsWorkingWorkflow.GroundActionSelection:
 						// Bodenmaßnahmen
-						var workWidth = intent.GetFloatExtra("workWidth", (float)0);
-						var workDepth = intent.GetFloatExtra("workDepth", (float)0);
+						var workWidth = intent.GetFloatExtra("workWidth", 0);
+						var workDepth = intent.GetFloatExtra("workDepth", 0);
 						GroundActionDataGathered(workWidth, workDepth);
 						break;
 					case MibelioIsWorkingWorkflow.HarvestSelection:
 						//Ernte erfassen
-						var profitPerHa = intent.GetFloatExtra("profitPerHa", (float)0);
+						var profitPerHa = intent.GetFloatExtra("profitPerHa", 0);
 						HarvestDataGathered(profitPerHa);
 						break;
 					case MibelioIsWorkingWorkflow.EmployeesSelection:
@@ -432,7 +432,7 @@ namespace GalriRo
 			_switchFertilization.SetPadding(0, 5, 0, 5);
 			_switchPlantsProtection = FindViewById<Switch>(Resource.Id.switch_plants_protection);
 			_switchPlantsProtection.SetPadding(0, 5, 0, 5);
-			_switchPlantsProtection.CheckedChange += OnSwitchPlansProtectionCheckedChanged;
+			_switchPlantsProtection.CheckedChange += OnSwitchPlantsProtectionCheckedChanged;
 			_switchHarvest = FindViewById<Switch>(Resource.Id.switch_harvest);
 			 _switchHarvest.CheckedChange += OnSwitchHarvestCheckedChanged;
 			_switchHarvest.SetPadding(0, 5, 0, 5);
@@ -496,8 +496,7 @@ namespace GalriRo
 				// example, March (3) is passed as 2.
 				var month = bookingDate.Month - 1;
 				var day = bookingDate.Day;
-				var dialog = new DatePickerDialog(this, ReceiveDatePickerResult, year, month, day);
-				dialog.Show();
+				new DatePickerDialog(this, ReceiveDatePickerResult, year, month, day).Show();
 			}
 		}
 
@@ -528,7 +527,7 @@ namespace GalriRo
 			}
 		}
 
-		private void OnSwitchPlansProtectionCheckedChanged(object sender, CompoundButton.CheckedChangeEventArgs e)
+		private void OnSwitchPlantsProtectionCheckedChanged(object sender, CompoundButton.CheckedChangeEventArgs e)
 		{
 			if (e.IsChecked)
 			{
@@ -541,8 +540,7 @@ namespace GalriRo
 		}
 		private void ReceiveDatePickerResult(object sender, DatePickerDialog.DateSetEventArgs args)
 		{
-			var bookingDate = args.Date;
-			BookingDateSelected(bookingDate);
+			BookingDateSelected(args.Date);
 		}
 
 		private void SwitchFertilizationOnCheckedChanged(object sender, CompoundButton.CheckedChangeEventArgs compoundButtonCheckedChangeEventArgs)

@@ -66,7 +66,7 @@ namespace GalriRo
             _tableIndicators.AddRow(new []{name, amount, totalAmount}, null, new []{false, true, true});
         }
 
-        public void FillIndicatorsTable(List<BuchungBenutzerindikation> bookingInidicators, string amount, string totalAmount)
+        public void FillIndicatorsTable(List<BuchungBenutzerindikation> bookingIndicators, string amount, string totalAmount)
         {
         }
 
@@ -106,8 +106,7 @@ namespace GalriRo
                     return;
                 // The text is passed on unparsed; the decimal input type limits the keyboard, but
                 // turning it into a number is left to the subscriber.
-                String indicatorAmount = editResult.Msg;
-                IndicatorAmountChanged(indicatorAmount);
+                IndicatorAmountChanged(editResult.Msg);
             };
         }
 
@@ -122,8 +121,7 @@ namespace GalriRo
                     return;
                 if (string.IsNullOrEmpty(editResult.Msg))
                     return;
-                String indicatorTotalAmount = editResult.Msg;
-                IndicatorTotalAmountChanged(indicatorTotalAmount);
+                IndicatorTotalAmountChanged(editResult.Msg);
             };
         }
 
@@ -259,8 +257,7 @@ namespace GalriRo
                     return;
                 if (string.IsNullOrEmpty(editResult.Msg))
                     return;
-                String protectorAmount = editResult.Msg;
-                ProtectorAmountChanged(protectorAmount);
+                ProtectorAmountChanged(editResult.Msg);
             };
         }
 
@@ -275,15 +272,14 @@ namespace GalriRo
                     return;
                 if (string.IsNullOrEmpty(editResult.Msg))
                     return;
-                String protectorTotalAmount = editResult.Msg;
-                ProtectorTotalAmountChanged(protectorTotalAmount);
+                ProtectorTotalAmountChanged(editResult.Msg);
             };
         }
 
         public void ShowProtectors(List<Pflanzenschutzmittel> protectors)
         {
-            var downloadAlert = new AlertDialog.Builder(this);
-            downloadAlert.SetTitle(Resource.String.PflSchutz_ausfueht_PSM_auswaehlen);
+            var builder = new AlertDialog.Builder(this);
+            builder.SetTitle(Resource.String.PflSchutz_ausfueht_PSM_auswaehlen);
 
             // Names keep the order of the list, so a checked position i maps straight back to
             // protectors[i].
@@ -291,8 +287,8 @@ namespace GalriRo
 
             // The checked state is not kept in the listener; it is read back from the ListView
             // when OK is pressed.
-            downloadAlert.SetMultiChoiceItems(names.ToArray(), null, (_, __) => { });
-            downloadAlert.SetPositiveButton(Resource.String.OK, (sender, e) =>
+            builder.SetMultiChoiceItems(names.ToArray(), null, (_, __) => { });
+            builder.SetPositiveButton(Resource.String.OK, (sender, e) =>
             {
                 // If the sender is not an AlertDialog, the handler returns at once and nothing is
                 // selected.
@@ -310,9 +306,9 @@ namespace GalriRo
                     }
                 }
             });
-            downloadAlert.SetNegativeButton(Resource.String.Abbrechen, (_, __) => { });
-            downloadAlert.SetCancelable(false);
-            downloadAlert.Show();
+            builder.SetNegativeButton(Resource.String.Abbrechen, (_, __) => { });
+            builder.SetCancelable(false);
+            builder.Show();
         }
 
         public void ShowProtectorAmountDialog()

@@ -57,8 +57,7 @@ namespace GalriRo
             // mapped back to its row in the list.
             ListAdapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItemChecked, setNames);
 
-            var autoCompleteAdapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleDropDownItem1Line, setNames);
-            _autoCompleteSets.Adapter = autoCompleteAdapter;
+            _autoCompleteSets.Adapter = new ArrayAdapter(this, Android.Resource.Layout.SimpleDropDownItem1Line, setNames);
         }
 
         public void InitializeSortRules(string[] sortRules)
@@ -76,8 +75,7 @@ namespace GalriRo
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
-            int id = item.ItemId;
-            switch (id)
+            switch (item.ItemId)
             {
                 case 0:
                     SortRulesRequested();
@@ -93,13 +91,13 @@ namespace GalriRo
 
         public void ShowThereAreNoSetForSelectedCultureMessage()
         {
-            var downloadAlert = new AlertDialog.Builder(this);
-            downloadAlert.SetTitle("Für ausgewählte Kulturart sind keine Sätze vorhanden.");
+            var alert = new AlertDialog.Builder(this);
+            alert.SetTitle("Für ausgewählte Kulturart sind keine Sätze vorhanden.");
             // OK raises CancelRequested, so when the culture has no sets the screen is left
             // through the cancel path.
-            downloadAlert.SetPositiveButton(Resource.String.OK, (s, args) => { CancelRequested(); });
-            downloadAlert.SetCancelable(false);
-            downloadAlert.Show();
+            alert.SetPositiveButton(Resource.String.OK, (s, args) => { CancelRequested(); });
+            alert.SetCancelable(false);
+            alert.Show();
         }
 
         protected override void OnCreate(Bundle bundle)
