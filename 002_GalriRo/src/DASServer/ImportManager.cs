@@ -143,9 +143,7 @@ namespace GalriRo.DASServer
 				afList.Add(protectorsAf);
 
 				SQLiteWorkProcessesIndicatorsRepository repWorkProcessesIndicators = new SQLiteWorkProcessesIndicatorsRepository();
-				// The generic argument uses the type name exactly as it is declared; renaming it
-				// here alone will not compile.
-				SpecialImporter<WokrProcessesIndicators> workProcessesIndicatorsAf = new SpecialImporter<WokrProcessesIndicators>(downloader, repWorkProcessesIndicators, "Arbeitsverfahren_Benutzerindikationen");
+				SpecialImporter<WorkProcessesIndicators> workProcessesIndicatorsAf = new SpecialImporter<WorkProcessesIndicators>(downloader, repWorkProcessesIndicators, "Arbeitsverfahren_Benutzerindikationen");
 				afList.Add(workProcessesIndicatorsAf);
 
 				SQLiteWorkProcessesGroundActionsRepository repWorkProcessesGroundActions = new SQLiteWorkProcessesGroundActionsRepository();

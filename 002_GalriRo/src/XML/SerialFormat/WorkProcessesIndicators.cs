@@ -10,7 +10,7 @@ namespace GalriRo.XML.SerialFormat
 	/// array entry under the shared root name.
 	/// </summary>
 	[XmlRoot(ElementName="Dashttpserver")]
-	public class WokrProcessesIndicators : IEntitiesFetcher
+	public class WorkProcessesIndicators : IEntitiesFetcher
 	{
 		[XmlAttribute("VERSION")]
 		public string Version;
