@@ -25,7 +25,7 @@ namespace GalriRo.DASServer
 		/// the same instance would save the first batch again.
 		/// </summary>
 		private IList<IBaseEntity> _list = new List<IBaseEntity>();
-		private IRepository<IBaseEntity> _repostory;
+		private IRepository<IBaseEntity> _repository;
 
 		public Importer()
 		{
@@ -34,7 +34,7 @@ namespace GalriRo.DASServer
 		public Importer(IDownloader downloader, IRepository<IBaseEntity> repository, string fileName)
 		{
 			_downloader = downloader;
-			_repostory = repository;
+			_repository = repository;
 			_fileName = fileName;
 		}
 
@@ -81,7 +81,7 @@ namespace GalriRo.DASServer
 		private void ImportToDatabase()
 		{
 			// Save all generated data in the database
-			_repostory.Save(_list);
+			_repository.Save(_list);
 		}
 
 		private bool ReadFile(string xmlFile, out string errorMessage)

@@ -26,7 +26,7 @@ namespace GalriRo.DASServer
 		private Exporter _exporter;
 		private ImportManager _importer;
 		private Settings _settings = new Settings();
-		private ISettingsRepository _settingsRepostory =
+		private ISettingsRepository _settingsRepository =
 			new SQLiteSettingsRepository();
 		private Thread _thread;
 
@@ -34,7 +34,7 @@ namespace GalriRo.DASServer
 		{
 			// Replaces the default Settings created in the field initializer; the value returned
 			// here may be null, which Synchronize checks for.
-			_settings = _settingsRepostory.Get();
+			_settings = _settingsRepository.Get();
 			_exporter = new Exporter(_settings);
 			_exporter.CantWriteFiles += () =>
 			{
