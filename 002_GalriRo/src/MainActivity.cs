@@ -80,7 +80,7 @@ namespace GalriRo
                 progressDialog.Max = e.MaxProcessesAmount;
                 progressDialog.Progress = e.CurrentProcess;
             });
-            synchronizer.ErrorOccured += (s, e) => RunOnUiThread(() =>
+            synchronizer.ErrorOccurred += (s, e) => RunOnUiThread(() =>
             {
                 progressDialog.Dismiss();
                 ShowMessage(Resource.String.SimpleError, e.ErrorMessage ?? e.InnerException?.Message);

@@ -42,7 +42,7 @@ namespace GalriRo.Tests.Data
         {
             var exporter = new Exporter(new Settings { ServerName = "127.0.0.1", Port = port, DeviceNumber = "7", Password = "geheim" });
             exporter.CantWriteFiles += () => errors.Add(new IOException("Can't write files"));
-            exporter.ExceptionOccured += errors.Add;
+            exporter.ExceptionOccurred += errors.Add;
             return exporter;
         }
 

@@ -103,7 +103,7 @@ namespace GalriRo.Tests.Data
             DataTestDatabase.Create();
             var synchronizer = new Synchronizer();
             var errors = new List<string>();
-            synchronizer.ErrorOccured += (sender, e) => errors.Add(e.ErrorMessage);
+            synchronizer.ErrorOccurred += (sender, e) => errors.Add(e.ErrorMessage);
             var manager = new ImportManager(new Settings { ServerName = "127.0.0.1", Port = LocalPort.Free(), DeviceNumber = "7", Password = "geheim" }, synchronizer);
             manager.ImportFilesAmountDetermined += amount => { };
             manager.ImportSucceeded += () => { };
@@ -121,7 +121,7 @@ namespace GalriRo.Tests.Data
             File.WriteAllText(Path.Combine(GlobalSettings.Instance.ExternalStorage, "Import"), "");
             var synchronizer = new Synchronizer();
             var errors = new List<Exception>();
-            synchronizer.ErrorOccured += (sender, e) => errors.Add(e.InnerException);
+            synchronizer.ErrorOccurred += (sender, e) => errors.Add(e.InnerException);
             var manager = new ImportManager(new Settings { ServerName = "127.0.0.1", Port = LocalPort.Free(), DeviceNumber = "7", Password = "geheim" }, synchronizer);
             manager.ImportFilesAmountDetermined += amount => { };
             manager.ImportSucceeded += () => { };

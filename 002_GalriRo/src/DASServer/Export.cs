@@ -87,7 +87,7 @@ namespace GalriRo.DASServer
         private Settings _settings;
 
         public event Action CantWriteFiles;
-        public event Action<Exception> ExceptionOccured;
+        public event Action<Exception> ExceptionOccurred;
 
         IBookingsRepository _bookingsRepository = new SQLitePCLBuchungenRepository();
 
@@ -176,7 +176,7 @@ namespace GalriRo.DASServer
             }
             catch (Exception ex)
             {
-                ExceptionOccured(ex);
+                ExceptionOccurred(ex);
                 return false;
             }
             finally
@@ -357,7 +357,7 @@ namespace GalriRo.DASServer
             {
                 string err = ex.Message;
 
-                ExceptionOccured(ex);
+                ExceptionOccurred(ex);
             }
             finally
             {

@@ -14,7 +14,7 @@ namespace GalriRo.DASServer
 	public class Synchronizer
 	{
 		// Define events to fire
-		public event EventHandler<ErrorEventArgs> ErrorOccured;
+		public event EventHandler<ErrorEventArgs> ErrorOccurred;
 		public event EventHandler<FinishEventArgs> Finished;
 		public event EventHandler<ProgressEventArgs> Progress;
 		/// <summary>
@@ -40,7 +40,7 @@ namespace GalriRo.DASServer
 			{
 				FireError("Can't write files");
 			};
-			_exporter.ExceptionOccured += ex =>
+			_exporter.ExceptionOccurred += ex =>
 			{
 				FireError(this, ex, null);
 			};
@@ -105,8 +105,8 @@ namespace GalriRo.DASServer
 		/// </summary>
 		internal void FireError(object sender, Exception exception, string message)
 		{
-			if (ErrorOccured == null) return;
-			ErrorOccured(sender, new ErrorEventArgs(_currentProcess, exception, message, true));
+			if (ErrorOccurred == null) return;
+			ErrorOccurred(sender, new ErrorEventArgs(_currentProcess, exception, message, true));
 		}
 
 		/// <summary>
