@@ -13,9 +13,9 @@ namespace GalriRo.DASServer
 	public delegate bool FinishedCallback(string msg);
 
 	/// <summary>
-	/// Interupt delegate.
+	/// Interrupt delegate.
 	/// </summary>
-	public delegate int InteruptDelegate(Status state);
+	public delegate int InterruptDelegate(Status state);
 
 	/// <summary>
 	/// Progress callback delegate.
