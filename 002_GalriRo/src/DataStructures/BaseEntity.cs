@@ -11,6 +11,6 @@ namespace GalriRo.DataStructures
         /// Shared constants available to every entity class.
         /// </summary>
         protected const string EMPTY = "&EMPTY";
-        protected const char SEPERATOR = '~';
+        protected const char SEPARATOR = '~';
     }
 }

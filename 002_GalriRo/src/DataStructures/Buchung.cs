@@ -151,7 +151,7 @@ namespace GalriRo.DataStructures
         /// <value>The working process identification</value>
 		[Ignore]
         [XmlElement("ARBVERFID")]
-        public int ArbeitsverfahrenI { get; set; }
+        public int ArbeitsverfahrenId { get; set; }
         
         /// <summary>
         /// Gets or sets the depth of the work

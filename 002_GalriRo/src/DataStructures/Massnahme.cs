@@ -9,12 +9,12 @@ namespace GalriRo.DataStructures
     public enum Massnahme
     {
         /// <summary>
-        /// Each value is its own bit, so several measures can be combined, e.g. Boden | Duengnung
+        /// Each value is its own bit, so several measures can be combined, e.g. Boden | Duengung
         /// gives 5.
         /// </summary>
         Boden = 1,
         Pflanzenschutz = 2,
-        Duengnung = 4,
+        Duengung = 4,
         Betriebsmittel = 8,
         Kronhoehen = 16,
         NMinAnalyse = 32,
