@@ -115,14 +115,14 @@ namespace GalriRo.CustomViews
 			// The paint size is synced before measuring, so the measured widths use the current
 			// text size.
 			Paint.TextSize = TextSize;
-			float shortTextWidth = Paint.MeasureText(LongText);
+			float longTextWidth = Paint.MeasureText(LongText);
 
 			Rect bounds = new Rect();
 			Paint.GetTextBounds (LongText, 0, LongText.Length, bounds);
 			// Long text is shown only when the view width exceeds both the advance width and the
 			// ink bounds width, for example when Width is 200, the advance is 150 and the bounds
 			// are 148.
-			if (Width > bounds.Width () && Width > shortTextWidth)
+			if (Width > bounds.Width () && Width > longTextWidth)
 				Text = m_LongText;
 			else
 				Text = ShortText;
