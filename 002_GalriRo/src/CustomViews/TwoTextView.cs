@@ -74,10 +74,10 @@ namespace GalriRo.CustomViews
 				int attri = a.GetIndex(i);
 				switch (attri)
 				{
-				case 0:
+				case Resource.Styleable.TwoTextView_ShortText:
 					ShortText = a.GetString(attri);
 					break;
-				case 1:
+				case Resource.Styleable.TwoTextView_LongText:
 					LongText = a.GetString(attri);
 					break;
 				}
