@@ -122,7 +122,7 @@ namespace GalriRo.DASServer
 					foreach (BaseEntity serializedType in serializedObjectCasted.Entities)
 					{
 
-						_list.Add(serializedType as IBaseEntity);
+						_list.Add(serializedType);
 					}
 				}
 				catch (Exception ex)
@@ -151,7 +151,7 @@ namespace GalriRo.DASServer
 			{
 				// The cast to RootType fails when the deserialized root has a different type; the
 				// error is swallowed and null is returned.
-				entities = (IEntitiesFetcher)(RootType)serializedText;
+				entities = (RootType)serializedText;
 			}
 			catch (Exception ex)
 			{
