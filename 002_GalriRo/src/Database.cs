@@ -104,8 +104,7 @@ namespace GalriRo
 				{
 					using (var sqliteCommand = connection.CreateCommand())
 					{
-						var commandText = streamReader.ReadToEnd();
-						sqliteCommand.CommandText = commandText;
+						sqliteCommand.CommandText = streamReader.ReadToEnd();
 						sqliteCommand.ExecuteNonQuery();
 					}
 				}
