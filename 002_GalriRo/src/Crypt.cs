@@ -5,11 +5,11 @@ namespace GalriRo
 {
 	static class Crypt
 	{
-		internal static string DecryptString (string cryped)
+		internal static string DecryptString (string crypted)
 		{
-			var bytes = new UTF8Encoding ().GetBytes (cryped);
+			var bytes = new UTF8Encoding ().GetBytes (crypted);
 			if (bytes.Length % 3 != 0)
-				return cryped;
+				return crypted;
 			if (bytes == null)
 				return "";
 			var nPwChars = 0;

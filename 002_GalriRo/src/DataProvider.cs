@@ -51,9 +51,9 @@ namespace GalriRo
 		{
 			try
 			{
-				var databas = new Database();
+				var database = new Database();
 				var error = "";
-				var success = databas.Init(out error);
+				var success = database.Init(out error);
 
 				_finishedCallback(success, error);
 			}
