@@ -14,7 +14,7 @@ namespace GalriRo.DASServer
 	public class Synchronizer
 	{
 		// Define events to fire
-		public event EventHandler<ErrorEventArgs> ErrorOccured;
+		public event EventHandler<ErrorEventArgs> ErrorOccurred;
 		public event EventHandler<FinishEventArgs> Finished;
 		public event EventHandler<ProgressEventArgs> Progress;
 		/// <summary>
@@ -26,7 +26,7 @@ namespace GalriRo.DASServer
 		private Exporter _exporter;
 		private ImportManager _importer;
 		private Settings _settings = new Settings();
-		private ISettingsRepository _settingsRepostory =
+		private ISettingsRepository _settingsRepository =
 			new SQLiteSettingsRepository();
 		private Thread _thread;
 
@@ -34,13 +34,13 @@ namespace GalriRo.DASServer
 		{
 			// Replaces the default Settings created in the field initializer; the value returned
 			// here may be null, which Synchronize checks for.
-			_settings = _settingsRepostory.Get();
+			_settings = _settingsRepository.Get();
 			_exporter = new Exporter(_settings);
 			_exporter.CantWriteFiles += () =>
 			{
 				FireError("Can't write files");
 			};
-			_exporter.ExceptionOccured += ex =>
+			_exporter.ExceptionOccurred += ex =>
 			{
 				FireError(this, ex, null);
 			};
@@ -105,8 +105,8 @@ namespace GalriRo.DASServer
 		/// </summary>
 		internal void FireError(object sender, Exception exception, string message)
 		{
-			if (ErrorOccured == null) return;
-			ErrorOccured(sender, new ErrorEventArgs(_currentProcess, exception, message, true));
+			if (ErrorOccurred == null) return;
+			ErrorOccurred(sender, new ErrorEventArgs(_currentProcess, exception, message, true));
 		}
 
 		/// <summary>
